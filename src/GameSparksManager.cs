@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds the GameSparks component at Awake, using settings loaded from Resources.
+/// </summary>
+public class GameSparksManager : Singleton<GameSparksManager>
+{
+    private void Awake()
+    {
+        GameSparksSettings settings = Resources.Load<GameSparksSettings>("GameSparksSettings");
+        GameSparksUnity component = gameObject.AddComponent<GameSparksUnity>();
+        component.settings = settings;
+    }
+}
