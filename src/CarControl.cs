@@ -58,7 +58,7 @@ public class CarControl : MonoBehaviour
 
     private bool _blockInput;
 
-    private Player _player;
+    private Rewired.Player _player;
 
     private Transform _checkPoint;
 

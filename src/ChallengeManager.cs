@@ -145,7 +145,7 @@ public class ChallengeManager : Manager, IUpdate {
             });
     }
 
-    public void SetScoreForChallenge(Challenge challenge, int score, Action callBack)
+    public void SetScoreForChallenge(Challenge challenge, int score, Action callBack = null)
     {
         // The accept response is not checked for errors; the score is sent either way.
         new AcceptChallengeRequest()

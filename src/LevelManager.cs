@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using static UnityEngine.Object;
 
 /// <summary>
 /// Builds the track for the current level as a chain of chunks, each placed at the previous chunk's

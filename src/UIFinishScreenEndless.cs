@@ -67,7 +67,7 @@ public class UIFinishScreenEndless : MonoBehaviour
 	private int _currentScore;
     private int _targetScore;
 
-    private Player _player;
+    private Rewired.Player _player;
 
 	private bool finished;
 	private bool restarting;

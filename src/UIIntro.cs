@@ -1,6 +1,5 @@
 using UnityEngine;
 using GameAnalyticsSDK;
-using UnityEngine.Networking;
 
 public class UIIntro : MonoBehaviour
 {

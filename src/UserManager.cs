@@ -565,7 +565,7 @@ public class UserManager : Manager, IUpdate
                     if (Singleton<GameManager>.Instance.Resources.AvailableItems
                             .Contains(virtualGood.ShortCode.Replace("_", "-")))
                     {
-                        var hardCost = virtualGood.Currency2Cost ?? 0, softCost = virtualGood.Currency6Cost ?? 0;
+                        long hardCost = virtualGood.Currency2Cost ?? 0, softCost = virtualGood.Currency6Cost ?? 0;
 
                         var newVirtualGood = new VirtualGood(virtualGood.Name,
                             virtualGood.ShortCode.Replace("_", "-"),

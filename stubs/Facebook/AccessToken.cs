@@ -1,0 +1,15 @@
+// Stand-in for Facebook.Unity.AccessToken (Facebook SDK): the signed-in player's token.
+namespace Facebook.Unity
+{
+    public class AccessToken
+    {
+        public AccessToken(string tokenString)
+        {
+            TokenString = tokenString;
+        }
+
+        public static AccessToken CurrentAccessToken { get; internal set; }
+
+        public string TokenString { get; private set; }
+    }
+}

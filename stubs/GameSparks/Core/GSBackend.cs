@@ -1,0 +1,343 @@
+// Stand-in for the GameSparks back end (host side): one player account, goods, leaderboards, friends and
+// challenges in memory; answers the requests, records the game's own events, delivers messages.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using GameSparks.Api.Messages;
+using Map = System.Collections.Generic.Dictionary<string, object>;
+
+namespace GameSparks.Core
+{
+    public static class GSBackend
+    {
+        public static string UserId;
+        public static string DisplayName;
+        /// <summary>Currency[1] to Currency[6]; slot 0 is unused.</summary>
+        public static long[] Currency;
+        public static Dictionary<string, long> OwnedGoods;
+        /// <summary>"FB", "GY", "GC" to the player's id there.</summary>
+        public static Dictionary<string, string> ExternalIds;
+        public static string Country;
+        public static List<string> Achievements;
+        public static Map ScriptData;
+        /// <summary>False until the first authentication, which answers newPlayer.</summary>
+        public static bool Registered;
+        public static bool Authenticated;
+        public static List<Map> Catalogue;
+        /// <summary>Short code to entries (userId, userName, Score, externalIds).</summary>
+        public static Dictionary<string, List<Map>> Leaderboards;
+        public static List<Map> Friends;
+        public static List<Map> Challenges;
+        /// <summary>Every LogEventRequest and LogChallengeEventRequest sent, as sent.</summary>
+        public static List<GSData> Events;
+        /// <summary>Every request sent, as sent.</summary>
+        public static List<GSData> Requests;
+
+        static GSBackend()
+        {
+            Clear();
+        }
+
+        /// <summary>A fresh back end and logged-out SDK; the SDK's message listeners are dropped too.</summary>
+        public static void Reset()
+        {
+            Clear();
+            foreach (Type type in typeof(GSMessage).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(GSMessage))))
+            {
+                type.GetField("Listener")?.SetValue(null, null);
+            }
+        }
+
+        public static void AddGood(string shortCode, string name, string tags = null, long? currency1Cost = null,
+            long? currency2Cost = null, long? currency3Cost = null, long? currency4Cost = null,
+            long? currency5Cost = null, long? currency6Cost = null)
+        {
+            long?[] costs =
+            {
+                currency1Cost, currency2Cost, currency3Cost, currency4Cost, currency5Cost, currency6Cost
+            };
+            Map good = new Map { ["shortCode"] = shortCode, ["name"] = name, ["tags"] = tags };
+            for (int i = 0; i < costs.Length; i++)
+            {
+                if (costs[i] != null)
+                {
+                    good["currency" + (i + 1) + "Cost"] = costs[i].Value;
+                }
+            }
+            Catalogue.Add(good);
+        }
+
+        /// <summary>Adds or replaces the user's entry on the leaderboard, creating the board.</summary>
+        public static void AddEntry(string leaderboard, string userId, string userName, long score,
+            Dictionary<string, string> externalIds = null)
+        {
+            if (!Leaderboards.ContainsKey(leaderboard))
+            {
+                Leaderboards[leaderboard] = new List<Map>();
+            }
+            Leaderboards[leaderboard].RemoveAll(entry => (string)entry["userId"] == userId);
+            Leaderboards[leaderboard].Add(new Map
+            {
+                ["userId"] = userId, ["userName"] = userName, ["Score"] = score,
+                ["externalIds"] = externalIds ?? new Dictionary<string, string>()
+            });
+        }
+
+        public static void AddFriend(string id, string displayName, Dictionary<string, string> externalIds = null)
+        {
+            Friends.Add(new Map
+            {
+                ["id"] = id, ["displayName"] = displayName,
+                ["externalIds"] = externalIds ?? new Dictionary<string, string>()
+            });
+        }
+
+        /// <summary>Adds a challenge instance; the returned map may take more keys (endDate, shortCode).</summary>
+        public static Map AddChallenge(string challengeId, string state, string challengerId,
+            string challengerName, string challengedId, string challengedName, string nextPlayer = null,
+            Map scriptData = null)
+        {
+            Map challenge = new Map
+            {
+                ["challengeId"] = challengeId, ["state"] = state, ["challenger"] = Who(challengerId, challengerName),
+                ["challenged"] = new List<object> { Who(challengedId, challengedName) }, ["nextPlayer"] = nextPlayer,
+                ["scriptData"] = scriptData ?? new Map()
+            };
+            Challenges.Add(challenge);
+            return challenge;
+        }
+
+        /// <summary>
+        /// Delivers a message to the game: a built-in type by its class name ("ChallengeWonMessage") through its
+        /// Listener, or a script message ("ScriptMessage_Daily_Reminder") through GSMessage.handlers.
+        /// </summary>
+        public static void Deliver(string messageType, Map data = null)
+        {
+            GSData message = Copy(data ?? new Map());
+            bool script = messageType.StartsWith("ScriptMessage_");
+            message.BaseData["@class"] = script ? ".ScriptMessage" : "." + messageType;
+            if (script)
+            {
+                message.BaseData["extCode"] = messageType.Substring("ScriptMessage_".Length);
+            }
+            Type type = AppDomain.CurrentDomain.GetAssemblies()
+                .Select(assembly => assembly.GetType("GameSparks.Api.Messages." + messageType))
+                .FirstOrDefault(found => found != null);
+            if (type != null)
+            {
+                RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+            }
+            Func<GSData, GSMessage> handler;
+            GSMessage delivered = GSMessage.handlers.TryGetValue("." + messageType, out handler)
+                ? handler(message)
+                : script ? new ScriptMessage(message) : (GSMessage)Activator.CreateInstance(type, message);
+            delivered.NotifyListeners();
+        }
+
+        internal static GSData Answer(GSData sent)
+        {
+            GSData request = Copy(sent.BaseData);
+            Requests.Add(request);
+            string type = request.GetString("@class");
+            bool logIn = type == ".DeviceAuthenticationRequest" || type == ".FacebookConnectRequest" ||
+                type == ".GooglePlayConnectRequest";
+            Map answer = Authenticated || logIn ? Handle(type, request) : Error("authentication", "NOTAUTHORIZED");
+            answer["@class"] = type.Replace("Request", "Response");
+            return Copy(answer);
+        }
+
+        private static Map Handle(string type, GSData request)
+        {
+            Map answer = new Map();
+            switch (type)
+            {
+                case ".FacebookConnectRequest":
+                case ".GooglePlayConnectRequest":
+                case ".DeviceAuthenticationRequest":
+                    string system = type == ".FacebookConnectRequest" ? "FB" : "GY";
+                    if (type != ".DeviceAuthenticationRequest" && !ExternalIds.ContainsKey(system))
+                    {
+                        ExternalIds[system] = request.GetString(system == "FB" ? "accessToken" : "code");
+                    }
+                    if (!Registered && request.ContainsKey("displayName"))
+                    {
+                        DisplayName = request.GetString("displayName");
+                    }
+                    answer["newPlayer"] = !Registered;
+                    answer["userId"] = UserId;
+                    Registered = true;
+                    Authenticated = true;
+                    return answer;
+                case ".AccountDetailsRequest":
+                    answer["userId"] = UserId;
+                    answer["displayName"] = DisplayName;
+                    for (int i = 1; i <= 6; i++)
+                    {
+                        answer["currency" + i] = Currency[i];
+                    }
+                    answer["virtualGoods"] = OwnedGoods;
+                    answer["externalIds"] = ExternalIds;
+                    answer["location"] = new Map { ["country"] = Country };
+                    answer["achievements"] = Achievements;
+                    answer["scriptData"] = ScriptData;
+                    return answer;
+                case ".ListVirtualGoodsRequest":
+                    answer["virtualGoods"] = Catalogue;
+                    return answer;
+                case ".BuyVirtualGoodsRequest":
+                    return Buy(request.GetString("shortCode"), request.GetLong("currencyType") ?? 1,
+                        request.GetLong("quantity") ?? 1);
+                case ".ChangeUserDetailsRequest":
+                    DisplayName = request.GetString("displayName");
+                    return answer;
+                case ".SocialDisconnectRequest":
+                    bool linked = ExternalIds.Remove(request.GetString("systemId"));
+                    return linked ? answer : Error("systemId", "NOT_CONNECTED");
+                case ".ListLeaderboardsRequest":
+                    answer["leaderboards"] = Leaderboards.Keys.Select(board => new Map { ["shortCode"] = board })
+                        .ToList();
+                    return answer;
+                case ".LeaderboardsEntriesRequest":
+                    foreach (string code in request.GetStringList("leaderboards").Where(Leaderboards.ContainsKey))
+                    {
+                        answer[code] = Ranked(code, false).Where(entry => (string)entry["userId"] == UserId).ToList();
+                    }
+                    return answer;
+                case ".AroundMeLeaderboardRequest":
+                case ".LeaderboardDataRequest":
+                    return Leaderboard(request, type == ".AroundMeLeaderboardRequest");
+                case ".ListGameFriendsRequest":
+                    answer["friends"] = Friends;
+                    return answer;
+                case ".CreateChallengeRequest":
+                    string challenged = request.GetStringList("usersToChallenge").FirstOrDefault();
+                    string id = "challenge-" + (Challenges.Count + 1);
+                    Map created = AddChallenge(id, "ISSUED", UserId, DisplayName, challenged,
+                        Friends.Where(friend => (string)friend["id"] == challenged)
+                            .Select(friend => (string)friend["displayName"]).FirstOrDefault(), challenged);
+                    created["shortCode"] = request.GetString("challengeShortCode");
+                    created["endDate"] = request.GetString("endTime");
+                    answer["challengeInstanceId"] = id;
+                    return answer;
+                case ".AcceptChallengeRequest":
+                case ".WithdrawChallengeRequest":
+                    Map issued = Challenges.FirstOrDefault(challenge => (string)challenge["state"] == "ISSUED" &&
+                        (string)challenge["challengeId"] == request.GetString("challengeInstanceId"));
+                    if (issued == null)
+                    {
+                        return Error("challengeInstanceId", "INVALID");
+                    }
+                    issued["state"] = type == ".AcceptChallengeRequest" ? "RUNNING" : "WITHDRAWN";
+                    return answer;
+                case ".ListChallengeRequest":
+                    List<string> states = request.GetStringList("states");
+                    answer["challengeInstances"] = Challenges
+                        .Where(challenge => states == null || states.Contains((string)challenge["state"])).ToList();
+                    answer["scriptData"] = ScriptData;
+                    return answer;
+                case ".LogEventRequest":
+                case ".LogChallengeEventRequest":
+                    Events.Add(request);
+                    answer["scriptData"] = new Map();
+                    return answer;
+                default:
+                    return answer;
+            }
+        }
+
+        private static Map Buy(string shortCode, long currency, long quantity)
+        {
+            Map good = Catalogue.FirstOrDefault(item => (string)item["shortCode"] == shortCode);
+            object cost;
+            if (good == null)
+            {
+                return Error("shortCode", "INVALID");
+            }
+            if (!good.TryGetValue("currency" + currency + "Cost", out cost))
+            {
+                return Error("currencyType", "INVALID");
+            }
+            long total = Convert.ToInt64(cost) * quantity;
+            if (Currency[currency] < total)
+            {
+                return Error("currency" + currency, "INSUFFICIENT_FUNDS");
+            }
+            Currency[currency] -= total;
+            OwnedGoods[shortCode] = (OwnedGoods.ContainsKey(shortCode) ? OwnedGoods[shortCode] : 0) + quantity;
+            return new Map { ["currencyConsumed"] = total };
+        }
+
+        /// <summary>Social boards hold the player and friends; with no friends a social read is NOTSOCIAL.</summary>
+        private static Map Leaderboard(GSData request, bool aroundMe)
+        {
+            string board = request.GetString("leaderboardShortCode");
+            bool social = request.GetBoolean("social") == true;
+            if (!Leaderboards.ContainsKey(board))
+            {
+                return Error("leaderboardShortCode", "INVALID");
+            }
+            if (social && Friends.Count == 0 && request.GetBoolean("dontErrorOnNotSocial") != true)
+            {
+                return Error("currentUser", "NOTSOCIAL");
+            }
+            List<Map> ranked = Ranked(board, social);
+            int count = (int)(request.GetLong("entryCount") ?? 50);
+            int start = (int)(request.GetLong("offset") ?? 0);
+            if (aroundMe)
+            {
+                int me = ranked.FindIndex(entry => (string)entry["userId"] == UserId);
+                if (me < 0)
+                {
+                    return Error("leaderboardShortCode", "NO_ENTRY");
+                }
+                start = Math.Max(0, me - count / 2);
+            }
+            return new Map
+            {
+                ["leaderboardShortCode"] = board, ["data"] = ranked.Skip(start).Take(count).ToList(),
+                ["first"] = ranked.Take((int)(request.GetLong("includeFirst") ?? 0)).ToList()
+            };
+        }
+
+        private static List<Map> Ranked(string board, bool social)
+        {
+            HashSet<string> players = new HashSet<string>(Friends.Select(friend => (string)friend["id"])) { UserId };
+            List<Map> ranked = Leaderboards[board]
+                .Where(entry => !social || players.Contains((string)entry["userId"]))
+                .OrderByDescending(entry => Convert.ToInt64(entry["Score"]))
+                .Select(entry => new Map(entry)).ToList();
+            for (int i = 0; i < ranked.Count; i++)
+            {
+                ranked[i]["rank"] = i + 1;
+            }
+            return ranked;
+        }
+
+        private static Map Who(string id, string name) => new Map { ["id"] = id, ["name"] = name };
+
+        private static Map Error(string key, string value) => new Map { ["error"] = new Map { [key] = value } };
+
+        private static GSData Copy(object value) => new GSData((Map)GSJson.From(GSJson.To(value)));
+
+        private static void Clear()
+        {
+            UserId = "player-1";
+            DisplayName = null;
+            Currency = new long[7];
+            OwnedGoods = new Dictionary<string, long>();
+            ExternalIds = new Dictionary<string, string>();
+            Country = null;
+            Achievements = new List<string>();
+            ScriptData = new Map();
+            Registered = false;
+            Authenticated = false;
+            Catalogue = new List<Map>();
+            Leaderboards = new Dictionary<string, List<Map>>();
+            Friends = new List<Map>();
+            Challenges = new List<Map>();
+            Events = new List<GSData>();
+            Requests = new List<GSData>();
+        }
+    }
+}

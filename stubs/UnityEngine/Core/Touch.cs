@@ -1,0 +1,19 @@
+// Stand-in for UnityEngine.Touch and TouchPhase (Unity engine): one finger on the screen.
+namespace UnityEngine
+{
+    public struct Touch
+    {
+        public Vector2 position { get; set; }
+
+        public TouchPhase phase { get; set; }
+    }
+
+    public enum TouchPhase
+    {
+        Began,
+        Moved,
+        Stationary,
+        Ended,
+        Canceled
+    }
+}
