@@ -1,7 +1,13 @@
 using System;
 using System.IO;
+using Crosstales.OnlineCheck;
+using Facebook.Unity;
+using GameAnalyticsSDK;
 using GameSparks.Core;
+using GooglePlayGames;
 using UnityEngine;
+using UnityEngine.Advertisements;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Base of every test: a cleared engine world, a fresh back end and player prefs in a temporary folder.
@@ -17,6 +23,46 @@ public abstract class GameTest : IDisposable
         Application.persistentDataPath = _dataPath;
         Engine.Reset();
         GSBackend.Reset();
+        OnlineCheck.isInternetAvailable = true;
+        Advertisement.Result = ShowResult.Finished;
+        FB.IsInitialized = false;
+        FB.UserCancels = false;
+        AccessToken.CurrentAccessToken = null;
+        PlayGamesPlatform.UnlockedAchievements.Clear();
+        GameAnalytics.Initialized = false;
+        GameAnalytics.Events.Clear();
+    }
+
+    /// <summary>
+    /// The store's catalogue: the default car parts (granted free in currency 3; the back end spells short codes with "_") and a car priced in gems.
+    /// </summary>
+    protected static void SeedCatalogue()
+    {
+        GSBackend.AddGood("Car_Police", "Police", "car", currency2Cost: 0, currency3Cost: 0, currency6Cost: 1);
+        GSBackend.AddGood("Wheel_A", "Wheel A", "wheel", currency2Cost: 0, currency3Cost: 0, currency6Cost: 1);
+        GSBackend.AddGood("Topper_Police_Lights", "Lights", "topper", currency2Cost: 0, currency3Cost: 0, currency6Cost: 1);
+        GSBackend.AddGood("Hood_Police_BumperSpots", "Bumper Spots", "hood", currency2Cost: 0, currency3Cost: 0, currency6Cost: 1);
+        GSBackend.AddGood("Car_Chariot", "Chariot", "car", currency2Cost: 100, currency6Cost: 2);
+    }
+
+    /// <summary>
+    /// Starts the game as a returning player would (consent answered before) and runs until the Menu is up.
+    /// </summary>
+    protected static void StartGame()
+    {
+        PlayerPrefs.SetInt("GPDR-Consent-Analytics", 0);
+        Engine.Scene("Intro", () => Engine.Build(IntroScene));
+        SceneManager.LoadScene("Intro");
+        Engine.Run(0.5f);
+    }
+
+    /// <summary>
+    /// Logs in with the device, as the log-in screen's Device button ends up doing.
+    /// </summary>
+    protected static void LogIn()
+    {
+        GameManager.Instance.User.LogIn(Enums.LoginPlatform.Device);
+        Engine.Run(0.5f);
     }
 
     public void Dispose()

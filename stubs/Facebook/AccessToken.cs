@@ -8,7 +8,7 @@ namespace Facebook.Unity
             TokenString = tokenString;
         }
 
-        public static AccessToken CurrentAccessToken { get; internal set; }
+        public static AccessToken CurrentAccessToken { get; set; }
 
         public string TokenString { get; private set; }
     }

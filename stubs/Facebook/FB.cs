@@ -11,7 +11,8 @@ namespace Facebook.Unity
         // Host-side: when true, the player dismisses the next login or share dialog (Cancelled, no token).
         public static bool UserCancels;
 
-        public static bool IsInitialized { get; private set; }
+        // Host-side settable: a test that plays a new start sets it back to false.
+        public static bool IsInitialized { get; set; }
 
         public static bool IsLoggedIn
         {
