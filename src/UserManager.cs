@@ -804,7 +804,7 @@ public class UserManager : Manager, IUpdate
 
         if (!Achievements.Contains("Cones_All"))
         {
-            const int minTarget = 60;
+            const int minTarget = 50;
             var achieved = true;
 
             for (int i = 1; i <= minTarget; i++)
