@@ -85,6 +85,18 @@ namespace UnityEngine
         {
             if (!_types.TryGetValue(name, out Type found))
             {
+                // Unity has every script assembly loaded; here the game's loads only once code refers to it.
+                foreach (System.Reflection.AssemblyName reference in AppDomain.CurrentDomain.GetAssemblies()
+                    .SelectMany(a => a.GetReferencedAssemblies()).ToArray())
+                {
+                    try
+                    {
+                        System.Reflection.Assembly.Load(reference);
+                    }
+                    catch (System.IO.IOException)
+                    {
+                    }
+                }
                 found = AppDomain.CurrentDomain.GetAssemblies()
                     .SelectMany(a =>
                     {
