@@ -1,0 +1,88 @@
+using System.Collections.Generic;
+using System.Linq;
+using Facebook.Unity;
+using GameSparks.Core;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using Map = System.Collections.Generic.Dictionary<string, object>;
+
+public class ChallengeTests : GameTest
+{
+    private static string T(string name) => "{'name':'" + name + "','components':[{'type':'Text'}]}";
+
+    private static readonly string Screen = ("{'name':'Challenge Screen','components':[{'type':'UIChallengeManager','_challengeContainer':'Challenges'," +
+        "'_friendsContainer':'Friends','_challengePrefab':'Prefabs/Row','_friendPrefab':'Prefabs/Friend','_newChallengePrefab':'Prefabs/New'," +
+        "'_challengePopup':'Popup','_friendConnectFB':'Friends/ConnectFB','_friendInviteFB':'Friends/InviteFB','_coinsAmount':'Coins'," +
+        "'_sliderLength':'Popup/Length','_labelDifficulty':'Popup/Difficulty','_labelEnvironment':'Popup/Environment'}],'children':[" +
+        "{'name':'Challenges'},{'name':'Friends','children':[{'name':'ConnectFB'},{'name':'InviteFB'}]}," + T("Coins") + "," +
+        "{'name':'Popup','active':false,'children':[{'name':'Length','components':[{'type':'Slider','value':6.7}]}," + T("Difficulty") + "," + T("Environment") + "]}," +
+        "{'name':'Prefabs','active':false,'children':[{'name':'New'}," +
+        "{'name':'Row','components':[{'type':'UIChallenge','_textVersus':'Prefabs/Row/Versus','_textScore':'Prefabs/Row/Score','_textStatus':'Prefabs/Row/Status','_textMessage':'Prefabs/Row/Message'},{'type':'Animator'}]," +
+        "'children':[" + T("Versus") + "," + T("Score") + "," + T("Status") + "," + T("Message") + "]}," +
+        "{'name':'Friend','components':[{'type':'UIFriend','_name':'Prefabs/Friend/Name','_platform':'Prefabs/Friend/Name','_displayPicture':'Prefabs/Friend'},{'type':'Image'}],'children':[" + T("Name") + "]}]}]}").Replace('\'', '"');
+
+    private static readonly string[] Game =
+    {
+        "{'name':'Pivot','children':[{'name':'Gimbal','children':[{'name':'Main Camera','tag':'MainCamera','components':[{'type':'Camera'}]}]}]}",
+        "{'name':'LightPivot'}",
+        "{'name':'Audio','children':[{'name':'Engine','components':[{'type':'AudioSource'}]},{'name':'Skid','components':[{'type':'AudioSource'}]}]}",
+        "{'name':'HUD','components':[{'type':'UIHUD','ScoreCounter':'Score','StreetHUD':'Street','_totalScore':'Score','_finishScreen':'Finish'," +
+        "'_finishScreenChallenge':'Result','_finalScore':'Score','_coinsAmount':'Score','_gemAmount':'Score','_driverAssist':'Assist'}],'children':[" +
+        T("Score") + ",{'name':'Street','components':[{'type':'CanvasGroup'}]},{'name':'Assist','components':[{'type':'Image'}]}," +
+        "{'name':'Finish','active':false,'components':[{'type':'UIFinishScreen'}]},{'name':'Result','active':false,'components':[{'type':'UIFinishScreenChallenge'," +
+        "'_coinsAmount':'Result/Message','_finalScore':'Result/Message','_message':'Result/Message','_buttonContinue':'Result/Continue'," +
+        "'_buttonTryAgain':'Result/TryAgain','_buttonExit':'Result/Continue','_iconWin':'Result/Win','_iconLose':'Result/Lose'},{'type':'Animator'}],'children':[" + T("Message") + ",{'name':'Continue'},{'name':'TryAgain'},{'name':'Win'},{'name':'Lose'}]}]}"
+    };
+
+    private static Map Data(int score, string winner = null) => new Map
+    {
+        ["Score"] = score, ["WinningPlayer"] = winner,
+        ["ChallengeData"] = new Map { ["Level"] = new List<string> { "Straight", "Corner-Left" }, ["Difficulty"] = "Amateur", ["Environment"] = "Desert" }
+    };
+
+    private static void OpenScreen()
+    {
+        Engine.Scene("Challenge", () => Engine.Build(Screen));
+        Engine.Scene("Game", () => Game.ToList().ForEach(json => Engine.Build(json.Replace('\'', '"'))));
+        GameManager.Instance.UI.Transition("Challenge");
+        Engine.Run(0.1f);
+    }
+
+    private static UIChallenge[] Rows() => GameObject.Find("Challenges").transform.Cast<Transform>().Select(row => row.GetComponent<UIChallenge>()).Where(row => row != null).ToArray();
+
+    private static GameObject Connect() => Object.FindObjectOfType<UIChallengeManager>().transform.Find("Friends/ConnectFB").gameObject;
+
+    private static string Label(Component owner, string name) => owner.transform.Find(name).GetComponent<Text>().text;
+
+    private static List<GSData> Events(string key) => GSBackend.Events.Where(e => e.GetString("eventKey") == key).ToList();
+
+    [Fact]
+    public void ScreenListsOpenAndCompletedChallengesAndTheFriends()
+    {
+        StartGame();
+        LogIn();
+        GSBackend.AddChallenge("c1", "RUNNING", "f1", "Ann", "player-1", "Me", "player-1", Data(120));
+        GSBackend.AddChallenge("c2", "ISSUED", "player-1", "Me", "f2", "Bob", "f2", Data(80));
+        GSBackend.AddChallenge("c3", "RUNNING", "f1", "Ann", "player-1", "Me", "player-1");
+        GSBackend.ScriptData["ActiveChallenges"] = new List<Map>
+        {
+            new Map { ["challengeId"] = "c4", ["state"] = "COMPLETE", ["challenger"] = new Map { ["id"] = "player-1", ["name"] = "Me" },
+                ["challenged"] = new List<Map> { new Map { ["id"] = "f2", ["name"] = "Bob" } }, ["scriptData"] = Data(300, "player-1") },
+            new Map { ["challengeId"] = "c1", ["state"] = "RUNNING" }
+        };
+        OpenScreen();
+
+        Assert.Equal(new[] { "YOUR TURN|120|Vs Ann", "WAITING|80|Vs Bob", "YOU WON|300|Vs Bob" },
+            Rows().Select(row => Label(row, "Status") + "|" + Label(row, "Score") + "|" + Label(row, "Versus")));
+        Assert.Equal("New(Clone)", GameObject.Find("Challenges").transform.GetChild(3).name);
+        Assert.True(Connect().activeSelf);
+
+        GSBackend.AddFriend("f1", "Ann");
+        Object.FindObjectOfType<UIChallengeManager>().GetFriends();
+        Engine.Frame();
+        Assert.False(Connect().activeSelf);
+        Assert.Equal("ANN", Object.FindObjectOfType<UIFriend>().transform.Find("Name").GetComponent<Text>().text);
+    }
+}
