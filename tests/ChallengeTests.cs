@@ -85,4 +85,43 @@ public class ChallengeTests : GameTest
         Assert.False(Connect().activeSelf);
         Assert.Equal("ANN", Object.FindObjectOfType<UIFriend>().transform.Find("Name").GetComponent<Text>().text);
     }
+
+    [Fact]
+    public void NewChallengeIsRacedAsLevelMinusTenThenCreatedWithTheScore()
+    {
+        StartGame();
+        LogIn();
+        GSBackend.AddFriend("f1", "Ann");
+        OpenScreen();
+        UIChallengeManager screen = Object.FindObjectOfType<UIChallengeManager>();
+        Object.FindObjectOfType<UIFriend>().CreateChallenge();
+        screen.NextDifficulty();
+        screen.PreviousEnvironment();
+        Assert.True(screen.transform.Find("Popup").gameObject.activeSelf);
+        Assert.Equal("AMATEUR ASIA", Label(screen, "Popup/Difficulty") + " " + Label(screen, "Popup/Environment"));
+
+        screen.StartChallenge();
+        Engine.Run(0.1f);
+        Assert.Equal(-10, GameManager.Instance.Level.CurrentLevel);
+        Assert.Equal(8, Object.FindObjectsOfType<LevelChunkData>().Length);
+        GameManager.Instance.EndLevel(true);
+        UIFinishScreenChallenge result = Object.FindObjectOfType<UIFinishScreenChallenge>();
+        Assert.Equal("YOU MUST FINISH THE TRACK", Label(result, "Message"));
+        Assert.True(result.transform.Find("TryAgain").gameObject.activeSelf);
+
+        Object.FindObjectOfType<UIHUD>().TryAgain();
+        Engine.Run(0.1f);
+        GameManager.Instance.Stats.Score = 350;
+        GameManager.Instance.EndLevel(false);
+        Object.FindObjectOfType<UIFinishScreenChallenge>().Continue();
+        Engine.Run(0.1f);
+
+        Assert.Equal("Challenge", SceneManager.GetActiveScene().name);
+        Map created = Assert.Single(GSBackend.Challenges);
+        Assert.Equal("ISSUED player-1 f1", created["state"] + " " + ((Map)created["challenger"])["id"] + " " + created["nextPlayer"]);
+        GSData data = Assert.Single(Events("Challenge_Set_Data"));
+        Assert.Equal("challenge-1 350 Amateur Asia 6", data.GetString("ChallengeId") + " " + data.GetInt("Score") + " " + data.GetGSData("ChallengeData").GetString("Difficulty") +
+            " " + data.GetGSData("ChallengeData").GetString("Environment") + " " + data.GetGSData("ChallengeData").GetStringList("Level").Count);
+        Assert.Equal("challenge-1", Assert.Single(Events("Properties")).GetString("ActiveChallenge"));
+    }
 }
