@@ -124,4 +124,42 @@ public class ChallengeTests : GameTest
             " " + data.GetGSData("ChallengeData").GetString("Environment") + " " + data.GetGSData("ChallengeData").GetStringList("Level").Count);
         Assert.Equal("challenge-1", Assert.Single(Events("Properties")).GetString("ActiveChallenge"));
     }
+
+    [Fact]
+    public void ReceivedChallengeKeepsFiveTriesAndSettlesThroughTheTurnScore()
+    {
+        StartGame();
+        LogIn();
+        GSBackend.AddChallenge("c1", "ISSUED", "f1", "Ann", "player-1", "Me", "player-1", Data(500));
+        GSBackend.AddChallenge("c2", "ISSUED", "f2", "Bob", "player-1", "Me", "player-1", Data(500));
+        OpenScreen();
+        Rows()[0].PlayChallenge();
+        List<string> messages = new List<string>();
+        for (int i = 0; i < 5; i++)
+        {
+            if (i > 0)
+            {
+                Object.FindObjectOfType<UIHUD>().TryAgain();
+            }
+            Engine.Run(0.1f);
+            GameManager.Instance.Stats.Score = 500;
+            GameManager.Instance.EndLevel(false);
+            messages.Add(Label(Object.FindObjectOfType<UIFinishScreenChallenge>(), "Message"));
+        }
+        Assert.Equal(Enums.Environment.Desert, GameManager.Instance.Level.CurrentEnvironment);
+        Assert.Equal(new[] { "4", "3", "2", "1" }.Select(n => "NOT ENOUGH POINTS: " + n + " TRIES LEFT").Append("CHALLENGE LOST"), messages);
+        Assert.False(PlayerPrefs.HasKey("Challenge-c1"));
+
+        Object.FindObjectOfType<UIFinishScreenChallenge>().Continue();
+        Engine.Run(0.1f);
+        Rows()[1].PlayChallenge();
+        Engine.Run(0.1f);
+        GameManager.Instance.Stats.Score = 501;
+        GameManager.Instance.EndLevel(false);
+        Assert.Equal("SCORE BEATEN", Label(Object.FindObjectOfType<UIFinishScreenChallenge>(), "Message"));
+
+        Assert.All(GSBackend.Challenges, challenge => Assert.Equal("RUNNING", challenge["state"]));
+        Assert.Equal(new[] { "c1 500", "c2 501" }, Events("Challenge_Turn_Score").Select(e => e.GetString("challengeInstanceId") + " " + e.GetInt("Score")));
+        Assert.Equal(new[] { "RemoveChallenge c1", "ActiveChallenge c2" }, Events("Properties").Select(e => e.BaseData.Keys.Last() + " " + e.BaseData.Values.Last()));
+    }
 }
