@@ -42,6 +42,14 @@ public class ChallengeTests : GameTest
         ["ChallengeData"] = new Map { ["Level"] = new List<string> { "Straight", "Corner-Left" }, ["Difficulty"] = "Amateur", ["Environment"] = "Desert" }
     };
 
+    private static Map Completed() => new Map
+    {
+        ["challengeId"] = "c4", ["state"] = "COMPLETE", ["challenger"] = new Map { ["id"] = "player-1", ["name"] = "Me" },
+        ["challenged"] = new List<Map> { new Map { ["id"] = "f2", ["name"] = "Bob" } }, ["scriptData"] = Data(300, "player-1")
+    };
+
+    private static int Lists() => GSBackend.Requests.Count(request => request.GetString("@class") == ".ListChallengeRequest");
+
     private static void OpenScreen()
     {
         Engine.Scene("Challenge", () => Engine.Build(Screen));
@@ -68,9 +76,7 @@ public class ChallengeTests : GameTest
         GSBackend.AddChallenge("c3", "RUNNING", "f1", "Ann", "player-1", "Me", "player-1");
         GSBackend.ScriptData["ActiveChallenges"] = new List<Map>
         {
-            new Map { ["challengeId"] = "c4", ["state"] = "COMPLETE", ["challenger"] = new Map { ["id"] = "player-1", ["name"] = "Me" },
-                ["challenged"] = new List<Map> { new Map { ["id"] = "f2", ["name"] = "Bob" } }, ["scriptData"] = Data(300, "player-1") },
-            new Map { ["challengeId"] = "c1", ["state"] = "RUNNING" }
+            Completed(), new Map { ["challengeId"] = "c1", ["state"] = "RUNNING" }
         };
         OpenScreen();
 
@@ -161,5 +167,48 @@ public class ChallengeTests : GameTest
         Assert.All(GSBackend.Challenges, challenge => Assert.Equal("RUNNING", challenge["state"]));
         Assert.Equal(new[] { "c1 500", "c2 501" }, Events("Challenge_Turn_Score").Select(e => e.GetString("challengeInstanceId") + " " + e.GetInt("Score")));
         Assert.Equal(new[] { "RemoveChallenge c1", "ActiveChallenge c2" }, Events("Properties").Select(e => e.BaseData.Keys.Last() + " " + e.BaseData.Values.Last()));
+    }
+
+    [Fact]
+    public void ForfeitWithdrawsAnIssuedChallengeAndForfeitsARunningOneThenReloads()
+    {
+        StartGame();
+        LogIn();
+        GSBackend.AddChallenge("c1", "ISSUED", "player-1", "Me", "f1", "Ann", "f1", Data(80));
+        GSBackend.AddChallenge("c2", "RUNNING", "player-1", "Me", "f2", "Bob", "f2", Data(90));
+        OpenScreen();
+        for (int i = 0; i < 2; i++)
+        {
+            Rows()[0].PlayChallenge();
+            UIDialog dialog = Object.FindObjectOfType<UIDialog>();
+            Assert.Equal("Are you sure?", dialog.Message.text);
+            dialog.Ok();
+            Engine.Frame();
+        }
+
+        Assert.Equal("WITHDRAWN", GSBackend.Challenges[0]["state"]);
+        Assert.Equal("c2", Assert.Single(Events("Forfeit_Challenge")).GetString("ChallengeId"));
+        Assert.Equal(new[] { "c1", "c2" }, Events("Properties").Select(e => e.GetString("RemoveChallenge")));
+        Assert.Equal("Vs Bob", Label(Assert.Single(Rows()), "Versus"));
+    }
+
+    [Fact]
+    public void ClaimingAWonChallengePaysFiveCoinsRemovesItAndReloadsTheList()
+    {
+        StartGame();
+        LogIn();
+        GSBackend.ScriptData["ActiveChallenges"] = new List<Map> { Completed() };
+        OpenScreen();
+        UIChallenge row = Assert.Single(Rows());
+        Assert.Equal("CLAIM REWARD", Label(row, "Message"));
+        int lists = Lists();
+
+        row.PlayChallenge();
+        Engine.Run(0.6f);
+
+        Assert.Equal(5, Assert.Single(Events("Grant_Coins")).GetInt("Coins"));
+        Assert.Equal("c4", Assert.Single(Events("Properties")).GetString("RemoveChallenge"));
+        Assert.True(row == null);
+        Assert.Equal(lists + 1, Lists());
     }
 }
