@@ -52,10 +52,15 @@ public class ChallengeTests : GameTest
 
     private static void OpenScreen()
     {
-        Engine.Scene("Challenge", () => Engine.Build(Screen));
-        Engine.Scene("Game", () => Game.ToList().ForEach(json => Engine.Build(json.Replace('\'', '"'))));
+        Scenes();
         GameManager.Instance.UI.Transition("Challenge");
         Engine.Run(0.1f);
+    }
+
+    private static void Scenes()
+    {
+        Engine.Scene("Challenge", () => Engine.Build(Screen));
+        Engine.Scene("Game", () => Game.ToList().ForEach(json => Engine.Build(json.Replace('\'', '"'))));
     }
 
     private static UIChallenge[] Rows() => GameObject.Find("Challenges").transform.Cast<Transform>().Select(row => row.GetComponent<UIChallenge>()).Where(row => row != null).ToArray();
@@ -210,5 +215,28 @@ public class ChallengeTests : GameTest
         Assert.Equal("c4", Assert.Single(Events("Properties")).GetString("RemoveChallenge"));
         Assert.True(row == null);
         Assert.Equal(lists + 1, Lists());
+    }
+
+    [Fact]
+    public void ChallengeMessagesNotifyAndRefreshTheListAndAWinEarnsTheAchievement()
+    {
+        StartGame();
+        LogIn();
+        Scenes();
+        GSBackend.Deliver("ChallengeWonMessage", new Map { ["title"] = "Won", ["summary"] = "You beat Ann" });
+        Assert.Equal("Win_Challenge", Assert.Single(Events("Award_Achievement")).GetString("Achievement"));
+        Object.FindObjectOfType<UINotification>().Click();
+        Engine.Run(2f);
+        Assert.Equal("Challenge", SceneManager.GetActiveScene().name);
+
+        int lists = Lists();
+        GSBackend.Deliver("ChallengeLostMessage");
+        GSBackend.Deliver("ChallengeChangedMessage");
+        GSBackend.Deliver("ChallengeTurnTakenMessage", new Map { ["title"] = "Turn", ["summary"] = "Ann played" });
+        GSBackend.Deliver("ChallengeIssuedMessage", new Map { ["title"] = "Issued", ["summary"] = "Bob challenges you" });
+        Assert.Equal(lists + 3, Lists());
+        Assert.Equal(new[] { "Won", "Turn", "Issued" }, Object.FindObjectsOfType<UINotification>().Select(n => n.Title.text));
+        Engine.Run(5.1f);
+        Assert.Equal(lists + 4, Lists());
     }
 }
