@@ -17,11 +17,14 @@ public class ChallengeTests : GameTest
         "'_challengePopup':'Popup','_friendConnectFB':'Friends/ConnectFB','_friendInviteFB':'Friends/InviteFB','_coinsAmount':'Coins'," +
         "'_sliderLength':'Popup/Length','_labelDifficulty':'Popup/Difficulty','_labelEnvironment':'Popup/Environment'}],'children':[" +
         "{'name':'Challenges'},{'name':'Friends','children':[{'name':'ConnectFB'},{'name':'InviteFB'}]}," + T("Coins") + "," +
-        "{'name':'Popup','active':false,'children':[{'name':'Length','components':[{'type':'Slider','value':6.7}]}," + T("Difficulty") + "," + T("Environment") + "]}," +
+        "{'name':'Popup','active':false,'children':[{'name':'Length','components':[{'type':'Slider','value':6.7}]}," +
+        T("Difficulty") + "," + T("Environment") + "]}," +
         "{'name':'Prefabs','active':false,'children':[{'name':'New'}," +
-        "{'name':'Row','components':[{'type':'UIChallenge','_textVersus':'Prefabs/Row/Versus','_textScore':'Prefabs/Row/Score','_textStatus':'Prefabs/Row/Status','_textMessage':'Prefabs/Row/Message'},{'type':'Animator'}]," +
+        "{'name':'Row','components':[{'type':'UIChallenge','_textVersus':'Prefabs/Row/Versus','_textScore':'Prefabs/Row/Score'," +
+        "'_textStatus':'Prefabs/Row/Status','_textMessage':'Prefabs/Row/Message'},{'type':'Animator'}]," +
         "'children':[" + T("Versus") + "," + T("Score") + "," + T("Status") + "," + T("Message") + "]}," +
-        "{'name':'Friend','components':[{'type':'UIFriend','_name':'Prefabs/Friend/Name','_platform':'Prefabs/Friend/Name','_displayPicture':'Prefabs/Friend'},{'type':'Image'}],'children':[" + T("Name") + "]}]}]}").Replace('\'', '"');
+        "{'name':'Friend','components':[{'type':'UIFriend','_name':'Prefabs/Friend/Name','_platform':'Prefabs/Friend/Name'," +
+        "'_displayPicture':'Prefabs/Friend'},{'type':'Image'}],'children':[" + T("Name") + "]}]}]}").Replace('\'', '"');
 
     private static readonly string[] Game =
     {
@@ -31,9 +34,11 @@ public class ChallengeTests : GameTest
         "{'name':'HUD','components':[{'type':'UIHUD','ScoreCounter':'Score','StreetHUD':'Street','_totalScore':'Score','_finishScreen':'Finish'," +
         "'_finishScreenChallenge':'Result','_finalScore':'Score','_coinsAmount':'Score','_gemAmount':'Score','_driverAssist':'Assist'}],'children':[" +
         T("Score") + ",{'name':'Street','components':[{'type':'CanvasGroup'}]},{'name':'Assist','components':[{'type':'Image'}]}," +
-        "{'name':'Finish','active':false,'components':[{'type':'UIFinishScreen'}]},{'name':'Result','active':false,'components':[{'type':'UIFinishScreenChallenge'," +
+        "{'name':'Finish','active':false,'components':[{'type':'UIFinishScreen'}]}," +
+        "{'name':'Result','active':false,'components':[{'type':'UIFinishScreenChallenge'," +
         "'_coinsAmount':'Result/Message','_finalScore':'Result/Message','_message':'Result/Message','_buttonContinue':'Result/Continue'," +
-        "'_buttonTryAgain':'Result/TryAgain','_buttonExit':'Result/Continue','_iconWin':'Result/Win','_iconLose':'Result/Lose'},{'type':'Animator'}],'children':[" + T("Message") + ",{'name':'Continue'},{'name':'TryAgain'},{'name':'Win'},{'name':'Lose'}]}]}"
+        "'_buttonTryAgain':'Result/TryAgain','_buttonExit':'Result/Continue','_iconWin':'Result/Win','_iconLose':'Result/Lose'},{'type':'Animator'}]," +
+        "'children':[" + T("Message") + ",{'name':'Continue'},{'name':'TryAgain'},{'name':'Win'},{'name':'Lose'}]}]}"
     };
 
     private static Map Data(int score, string winner = null) => new Map
@@ -63,7 +68,8 @@ public class ChallengeTests : GameTest
         Engine.Scene("Game", () => Game.ToList().ForEach(json => Engine.Build(json.Replace('\'', '"'))));
     }
 
-    private static UIChallenge[] Rows() => GameObject.Find("Challenges").transform.Cast<Transform>().Select(row => row.GetComponent<UIChallenge>()).Where(row => row != null).ToArray();
+    private static UIChallenge[] Rows() => GameObject.Find("Challenges").transform.Cast<Transform>()
+        .Select(row => row.GetComponent<UIChallenge>()).Where(row => row != null).ToArray();
 
     private static GameObject Connect() => Object.FindObjectOfType<UIChallengeManager>().transform.Find("Friends/ConnectFB").gameObject;
 
@@ -75,6 +81,8 @@ public class ChallengeTests : GameTest
     public void ScreenListsOpenAndCompletedChallengesAndTheFriends()
     {
         StartGame();
+        OpenScreen();
+        Assert.StartsWith("Could not load the challenges", Object.FindObjectOfType<UIDialog>().Message.text);
         LogIn();
         GSBackend.AddChallenge("c1", "RUNNING", "f1", "Ann", "player-1", "Me", "player-1", Data(120));
         GSBackend.AddChallenge("c2", "ISSUED", "player-1", "Me", "f2", "Bob", "f2", Data(80));
@@ -131,8 +139,9 @@ public class ChallengeTests : GameTest
         Map created = Assert.Single(GSBackend.Challenges);
         Assert.Equal("ISSUED player-1 f1", created["state"] + " " + ((Map)created["challenger"])["id"] + " " + created["nextPlayer"]);
         GSData data = Assert.Single(Events("Challenge_Set_Data"));
-        Assert.Equal("challenge-1 350 Amateur Asia 6", data.GetString("ChallengeId") + " " + data.GetInt("Score") + " " + data.GetGSData("ChallengeData").GetString("Difficulty") +
-            " " + data.GetGSData("ChallengeData").GetString("Environment") + " " + data.GetGSData("ChallengeData").GetStringList("Level").Count);
+        GSData level = data.GetGSData("ChallengeData");
+        Assert.Equal("challenge-1 350 Amateur Asia 6", data.GetString("ChallengeId") + " " + data.GetInt("Score") + " " + level.GetString("Difficulty") +
+            " " + level.GetString("Environment") + " " + level.GetStringList("Level").Count);
         Assert.Equal("challenge-1", Assert.Single(Events("Properties")).GetString("ActiveChallenge"));
     }
 
@@ -171,7 +180,8 @@ public class ChallengeTests : GameTest
 
         Assert.All(GSBackend.Challenges, challenge => Assert.Equal("RUNNING", challenge["state"]));
         Assert.Equal(new[] { "c1 500", "c2 501" }, Events("Challenge_Turn_Score").Select(e => e.GetString("challengeInstanceId") + " " + e.GetInt("Score")));
-        Assert.Equal(new[] { "RemoveChallenge c1", "ActiveChallenge c2" }, Events("Properties").Select(e => e.BaseData.Keys.Last() + " " + e.BaseData.Values.Last()));
+        Assert.Equal(new[] { "RemoveChallenge c1", "ActiveChallenge c2" }, 
+            Events("Properties").Select(e => e.BaseData.Keys.Last() + " " + e.BaseData.Values.Last()));
     }
 
     [Fact]
@@ -238,5 +248,25 @@ public class ChallengeTests : GameTest
         Assert.Equal(new[] { "Won", "Turn", "Issued" }, Object.FindObjectsOfType<UINotification>().Select(n => n.Title.text));
         Engine.Run(5.1f);
         Assert.Equal(lists + 4, Lists());
+    }
+
+    [Fact]
+    public void ConnectFBOpensTheAccountPanelInTheMenuAndInviteFBSharesOnFacebook()
+    {
+        StartGame();
+        LogIn();
+        OpenScreen();
+        FB.SharedLink = null;
+        Object.FindObjectOfType<UIChallengeManager>().InviteFB();
+        Assert.Equal("http://www.carshare.example/get/", FB.SharedLink.ToString());
+
+        Engine.Scene("Menu", () => Engine.Build(("{'name':'Account','components':[{'type':'UIAccountSettings','_inputDisplayName':'Name','_linkFBText':'Link'," +
+            "'_linkGYText':'Link','_linkGCText':'Link','_buttonGY':'Link','_buttonGC':'Link','_canvasGroup':''},{'type':'CanvasGroup','alpha':0}]," +
+            "'children':[{'name':'Name','components':[{'type':'InputField'}]}," + T("Link") + "]}").Replace('\'', '"')));
+        Object.FindObjectOfType<UIChallengeManager>().ConnectFB();
+        Engine.Run(0.1f);
+        Assert.Equal("Menu", SceneManager.GetActiveScene().name);
+        Assert.Equal(1f, Object.FindObjectOfType<CanvasGroup>().alpha);
+        Assert.Equal("", GameManager.Instance.UI.Action);
     }
 }

@@ -11,6 +11,9 @@ namespace Facebook.Unity
         // Host-side: when true, the player dismisses the next login or share dialog (Cancelled, no token).
         public static bool UserCancels;
 
+        // Host-side: the link of the last feed share.
+        public static Uri SharedLink;
+
         // Host-side settable: a test that plays a new start sets it back to false.
         public static bool IsInitialized { get; set; }
 
@@ -50,6 +53,7 @@ namespace Facebook.Unity
         public static void FeedShare(string toId, Uri link, string linkName, string linkCaption, string linkDescription,
             Uri picture, string mediaSource, FacebookDelegate<ShareResult> callback = null)
         {
+            SharedLink = link;
             ShareResult result = new ShareResult();
             result.Cancelled = UserCancels;
             if (callback != null)
