@@ -8,7 +8,7 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-    private const string MenuScene = "{\"name\": \"Menu\", \"components\": [" +
+    internal const string MenuScene = "{\"name\": \"Menu\", \"components\": [" +
         "{\"type\": \"UIMainMenuNavigation\", \"_cameraPivot\": \"Pivot\", \"_buttonText\": \"Button\", \"_tooltipText\": \"Tooltip\", \"_dotContainer\": \"Dots\"}," +
         "{\"type\": \"UIMenu\", \"_debugMessage\": \"Debug\", \"_settings\": \"Settings\"}], \"children\": [{\"name\": \"Pivot\"}," +
         "{\"name\": \"Button\", \"components\": [{\"type\": \"Text\"}]}, {\"name\": \"Tooltip\", \"components\": [{\"type\": \"Text\"}]}," +

@@ -51,4 +51,27 @@ public class NotificationTests : GameTest
         Engine.Run(0.2f);
         Assert.Null(Object.FindObjectOfType<UINotification>());
     }
+
+    [Fact]
+    public void MoreThanFortySlowFramesWhileDrivingWarnOnceAndTheClickOpensSettings()
+    {
+        Engine.Scene("Menu", () => Engine.Build(MenuTests.MenuScene));
+        DailyTests.StartRace();
+        for (int i = 0; i < 40; i++)
+        {
+            Engine.Frame(0.1f);
+        }
+        Assert.Null(Object.FindObjectOfType<UINotification>());
+        for (int i = 0; i < 41; i++)
+        {
+            Engine.Frame(0.1f);
+        }
+        UINotification notification = Assert.Single(Object.FindObjectsOfType<UINotification>());
+        Assert.Equal("Game running slow", notification.Title.text);
+
+        notification.Click();
+        Engine.Frame();
+        Assert.Equal("Menu", SceneManager.GetActiveScene().name);
+        Assert.Equal(1f, GameObject.Find("Settings").GetComponent<CanvasGroup>().alpha);
+    }
 }
