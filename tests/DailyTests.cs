@@ -7,11 +7,13 @@ using Xunit;
 
 public class DailyTests : GameTest
 {
-    private static readonly string DailyPanel = "{\"name\": \"Daily\", \"components\": [{\"type\": \"CanvasGroup\", \"alpha\": 0, \"interactable\": false}, " +
-        "{\"type\": \"UIDaily\", \"_canvasGroup\": \"\", \"_dailyChallengeText\": \"Challenge\", \"_dailyTextHighlight\": [1, 0, 0, 1], \"_dailyTextNormal\": [0, 0, 0, 1], " +
-        "\"_dailyIcons\": [\"1\", \"2\", \"3\"], \"_dailyText\": [\"1/T\", \"2/T\", \"3/T\"], \"_dailyRewards\": [\"1/R\", \"2/R\", \"3/R\"]}], \"children\": [" +
-        "{\"name\": \"Challenge\", \"components\": [{\"type\": \"Text\"}]}, " + string.Join(", ", new[] { 1, 2, 3 }.Select(day =>
-        "{\"name\": \"" + day + "\", \"components\": [{\"type\": \"Image\"}], \"children\": [{\"name\": \"T\", \"components\": [{\"type\": \"Text\"}]}, {\"name\": \"R\"}]}")) + "]}";
+    private const string DailyPanel = """
+        {"name": "Daily", "components": [{"type": "CanvasGroup", "alpha": 0, "interactable": false}, {"type": "UIDaily", "_canvasGroup": "", "_dailyChallengeText": "Challenge",
+        "_dailyTextHighlight": [1, 0, 0, 1], "_dailyTextNormal": [0, 0, 0, 1], "_dailyIcons": ["1", "2", "3"], "_dailyText": ["1/T", "2/T", "3/T"], "_dailyRewards": ["1/R", "2/R", "3/R"]}],
+        "children": [{"name": "Challenge", "components": [{"type": "Text"}]}, {"name": "1", "components": [{"type": "Image"}], "children": [{"name": "T", "components": [{"type": "Text"}]}, {"name": "R"}]},
+        {"name": "2", "components": [{"type": "Image"}], "children": [{"name": "T", "components": [{"type": "Text"}]}, {"name": "R"}]},
+        {"name": "3", "components": [{"type": "Image"}], "children": [{"name": "T", "components": [{"type": "Text"}]}, {"name": "R"}]}]}
+        """;
 
     private static string Events()
     {
@@ -52,14 +54,14 @@ public class DailyTests : GameTest
     /// <summary>
     /// What a race needs from the Game scene: the HUD, the camera rig, the light pivot and the car's audio.
     /// </summary>
-    internal const string GameScene = "{\"name\": \"Game\", \"children\": [{\"name\": \"HUD\", \"components\": [{\"type\": \"UIHUD\", \"ScoreCounter\": \"HUD/T\", " +
-        "\"StreetHUD\": \"HUD/Street\", \"_totalScore\": \"HUD/T\", \"_finishScreen\": \"HUD/Finish\", \"_titleCard\": \"HUD/T\", \"_titleCardTitle\": \"HUD/T\", " +
-        "\"_titleCardGameMode\": \"HUD/T\", \"_coinsAmount\": \"HUD/T\", \"_gemAmount\": \"HUD/T\", \"_driverAssist\": \"HUD/I\"}], \"children\": [" +
-        "{\"name\": \"T\", \"components\": [{\"type\": \"Text\"}, {\"type\": \"Animator\"}]}, {\"name\": \"I\", \"components\": [{\"type\": \"Image\"}]}, " +
-        "{\"name\": \"Street\", \"components\": [{\"type\": \"CanvasGroup\"}]}, {\"name\": \"Finish\", \"active\": false, \"components\": [{\"type\": \"UIFinishScreen\"}]}]}, " +
-        "{\"name\": \"Pivot\", \"children\": [{\"name\": \"Gimbal\", \"children\": [{\"name\": \"Camera\", \"tag\": \"MainCamera\", \"components\": [{\"type\": \"Camera\"}]}]}]}, " +
-        "{\"name\": \"LightPivot\"}, {\"name\": \"Audio\", \"children\": [{\"name\": \"Engine\", \"components\": [{\"type\": \"AudioSource\"}]}, " +
-        "{\"name\": \"Skid\", \"components\": [{\"type\": \"AudioSource\"}]}]}]}";
+    internal const string GameScene = """
+        {"name": "Game", "children": [{"name": "HUD", "components": [{"type": "UIHUD", "ScoreCounter": "HUD/T", "StreetHUD": "HUD/Street", "_totalScore": "HUD/T",
+        "_finishScreen": "HUD/Finish", "_titleCard": "HUD/T", "_titleCardTitle": "HUD/T", "_titleCardGameMode": "HUD/T", "_coinsAmount": "HUD/T", "_gemAmount": "HUD/T",
+        "_driverAssist": "HUD/I"}], "children": [{"name": "T", "components": [{"type": "Text"}, {"type": "Animator"}]}, {"name": "I", "components": [{"type": "Image"}]},
+        {"name": "Street", "components": [{"type": "CanvasGroup"}]}, {"name": "Finish", "active": false, "components": [{"type": "UIFinishScreen"}]}]},
+        {"name": "Pivot", "children": [{"name": "Gimbal", "children": [{"name": "Camera", "tag": "MainCamera", "components": [{"type": "Camera"}]}]}]}, {"name": "LightPivot"},
+        {"name": "Audio", "children": [{"name": "Engine", "components": [{"type": "AudioSource"}]}, {"name": "Skid", "components": [{"type": "AudioSource"}]}]}]}
+        """;
 
     /// <summary>
     /// Starts the game and the career level's race; the car drives from the first frame.
@@ -85,8 +87,10 @@ public class DailyTests : GameTest
         StartRace();
         LogIn();
         Engine.Run(0.5f);
-        GameObject box = Engine.Build("{\"name\": \"Box\", \"components\": [{\"type\": \"RectTransform\"}, {\"type\": \"UIDailyChallenge\", \"_box\": \"\", " +
-            "\"_progressFill\": \"\", \"_challengeText\": \"\", \"_progressText\": \"\"}, {\"type\": \"Image\"}, {\"type\": \"Text\"}]}");
+        GameObject box = Engine.Build("""
+            {"components": [{"type": "RectTransform"}, {"type": "UIDailyChallenge", "_box": "", "_progressFill": "", "_challengeText": "", "_progressText": ""},
+            {"type": "Image"}, {"type": "Text"}]}
+            """);
         Collider car = Trigger("Car");
         GameObject racer = GameManager.Instance.Car.Car;
         Collider corner = Trigger("Corner");

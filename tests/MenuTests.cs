@@ -8,13 +8,13 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-    internal const string MenuScene = "{\"name\": \"Menu\", \"components\": [" +
-        "{\"type\": \"UIMainMenuNavigation\", \"_cameraPivot\": \"Pivot\", \"_buttonText\": \"Button\", \"_tooltipText\": \"Tooltip\", \"_dotContainer\": \"Dots\"}," +
-        "{\"type\": \"UIMenu\", \"_debugMessage\": \"Debug\", \"_settings\": \"Settings\"}], \"children\": [{\"name\": \"Pivot\"}," +
-        "{\"name\": \"Button\", \"components\": [{\"type\": \"Text\"}]}, {\"name\": \"Tooltip\", \"components\": [{\"type\": \"Text\"}]}," +
-        "{\"name\": \"Debug\", \"components\": [{\"type\": \"Text\"}]}, {\"name\": \"Dots\", \"children\": [" +
-        "{\"name\": \"0\", \"components\": [{\"type\": \"Image\"}]}, {\"name\": \"1\", \"components\": [{\"type\": \"Image\"}]}, {\"name\": \"2\", \"components\": [{\"type\": \"Image\"}]}]}," +
-        "{\"name\": \"Settings\", \"components\": [{\"type\": \"UISettings\", \"_canvasGroup\": \"Settings\"}, {\"type\": \"CanvasGroup\", \"alpha\": 0}]}]}";
+    internal const string MenuScene = """
+        {"name": "Menu", "components": [{"type": "UIMainMenuNavigation", "_cameraPivot": "Pivot", "_buttonText": "Button", "_tooltipText": "Tooltip",
+        "_dotContainer": "Dots"}, {"type": "UIMenu", "_debugMessage": "Debug", "_settings": "Settings"}], "children": [{"name": "Pivot"},
+        {"name": "Button", "components": [{"type": "Text"}]}, {"name": "Tooltip", "components": [{"type": "Text"}]}, {"name": "Debug", "components": [{"type": "Text"}]},
+        {"name": "Dots", "children": [{"name": "0", "components": [{"type": "Image"}]}, {"name": "1", "components": [{"type": "Image"}]}, {"name": "2", "components": [{"type": "Image"}]}]},
+        {"name": "Settings", "components": [{"type": "UISettings", "_canvasGroup": "Settings"}, {"type": "CanvasGroup", "alpha": 0}]}]}
+        """;
 
     private static T Find<T>(string path) where T : Component
     {
