@@ -1,0 +1,138 @@
+using System.Linq;
+using GameSparks.Core;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class CareerRaceTests : RaceTest
+{
+    [Fact]
+    public void CareerRaceBuildsTheTrackScoresDriftsInCornersAndSavesTheFinish()
+    {
+        GSBackend.AddEntry("Career.Level.1", GSBackend.UserId, "Me", 200);
+        StartRacing();
+        LoadTrack(1);
+
+        // The level's chunks run end to end from Start to Finish, with coins on some of them (placement is random).
+        LevelChunkData[] chunks = Object.FindObjectsOfType<LevelChunkData>();
+        Assert.Equal(new[] { "Start", "Straight", "Corner-Easy-Left", "Straight", "Corner-Easy-Right", "Finish" }, chunks.Select(c => c.name.Replace("(Clone)", "")));
+        for (int i = 1; i < chunks.Length; i++)
+        {
+            Assert.True(Vector3.Distance(chunks[i - 1].Endpoint.position, chunks[i].transform.position) < 0.01f);
+            Assert.True(Vector3.Angle(chunks[i - 1].Endpoint.forward, chunks[i].transform.forward) < 0.1f);
+        }
+        for (int i = 0; i < 40 && Object.FindObjectsOfType<ObstacleCoin>().Length == 0; i++)
+        {
+            HUD.TryAgain();
+            Engine.Run(1.5f);
+        }
+        Assert.NotEmpty(Object.FindObjectsOfType<ObstacleCoin>());
+        Vector3[] markers = GameObject.FindGameObjectsWithTag("Untagged").Where(go => go.transform.parent?.name == "Obstacles").Select(go => go.transform.position).ToArray();
+        Assert.All(Object.FindObjectsOfType<ObstacleCoin>(), coin => Assert.Contains(markers, m => Vector3.Distance(m, coin.transform.position) < 0.01f));
+
+        // The default car is built from its parts and drives off along the track, the camera following.
+        Assert.Equal("Car-Police", GameManager.Instance.Car.CarPrefab);
+        Assert.Equal(4, Car.GetComponentsInChildren<AttributeWheel>().Length);
+        Assert.Equal(Enums.AttributeType.Topper, Car.transform.Find("Chassis/Topper Middle").GetComponentInChildren<AttributeData>().Type);
+        Assert.Equal(Enums.AttributeType.Hood, Car.transform.Find("Chassis/Hood Front").GetComponentInChildren<AttributeData>().Type);
+        Assert.InRange(Car.GetComponent<Rigidbody>().velocity.z, 27f, 28.1f);
+        Assert.InRange(Vector3.Distance(Car.transform.position, GameObject.Find("Camera Pivot").transform.position), 0f, 0.6f);
+        Assert.Equal("LEVEL 1", Text("Title/Name"));
+
+        // Drifting in a corner scores each step: 1 point above 20 degrees, 2 above 40, 3 above 60.
+        Probe probe = Car.AddComponent<Probe>();
+        Collider corner = Trigger("Corner");
+        Enter(corner);
+        Input.PressKey(KeyCode.LeftArrow);
+        Engine.Run(0.8f);
+        Input.ReleaseKey(KeyCode.LeftArrow);
+        Engine.Run(0.8f);
+        for (int i = 1; i < probe.Angles.Count; i++)
+        {
+            float angle = probe.Angles[i];
+            Assert.Equal((angle > 20f ? 1 : 0) + (angle > 40f ? 1 : 0) + (angle > 60f ? 1 : 0), probe.Scores[i] - probe.Scores[i - 1]);
+        }
+        int points = GameManager.Instance.Stats.Score;
+        Assert.Equal(points.ToString(), HUD.ScoreCounter.text);
+        Assert.True(probe.Scores.Distinct().Count() > 40);
+
+        // Leaving the corner without touching a curb pays its points again, shown by the Score Flame.
+        Exit(corner);
+        Engine.Frame();
+        UIScoreFlame flame = HudObject.GetComponentInChildren<UIScoreFlame>();
+        Assert.Equal(new[] { points.ToString(), "NO CURB", "x2" }, new[] { flame.Score.text, flame.Message.text, flame.Multiplier.text });
+        Assert.Equal(2 * points, GameManager.Instance.Stats.Score);
+        Engine.Run(1.5f);
+        Assert.Equal("0", HUD.ScoreCounter.text);
+        Assert.Null(HudObject.GetComponentInChildren<UIScoreFlame>());
+
+        // On a curb a drift scores nothing, and a corner that met a curb pays no bonus.
+        corner = Trigger("Corner", 1);
+        Collider curb = Trigger("Curb", 1);
+        Enter(corner);
+        Enter(curb);
+        int score = GameManager.Instance.Stats.Score;
+        Input.PressKey(KeyCode.LeftArrow);
+        Engine.Run(0.5f);
+        Assert.Equal(score, GameManager.Instance.Stats.Score);
+        Exit(curb);
+        Engine.Run(0.3f);
+        Input.ReleaseKey(KeyCode.LeftArrow);
+        Exit(corner);
+        Engine.Frame();
+        Assert.Null(HudObject.GetComponentInChildren<UIScoreFlame>());
+        score = GameManager.Instance.Stats.Score;
+        Assert.InRange(score, 341, 520);
+
+        // The finish counts the score up, lights two cones and pays 5 coins for the newly passed 340 target.
+        Exit(Trigger("Finish"));
+        Engine.Run(1.2f);
+        Assert.True(HudObject.transform.Find("Finish").gameObject.activeSelf);
+        Assert.InRange(int.Parse(Text("Finish/Score")), 1, score - 1);
+        Engine.Run(2.5f);
+        Assert.Equal(score.ToString(), Text("Finish/Score"));
+        Assert.Equal(new[] { "Avatar-2", "Avatar-2", "Avatar-1" }, HudObject.GetComponentsInChildren<UnityEngine.UI.Image>().Where(i => i.transform.parent.name == "Cones").Select(i => i.sprite.name));
+        Assert.Equal("NEXT CONE AT 520", Text("Finish/Next Cone"));
+        Assert.Equal(new[] { 5L }, GSBackend.Events.Where(e => e.GetString("eventKey") == "Grant_Coins").Select(e => e.GetLong("Coins").Value));
+        GSData saved = GSBackend.Events.Single(e => e.GetString("eventKey") == "Career_Score");
+        Assert.Equal(new long?[] { 1, score }, new[] { saved.GetLong("Level"), saved.GetLong("Score") });
+        Assert.Equal(1, GSBackend.Events.Single(e => e.ContainsKey("LevelCompleted")).GetLong("LevelCompleted"));
+
+        // Next level loads level 2.
+        HUD.NextLevel();
+        Engine.Run(1f);
+        Assert.Equal("LEVEL 2", Text("Title/Name"));
+        Assert.Equal("Corner-Left(Clone)", Object.FindObjectsOfType<LevelChunkData>()[1].name);
+    }
+
+    [Theory]
+    [InlineData(4, 0, 0, "Game", 5, null)]
+    [InlineData(13, 0, 0, "Level Selection", 13, "Rookie")]
+    [InlineData(26, 0, 0, "Level Selection", 26, "Amateur")]
+    [InlineData(39, 0, 0, "Level Selection", 39, "SemiPro")]
+    [InlineData(50, 50, 0, "Level Selection", 50, null)]
+    [InlineData(10, 3, 0, "Unlock", 10, "RewardLevel")]
+    [InlineData(10, 10, 0, "Game", 11, null)]
+    [InlineData(4, 0, 100, "Unlock", 4, "Item")]
+    public void NextLevelClosesTiersStopsAtRewardsAndUnlocksAtHundredCoins(int level, int rewardCollected, int coins, string scene, int next, string detail)
+    {
+        GSBackend.ScriptData["RewardCollected"] = rewardCollected;
+        GSBackend.Currency[1] = coins;
+        StartRacing();
+        LoadTrack(level);
+        Exit(Trigger("Finish"));
+        Engine.Frame();
+
+        HUD.NextLevel();
+        Engine.Frame();
+
+        Assert.Equal(scene, SceneManager.GetActiveScene().name);
+        Assert.Equal(next, GameManager.Instance.Level.CurrentLevel);
+        Assert.Equal(scene == "Level Selection" ? detail : null, PlayerPrefs.HasKey("CompletedDifficulty") ? PlayerPrefs.GetString("CompletedDifficulty") : null);
+        if (scene == "Unlock")
+        {
+            Assert.Equal(detail, GameManager.Instance.UI.UnlockType.ToString());
+            Assert.Equal(Enums.UnlockPath.NextLevel, GameManager.Instance.UI.UnlockPath);
+        }
+    }
+}
