@@ -87,7 +87,7 @@ public class CareerRaceTests : RaceTest
         // The finish counts the score up, lights two cones and pays 5 coins for the newly passed 340 target.
         Exit(Trigger("Finish"));
         Engine.Run(1.2f);
-        Assert.True(HudObject.transform.Find("Finish").gameObject.activeSelf);
+        Assert.True(Shown("Finish"));
         Assert.InRange(int.Parse(Text("Finish/Score")), 1, score - 1);
         Engine.Run(2.5f);
         Assert.Equal(score.ToString(), Text("Finish/Score"));
@@ -134,5 +134,60 @@ public class CareerRaceTests : RaceTest
             Assert.Equal(detail, GameManager.Instance.UI.UnlockType.ToString());
             Assert.Equal(Enums.UnlockPath.NextLevel, GameManager.Instance.UI.UnlockPath);
         }
+    }
+
+    [Fact]
+    public void WallHitOffersAContinueThatCostsFiveGemsAndRewindsToTheLastCheckPoint()
+    {
+        GSBackend.Currency[2] = 10;
+        StartRacing();
+        LoadTrack(1);
+        Transform checkPoint = Trigger("CheckPoint", 1).transform;
+        Enter(Trigger("CheckPoint", 1));
+        Engine.Run(1f);
+
+        HitWall();
+        Assert.True(Shown("Continue"));
+        Assert.False(GameManager.Instance.Car.CarControl.Driving);
+
+        HUD.Continue();
+        Assert.Equal(-5, GSBackend.Events.Single(e => e.GetString("eventKey") == "Grant_Gems").GetLong("Gems"));
+        Assert.False(Shown("Continue"));
+        for (int i = 0; i < 600 && !GameManager.Instance.Car.CarControl.Driving; i++)
+        {
+            Engine.Frame();
+        }
+        Assert.InRange(Vector3.Distance(checkPoint.position, Car.transform.position), 0f, 0.2f);
+        Engine.Run(1f);
+
+        // The continue is spent: the next hit ends the race as a crash, with no Next button and no career score.
+        HitWall();
+        Assert.False(Shown("Continue"));
+        Assert.True(Shown("Finish"));
+        Assert.False(Shown("Finish/Next"));
+        Assert.Equal(0, Events("Career_Score"));
+    }
+
+    [Fact]
+    public void WithTooFewGemsTheGemStoreOpensSkippingEndsTheRaceAndOfflineAHitEndsItAtOnce()
+    {
+        GSBackend.Currency[2] = 4;
+        StartRacing();
+        LoadTrack(1);
+        HitWall();
+        HUD.Continue();
+        Assert.True(Shown("Gem Store"));
+        Assert.Equal(0, Events("Grant_Gems"));
+
+        HUD.SkipContinue();
+        Assert.True(Shown("Finish"));
+        Assert.False(Shown("Finish/Next"));
+
+        HUD.TryAgain();
+        Engine.Run(1.5f);
+        Crosstales.OnlineCheck.OnlineCheck.isInternetAvailable = false;
+        HitWall();
+        Assert.False(Shown("Continue"));
+        Assert.True(Shown("Finish"));
     }
 }

@@ -21,7 +21,7 @@ public abstract class RaceTest : GameTest
         "'_scrollRect': 'Endless', '_buttonWatchAd': 'Endless/Ad', '_buttonNextUnlock': 'Endless/Unlock', '_buttonProgressBar': 'Endless/Unlock/Bar', '_buttonCoins': 'Endless/Unlock/Coins', '_buttonLevelSelection': 'Endless/Levels', '_buttonGarage': 'Endless/Garage'}, {'type': 'Animator'}, {'type': 'ScrollRect'}], 'children': [" +
         "{'name': 'Coins', 'components': [{'type': 'Text'}]}, {'name': 'Score', 'components': [{'type': 'Text'}]}, {'name': 'Board'}, {'name': 'Global', 'components': [{'type': 'Image'}]}, {'name': 'Local', 'components': [{'type': 'Image'}]}, {'name': 'Social', 'components': [{'type': 'Image'}]}, {'name': 'Ad'}, {'name': 'Levels'}, {'name': 'Garage'}, " +
         "{'name': 'Unlock', 'components': [{'type': 'RectTransform'}], 'children': [{'name': 'Bar', 'components': [{'type': 'RectTransform'}]}, {'name': 'Coins', 'components': [{'type': 'Text'}]}]}, " +
-        "{'name': 'Row', 'components': [{'type': 'UILeaderboardEntry', '_playerName': 'Endless/Row/Name', '_playerRank': 'Endless/Row/Rank', '_playerScore': 'Endless/Row/Score'}], 'children': [{'name': 'Name', 'components': [{'type': 'Text'}]}, {'name': 'Rank', 'components': [{'type': 'Text'}]}, {'name': 'Score', 'components': [{'type': 'Text'}]}]}, " +
+        "{'name': 'Row', 'components': [{'type': 'RectTransform'}, {'type': 'UILeaderboardEntry', '_playerName': 'Endless/Row/Name', '_playerRank': 'Endless/Row/Rank', '_playerScore': 'Endless/Row/Score'}], 'children': [{'name': 'Name', 'components': [{'type': 'Text'}]}, {'name': 'Rank', 'components': [{'type': 'Text'}]}, {'name': 'Score', 'components': [{'type': 'Text'}]}]}, " +
         "{'name': 'First', 'components': [{'type': 'UILeaderboardEntry', '_playerName': 'Endless/First/Name', '_playerRank': 'Endless/First/Rank', '_playerScore': 'Endless/First/Score'}], 'children': [{'name': 'Name', 'components': [{'type': 'Text'}]}, {'name': 'Rank', 'components': [{'type': 'Text'}]}, {'name': 'Score', 'components': [{'type': 'Text'}]}]}]}]}";
 
     private static readonly string[] Scene =
@@ -72,6 +72,11 @@ public abstract class RaceTest : GameTest
         return HudObject.transform.Find(path).GetComponent<UnityEngine.UI.Text>().text;
     }
 
+    protected static bool Shown(string path)
+    {
+        return HudObject.transform.Find(path).gameObject.activeSelf;
+    }
+
     /// <summary>
     /// The trigger of the given tag on the track (the first, or the one in the named chunk), as physics would meet it.
     /// </summary>
@@ -89,6 +94,12 @@ public abstract class RaceTest : GameTest
     protected static void Exit(Collider trigger)
     {
         Car.SendMessage("OnTriggerExit", trigger);
+    }
+
+    protected static void HitWall()
+    {
+        Car.SendMessage("OnCollisionEnter", new Collision(Trigger("Wall")));
+        Engine.Frame();
     }
 
     /// <summary>
