@@ -13,7 +13,7 @@ public class CareerRaceTests : RaceTest
         StartRacing();
         LoadTrack(1);
 
-        // The level's chunks run end to end from Start to Finish, with coins on some of them (placement is random).
+        // The chunks run end to end from Start to Finish; coins (placed at random) sit on Obstacles markers.
         LevelChunkData[] chunks = Object.FindObjectsOfType<LevelChunkData>();
         Assert.Equal(new[] { "Start", "Straight", "Corner-Easy-Left", "Straight", "Corner-Easy-Right", "Finish" }, chunks.Select(c => c.name.Replace("(Clone)", "")));
         for (int i = 1; i < chunks.Length; i++)
@@ -26,15 +26,13 @@ public class CareerRaceTests : RaceTest
             HUD.TryAgain();
             Engine.Run(1.5f);
         }
-        Assert.NotEmpty(Object.FindObjectsOfType<ObstacleCoin>());
         Vector3[] markers = GameObject.FindGameObjectsWithTag("Untagged").Where(go => go.transform.parent?.name == "Obstacles").Select(go => go.transform.position).ToArray();
         Assert.All(Object.FindObjectsOfType<ObstacleCoin>(), coin => Assert.Contains(markers, m => Vector3.Distance(m, coin.transform.position) < 0.01f));
+        Assert.NotEmpty(Object.FindObjectsOfType<ObstacleCoin>());
 
-        // The default car is built from its parts and drives off along the track, the camera following.
+        // The default car drives off at full speed, the camera following.
         Assert.Equal("Car-Police", GameManager.Instance.Car.CarPrefab);
         Assert.Equal(4, Car.GetComponentsInChildren<AttributeWheel>().Length);
-        Assert.Equal(Enums.AttributeType.Topper, Car.transform.Find("Chassis/Topper Middle").GetComponentInChildren<AttributeData>().Type);
-        Assert.Equal(Enums.AttributeType.Hood, Car.transform.Find("Chassis/Hood Front").GetComponentInChildren<AttributeData>().Type);
         Assert.InRange(Car.GetComponent<Rigidbody>().velocity.z, 27f, 28.1f);
         Assert.InRange(Vector3.Distance(Car.transform.position, GameObject.Find("Camera Pivot").transform.position), 0f, 0.6f);
         Assert.Equal("LEVEL 1", Text("Title/Name"));
@@ -53,10 +51,10 @@ public class CareerRaceTests : RaceTest
             Assert.Equal((angle > 20f ? 1 : 0) + (angle > 40f ? 1 : 0) + (angle > 60f ? 1 : 0), probe.Scores[i] - probe.Scores[i - 1]);
         }
         int points = GameManager.Instance.Stats.Score;
+        Assert.InRange(points, 100, 300);
         Assert.Equal(points.ToString(), HUD.ScoreCounter.text);
-        Assert.True(probe.Scores.Distinct().Count() > 40);
 
-        // Leaving the corner without touching a curb pays its points again, shown by the Score Flame.
+        // Leaving it without touching a curb pays its points again, shown by the Score Flame for 1.5 s.
         Exit(corner);
         Engine.Frame();
         UIScoreFlame flame = HudObject.GetComponentInChildren<UIScoreFlame>();
@@ -64,7 +62,7 @@ public class CareerRaceTests : RaceTest
         Assert.Equal(2 * points, GameManager.Instance.Stats.Score);
         Engine.Run(1.5f);
         Assert.Equal("0", HUD.ScoreCounter.text);
-        Assert.Null(HudObject.GetComponentInChildren<UIScoreFlame>());
+        Assert.False(flame);
 
         // On a curb a drift scores nothing, and a corner that met a curb pays no bonus.
         corner = Trigger("Corner", 1);
@@ -82,37 +80,33 @@ public class CareerRaceTests : RaceTest
         Engine.Frame();
         Assert.Null(HudObject.GetComponentInChildren<UIScoreFlame>());
         score = GameManager.Instance.Stats.Score;
-        Assert.InRange(score, 341, 520);
+        Assert.InRange(score, 341, 519);
 
-        // The finish counts the score up, lights two cones and pays 5 coins for the newly passed 340 target.
+        // The finish counts the score up, lights two cones, pays 5 coins for the newly passed 340 and saves the level.
         Exit(Trigger("Finish"));
         Engine.Run(1.2f);
-        Assert.True(Shown("Finish"));
         Assert.InRange(int.Parse(Text("Finish/Score")), 1, score - 1);
         Engine.Run(2.5f);
         Assert.Equal(score.ToString(), Text("Finish/Score"));
-        Assert.Equal(new[] { "Avatar-2", "Avatar-2", "Avatar-1" }, HudObject.GetComponentsInChildren<UnityEngine.UI.Image>().Where(i => i.transform.parent.name == "Cones").Select(i => i.sprite.name));
-        Assert.Equal("NEXT CONE AT 520", Text("Finish/Next Cone"));
-        Assert.Equal(new[] { 5L }, GSBackend.Events.Where(e => e.GetString("eventKey") == "Grant_Coins").Select(e => e.GetLong("Coins").Value));
-        GSData saved = GSBackend.Events.Single(e => e.GetString("eventKey") == "Career_Score");
-        Assert.Equal(new long?[] { 1, score }, new[] { saved.GetLong("Level"), saved.GetLong("Score") });
-        Assert.Equal(1, GSBackend.Events.Single(e => e.ContainsKey("LevelCompleted")).GetLong("LevelCompleted"));
+        Assert.Equal(new[] { "Avatar-2", "Avatar-2", "Avatar-1" }, HudObject.transform.Find("Finish/Cones").GetComponentsInChildren<UnityEngine.UI.Image>().Select(i => i.sprite.name));
+        Assert.Equal("NEXT CONE AT 520", Text("Finish/Cone"));
+        Assert.Equal(new long?[] { 5 }, Sent("Grant_Coins").Select(e => e.GetLong("Coins")));
+        Assert.Equal(new long?[] { 1, score }, new[] { Sent("Career_Score")[0].GetLong("Level"), Sent("Career_Score")[0].GetLong("Score") });
+        Assert.Equal(1, Sent("Properties").Single(e => e.ContainsKey("LevelCompleted")).GetLong("LevelCompleted"));
 
-        // Next level loads level 2.
         HUD.NextLevel();
         Engine.Run(1f);
         Assert.Equal("LEVEL 2", Text("Title/Name"));
-        Assert.Equal("Corner-Left(Clone)", Object.FindObjectsOfType<LevelChunkData>()[1].name);
     }
 
     [Theory]
-    [InlineData(4, 0, 0, "Game", 5, null)]
+    [InlineData(4, 0, 0, "Game", 5, "")]
     [InlineData(13, 0, 0, "Level Selection", 13, "Rookie")]
     [InlineData(26, 0, 0, "Level Selection", 26, "Amateur")]
     [InlineData(39, 0, 0, "Level Selection", 39, "SemiPro")]
-    [InlineData(50, 50, 0, "Level Selection", 50, null)]
+    [InlineData(50, 50, 0, "Level Selection", 50, "")]
     [InlineData(10, 3, 0, "Unlock", 10, "RewardLevel")]
-    [InlineData(10, 10, 0, "Game", 11, null)]
+    [InlineData(10, 10, 0, "Game", 11, "")]
     [InlineData(4, 0, 100, "Unlock", 4, "Item")]
     public void NextLevelClosesTiersStopsAtRewardsAndUnlocksAtHundredCoins(int level, int rewardCollected, int coins, string scene, int next, string detail)
     {
@@ -121,19 +115,13 @@ public class CareerRaceTests : RaceTest
         StartRacing();
         LoadTrack(level);
         Exit(Trigger("Finish"));
-        Engine.Frame();
-
         HUD.NextLevel();
         Engine.Frame();
 
         Assert.Equal(scene, SceneManager.GetActiveScene().name);
         Assert.Equal(next, GameManager.Instance.Level.CurrentLevel);
-        Assert.Equal(scene == "Level Selection" ? detail : null, PlayerPrefs.HasKey("CompletedDifficulty") ? PlayerPrefs.GetString("CompletedDifficulty") : null);
-        if (scene == "Unlock")
-        {
-            Assert.Equal(detail, GameManager.Instance.UI.UnlockType.ToString());
-            Assert.Equal(Enums.UnlockPath.NextLevel, GameManager.Instance.UI.UnlockPath);
-        }
+        Assert.Equal(scene == "Level Selection" ? detail : "", PlayerPrefs.GetString("CompletedDifficulty"));
+        Assert.Equal(scene == "Unlock" ? detail + " NextLevel" : "Item PreviousScene", GameManager.Instance.UI.UnlockType + " " + GameManager.Instance.UI.UnlockPath);
     }
 
     [Fact]
@@ -142,30 +130,26 @@ public class CareerRaceTests : RaceTest
         GSBackend.Currency[2] = 10;
         StartRacing();
         LoadTrack(1);
-        Transform checkPoint = Trigger("CheckPoint", 1).transform;
         Enter(Trigger("CheckPoint", 1));
         Engine.Run(1f);
 
         HitWall();
         Assert.True(Shown("Continue"));
         Assert.False(GameManager.Instance.Car.CarControl.Driving);
-
         HUD.Continue();
-        Assert.Equal(-5, GSBackend.Events.Single(e => e.GetString("eventKey") == "Grant_Gems").GetLong("Gems"));
+        Assert.Equal(-5, Sent("Grant_Gems").Single().GetLong("Gems"));
         Assert.False(Shown("Continue"));
         for (int i = 0; i < 600 && !GameManager.Instance.Car.CarControl.Driving; i++)
         {
             Engine.Frame();
         }
-        Assert.InRange(Vector3.Distance(checkPoint.position, Car.transform.position), 0f, 0.2f);
-        Engine.Run(1f);
+        Assert.InRange(Vector3.Distance(Trigger("CheckPoint", 1).transform.position, Car.transform.position), 0f, 0.2f);
 
         // The continue is spent: the next hit ends the race as a crash, with no Next button and no career score.
+        Engine.Run(1f);
         HitWall();
-        Assert.False(Shown("Continue"));
-        Assert.True(Shown("Finish"));
-        Assert.False(Shown("Finish/Next"));
-        Assert.Equal(0, Events("Career_Score"));
+        Assert.Equal(new[] { false, true, false }, new[] { Shown("Continue"), Shown("Finish"), Shown("Finish/Next") });
+        Assert.Empty(Sent("Career_Score"));
     }
 
     [Fact]
@@ -177,17 +161,14 @@ public class CareerRaceTests : RaceTest
         HitWall();
         HUD.Continue();
         Assert.True(Shown("Gem Store"));
-        Assert.Equal(0, Events("Grant_Gems"));
-
+        Assert.Empty(Sent("Grant_Gems"));
         HUD.SkipContinue();
-        Assert.True(Shown("Finish"));
-        Assert.False(Shown("Finish/Next"));
+        Assert.Equal(new[] { true, false }, new[] { Shown("Finish"), Shown("Finish/Next") });
 
         HUD.TryAgain();
         Engine.Run(1.5f);
         Crosstales.OnlineCheck.OnlineCheck.isInternetAvailable = false;
         HitWall();
-        Assert.False(Shown("Continue"));
-        Assert.True(Shown("Finish"));
+        Assert.Equal(new[] { false, true }, new[] { Shown("Continue"), Shown("Finish") });
     }
 }

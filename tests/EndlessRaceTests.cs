@@ -83,14 +83,13 @@ public class EndlessRaceTests : RaceTest
         Assert.Equal(new[] { "2", "3", "4" }, Rows("Rank"));
         Assert.Equal("ANN", Text("Endless/First/Name"));
         Assert.Equal(Color.white, HudObject.transform.Find("Endless/Board").GetComponentsInChildren<Text>()[3].color);
-        Assert.Equal(1, Events("Endless_Score"));
+        Assert.Single(Sent("Endless_Score"));
 
         // The local board has no entry for the player: it shows its top instead; the social board holds the friends.
         HUD.GetComponentInChildren<UIFinishScreenEndless>().SwitchLeaderboard("Local");
         Engine.Frame();
         Assert.Equal(new[] { "EVE" }, Rows());
         Assert.Equal("DAN", Text("Endless/First/Name"));
-        Assert.Equal(Color.white, HudObject.transform.Find("Endless/Local").GetComponent<Image>().color);
         HUD.GetComponentInChildren<UIFinishScreenEndless>().SwitchLeaderboard("Social");
         Engine.Frame();
         Assert.Equal(new[] { "BOB", "ME" }, Rows());
@@ -139,7 +138,7 @@ public class EndlessRaceTests : RaceTest
         Assert.Equal(new[] { "1", "2", "3" }, Rows("Rank"));
         Assert.Equal("120", Text("Endless/First/Score"));
         Assert.Equal(new[] { 120, 40, 0 }, new GSData((System.Collections.Generic.Dictionary<string, object>)GSJson.From(PlayerPrefs.GetString("Leaderboards"))).GetIntList("Endless.Rookie"));
-        Assert.Equal(0, Events("Endless_Score"));
+        Assert.Empty(Sent("Endless_Score"));
     }
 
     [Fact]

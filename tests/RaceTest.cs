@@ -1,36 +1,28 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 /// <summary>
-/// Base of the race tests: what the Game scene holds (the HUD with its finish screens, the camera rig, the light
-/// pivot and the audio sources), and the race's car and triggers.
+/// Base of the race tests: what the Game scene holds (the HUD with its finish screens, the camera under its gimbal
+/// and pivot, the light pivot, the audio sources), and the race's car, triggers and wall hits.
 /// </summary>
 public abstract class RaceTest : GameTest
 {
-    private const string Hud = "{'name': 'HUD', 'components': [{'type': 'UIHUD', 'ScoreCounter': 'Street/Score', 'StreetHUD': 'Street', 'Tutorial': 'Tutorial', '_totalScore': 'Total', '_finishScreen': 'Finish', '_finishScreenEndless': 'Endless', '_finalScore': 'Final', '_titleCard': 'Title', '_titleCardTitle': 'Title/Name', '_titleCardGameMode': 'Title/Mode', '_coinsAmount': 'Coins', '_gemAmount': 'Gems', '_continueScreen': 'Continue', '_gemStore': 'Gem Store', '_driverAssistArrows': 'Arrows', '_driverAssist': 'Assist'}], 'children': [" +
-        "{'name': 'Street', 'components': [{'type': 'CanvasGroup'}], 'children': [{'name': 'Score', 'components': [{'type': 'Text'}]}]}, {'name': 'Total', 'components': [{'type': 'Text'}]}, {'name': 'Final', 'components': [{'type': 'Text'}]}, " +
-        "{'name': 'Title', 'components': [{'type': 'Animator'}], 'children': [{'name': 'Name', 'components': [{'type': 'Text'}]}, {'name': 'Mode', 'components': [{'type': 'Text'}]}]}, {'name': 'Coins', 'components': [{'type': 'Text'}]}, {'name': 'Gems', 'components': [{'type': 'Text'}]}, " +
-        "{'name': 'Continue', 'active': false}, {'name': 'Gem Store', 'active': false}, {'name': 'Arrows', 'components': [{'type': 'Animator'}]}, {'name': 'Assist', 'components': [{'type': 'Image', 'color': [1, 0.5, 0, 1]}]}, " +
-        "{'name': 'Tutorial', 'components': [{'type': 'UITutorial'}, {'type': 'Animator'}, {'type': 'CanvasGroup', 'alpha': 0}]}, " +
-        "{'name': 'Finish', 'active': false, 'components': [{'type': 'UIFinishScreen', '_coinsAmount': 'Finish/Coins', '_finalScore': 'Finish/Score', '_buttonNext': 'Finish/Next', '_buttonContinue': 'Finish/Continue', '_buttonLevelSelection': 'Finish/Levels', '_conesContainer': 'Finish/Cones', '_nextCone': 'Finish/Next Cone', '_buttonWatchAd': 'Finish/Ad', '_buttonNextUnlock': 'Finish/Unlock', '_buttonProgressBar': 'Finish/Unlock/Bar', '_buttonCoins': 'Finish/Unlock/Coins', '_tutorial': 'Tutorial', " +
-        "'_cones': ['Finish/Cones/1', 'Finish/Cones/2', 'Finish/Cones/3'], '_coneMono': {'resource': 'UI/Avatars/Avatar-1'}, '_coneColor': {'resource': 'UI/Avatars/Avatar-2'}, '_coins': ['Finish/Cones/1/Coin', 'Finish/Cones/2/Coin', 'Finish/Cones/3/Coin']}, {'type': 'Animator'}], 'children': [" +
-        "{'name': 'Coins', 'components': [{'type': 'Text'}]}, {'name': 'Score', 'components': [{'type': 'Text'}]}, {'name': 'Next'}, {'name': 'Continue'}, {'name': 'Levels'}, {'name': 'Next Cone', 'components': [{'type': 'Text'}]}, {'name': 'Ad'}, " +
-        "{'name': 'Unlock', 'components': [{'type': 'RectTransform'}], 'children': [{'name': 'Bar', 'components': [{'type': 'RectTransform'}]}, {'name': 'Coins', 'components': [{'type': 'Text'}]}]}, " +
-        "{'name': 'Cones', 'children': [{'name': '1', 'components': [{'type': 'Image'}], 'children': [{'name': 'Coin'}]}, {'name': '2', 'components': [{'type': 'Image'}], 'children': [{'name': 'Coin'}]}, {'name': '3', 'components': [{'type': 'Image'}], 'children': [{'name': 'Coin'}]}]}]}, " +
-        "{'name': 'Endless', 'active': false, 'components': [{'type': 'UIFinishScreenEndless', '_coinsAmount': 'Endless/Coins', '_finalScore': 'Endless/Score', '_leaderboard': 'Endless/Board', '_leaderboardEntryPrefab': 'Endless/Row', '_buttonGlobal': 'Endless/Global', '_buttonLocal': 'Endless/Local', '_buttonSocial': 'Endless/Social', '_colorNormal': [0, 0, 0, 1], '_colorSelected': [1, 1, 1, 1], '_leaderboardFirst': 'Endless/First', " +
-        "'_scrollRect': 'Endless', '_buttonWatchAd': 'Endless/Ad', '_buttonNextUnlock': 'Endless/Unlock', '_buttonProgressBar': 'Endless/Unlock/Bar', '_buttonCoins': 'Endless/Unlock/Coins', '_buttonLevelSelection': 'Endless/Levels', '_buttonGarage': 'Endless/Garage'}, {'type': 'Animator'}, {'type': 'ScrollRect'}], 'children': [" +
-        "{'name': 'Coins', 'components': [{'type': 'Text'}]}, {'name': 'Score', 'components': [{'type': 'Text'}]}, {'name': 'Board'}, {'name': 'Global', 'components': [{'type': 'Image'}]}, {'name': 'Local', 'components': [{'type': 'Image'}]}, {'name': 'Social', 'components': [{'type': 'Image'}]}, {'name': 'Ad'}, {'name': 'Levels'}, {'name': 'Garage'}, " +
-        "{'name': 'Unlock', 'components': [{'type': 'RectTransform'}], 'children': [{'name': 'Bar', 'components': [{'type': 'RectTransform'}]}, {'name': 'Coins', 'components': [{'type': 'Text'}]}]}, " +
-        "{'name': 'Row', 'components': [{'type': 'RectTransform'}, {'type': 'UILeaderboardEntry', '_playerName': 'Endless/Row/Name', '_playerRank': 'Endless/Row/Rank', '_playerScore': 'Endless/Row/Score'}], 'children': [{'name': 'Name', 'components': [{'type': 'Text'}]}, {'name': 'Rank', 'components': [{'type': 'Text'}]}, {'name': 'Score', 'components': [{'type': 'Text'}]}]}, " +
-        "{'name': 'First', 'components': [{'type': 'UILeaderboardEntry', '_playerName': 'Endless/First/Name', '_playerRank': 'Endless/First/Rank', '_playerScore': 'Endless/First/Score'}], 'children': [{'name': 'Name', 'components': [{'type': 'Text'}]}, {'name': 'Rank', 'components': [{'type': 'Text'}]}, {'name': 'Score', 'components': [{'type': 'Text'}]}]}]}]}";
-
-    private static readonly string[] Scene =
-    {
-        Hud,
-        "{'name': 'Camera Pivot', 'children': [{'name': 'Camera Gimbal', 'children': [{'name': 'Main Camera', 'tag': 'MainCamera', 'components': [{'type': 'Camera'}]}]}]}",
-        "{'name': 'LightPivot'}",
-        "{'name': 'Audio', 'children': [{'name': 'Engine', 'components': [{'type': 'AudioSource'}]}, {'name': 'Skid', 'components': [{'type': 'AudioSource'}]}]}"
-    };
+    // Single quotes stand for double ones; <Name> is a child holding a Text, [Name] one holding an Image.
+    private const string Game = "{'name':'HUD','components':[{'type':'UIHUD','ScoreCounter':'Street/Score','StreetHUD':'Street','Tutorial':'Tutorial','_totalScore':'Total','_finishScreen':'Finish','_finishScreenEndless':'Endless','_finalScore':'Final','_titleCard':'Title','_titleCardTitle':'Title/Name','_titleCardGameMode':'Title/Mode','_coinsAmount':'Coins','_gemAmount':'Gems','_continueScreen':'Continue','_gemStore':'Gem Store','_driverAssistArrows':'Arrows','_driverAssist':'Assist'}],'children':[" +
+        "{'name':'Street','components':[{'type':'CanvasGroup'}],'children':[<Score>]},<Total>,<Final>,{'name':'Title','components':[{'type':'Animator'}],'children':[<Name>,<Mode>]},<Coins>,<Gems>,{'name':'Continue','active':false},{'name':'Gem Store','active':false},{'name':'Arrows','components':[{'type':'Animator'}]},{'name':'Assist','components':[{'type':'Image','color':[1,0.5,0,1]}]}," +
+        "{'name':'Tutorial','components':[{'type':'UITutorial'},{'type':'Animator'},{'type':'CanvasGroup','alpha':0}]}," +
+        "{'name':'Finish','active':false,'components':[{'type':'Animator'},{'type':'UIFinishScreen','_coinsAmount':'Finish/Coins','_finalScore':'Finish/Score','_buttonNext':'Finish/Next','_buttonContinue':'Finish/Continue','_buttonLevelSelection':'Finish/Levels','_conesContainer':'Finish/Cones','_nextCone':'Finish/Cone','_buttonWatchAd':'Finish/Ad','_buttonNextUnlock':'Finish/Unlock','_buttonProgressBar':'Finish/Unlock','_buttonCoins':'Finish/Unlock/Coins','_tutorial':'Tutorial'," +
+        "'_cones':['Finish/Cones/1','Finish/Cones/2','Finish/Cones/3'],'_coneMono':{'resource':'UI/Avatars/Avatar-1'},'_coneColor':{'resource':'UI/Avatars/Avatar-2'},'_coins':['Finish/Cones/1/Coin','Finish/Cones/2/Coin','Finish/Cones/3/Coin']}],'children':[" +
+        "<Coins>,<Score>,{'name':'Next'},{'name':'Continue'},{'name':'Levels'},<Cone>,{'name':'Ad'},{'name':'Unlock','components':[{'type':'RectTransform'}],'children':[<Coins>]},{'name':'Cones','children':[[1],[2],[3]]}]}," +
+        "{'name':'Endless','active':false,'components':[{'type':'Animator'},{'type':'ScrollRect'},{'type':'UIFinishScreenEndless','_coinsAmount':'Endless/Coins','_finalScore':'Endless/Score','_leaderboard':'Endless/Board','_leaderboardEntryPrefab':'Endless/Row','_buttonGlobal':'Endless/Global','_buttonLocal':'Endless/Local','_buttonSocial':'Endless/Social','_leaderboardFirst':'Endless/First','_scrollRect':'Endless'," +
+        "'_buttonWatchAd':'Endless/Ad','_buttonNextUnlock':'Endless/Unlock','_buttonProgressBar':'Endless/Unlock','_buttonCoins':'Endless/Unlock/Coins','_buttonLevelSelection':'Endless/Levels','_buttonGarage':'Endless/Garage'}],'children':[" +
+        "<Coins>,<Score>,{'name':'Board'},[Global],[Local],[Social],{'name':'Ad'},{'name':'Levels'},{'name':'Garage'},{'name':'Unlock','components':[{'type':'RectTransform'}],'children':[<Coins>]}," +
+        "{'name':'Row','components':[{'type':'RectTransform'},{'type':'UILeaderboardEntry','_playerName':'Endless/Row/Name','_playerRank':'Endless/Row/Rank','_playerScore':'Endless/Row/Score'}],'children':[<Name>,<Rank>,<Score>]}," +
+        "{'name':'First','components':[{'type':'UILeaderboardEntry','_playerName':'Endless/First/Name','_playerRank':'Endless/First/Rank','_playerScore':'Endless/First/Score'}],'children':[<Name>,<Rank>,<Score>]}]}]}|" +
+        "{'name':'Camera Pivot','children':[{'name':'Camera Gimbal','children':[{'name':'Main Camera','tag':'MainCamera','components':[{'type':'Camera'}]}]}]}|{'name':'LightPivot'}|" +
+        "{'name':'Audio','children':[{'name':'Engine','components':[{'type':'AudioSource'}]},{'name':'Skid','components':[{'type':'AudioSource'}]}]}";
 
     protected static GameObject HudObject => GameObject.Find("HUD");
 
@@ -38,25 +30,26 @@ public abstract class RaceTest : GameTest
 
     protected static GameObject Car => GameManager.Instance.Car.Car;
 
+    protected static string Json(string json)
+    {
+        json = Regex.Replace(json, "<([^>]+)>", "{'name':'$1','components':[{'type':'Text'}]}");
+        json = Regex.Replace(json, @"\[(\w+)\]", "{'name':'$1','components':[{'type':'Image'}],'children':[{'name':'Coin'}]}");
+        return json.Replace('\'', '"');
+    }
+
     /// <summary>
     /// Registers the Game scene, starts the game and logs in.
     /// </summary>
     protected static void StartRacing()
     {
-        Engine.Scene("Game", () =>
-        {
-            foreach (string json in Scene)
-            {
-                Engine.Build(json.Replace('\'', '"'));
-            }
-        });
+        Engine.Scene("Game", () => Json(Game).Split('|').ToList().ForEach(json => Engine.Build(json)));
         SeedCatalogue();
         StartGame();
         LogIn();
     }
 
     /// <summary>
-    /// Picks a level on the level selection screen, as its level button does, and runs until the car drives.
+    /// Picks a level on the level selection screen as its buttons do, and runs until the car drives.
     /// </summary>
     protected static void LoadTrack(int level)
     {
@@ -67,18 +60,12 @@ public abstract class RaceTest : GameTest
         Engine.Run(1.5f);
     }
 
-    protected static string Text(string path)
-    {
-        return HudObject.transform.Find(path).GetComponent<UnityEngine.UI.Text>().text;
-    }
+    protected static string Text(string path) => HudObject.transform.Find(path).GetComponent<UnityEngine.UI.Text>().text;
 
-    protected static bool Shown(string path)
-    {
-        return HudObject.transform.Find(path).gameObject.activeSelf;
-    }
+    protected static bool Shown(string path) => HudObject.transform.Find(path).gameObject.activeSelf;
 
     /// <summary>
-    /// The trigger of the given tag on the track (the first, or the one in the named chunk), as physics would meet it.
+    /// The index-th trigger of the tag on the track, with the collider physics would hand over.
     /// </summary>
     protected static Collider Trigger(string tag, int index = 0)
     {
@@ -86,15 +73,9 @@ public abstract class RaceTest : GameTest
         return trigger.GetComponent<Collider>() ?? trigger.AddComponent<Collider>();
     }
 
-    protected static void Enter(Collider trigger)
-    {
-        Car.SendMessage("OnTriggerEnter", trigger);
-    }
+    protected static void Enter(Collider trigger) => Car.SendMessage("OnTriggerEnter", trigger);
 
-    protected static void Exit(Collider trigger)
-    {
-        Car.SendMessage("OnTriggerExit", trigger);
-    }
+    protected static void Exit(Collider trigger) => Car.SendMessage("OnTriggerExit", trigger);
 
     protected static void HitWall()
     {
@@ -102,23 +83,20 @@ public abstract class RaceTest : GameTest
         Engine.Frame();
     }
 
+    protected static GameSparks.Core.GSData[] Sent(string key) => GameSparks.Core.GSBackend.Events.Where(e => e.GetString("eventKey") == key).ToArray();
+
     /// <summary>
-    /// Records, after each physics step of the car's scripts, the drift angle they saw and the score.
+    /// Records, after each physics step of the car's own scripts, the drift angle they saw and the score.
     /// </summary>
     protected class Probe : MonoBehaviour
     {
-        public readonly System.Collections.Generic.List<float> Angles = new System.Collections.Generic.List<float>();
-        public readonly System.Collections.Generic.List<int> Scores = new System.Collections.Generic.List<int>();
+        public readonly List<float> Angles = new List<float>();
+        public readonly List<int> Scores = new List<int>();
 
         private void FixedUpdate()
         {
             Angles.Add(GetComponent<CarControl>().DriftAngle);
             Scores.Add(GameManager.Instance.Stats.Score);
         }
-    }
-
-    protected static int Events(string key)
-    {
-        return GameSparks.Core.GSBackend.Events.Count(e => e.GetString("eventKey") == key);
     }
 }

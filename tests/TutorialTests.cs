@@ -54,7 +54,7 @@ public class TutorialTests : RaceTest
         Exit(Trigger("Finish"));
         Engine.Frame();
         Assert.Equal(new[] { true, false, false }, new[] { Shown("Finish/Continue"), Shown("Finish/Next"), Shown("Finish/Levels") });
-        Assert.Equal(0, Events("Career_Score"));
+        Assert.Empty(Sent("Career_Score"));
     }
 
     [Fact]
