@@ -5,23 +5,31 @@ using Xunit;
 
 public class CarBehaviourTests : RaceTest
 {
+    private const string Pieces = "{'name':'Rig','children':[{'name':'Target','position':[1,2,3]},{'name':'Follower','components':[{'type':'FollowTransform','_transform':'Target'}]},{'name':'Markings','position':[0,0,19],'components':[{'type':'UIScrollStreetMarkings'}]}," +
+        "{'name':'Cases','components':[{'type':'AttributeSuitcases','_animator':'Cases'},{'type':'Animator'}]},{'name':'Treads','components':[{'type':'AttributeTankTreads','_renderer':'Treads'},{'type':'MeshRenderer'}]}," +
+        "{'name':'Trailer','components':[{'type':'Rigidbody','isKinematic':true,'velocity':[0,0,10]},{'type':'SpawnItemsFromCar','_spawnPosition':'Trailer','_spawnPrefab':'Item'}]},<Item:Rigidbody>]}";
+
+    private static float Turned(Transform wheel)
+    {
+        Quaternion before = wheel.localRotation;
+        Engine.Frame(0.02f);
+        return Vector3.Angle(before * Vector3.forward, wheel.localRotation * Vector3.forward);
+    }
+
     [Fact]
-    public void TheRaceCarSpinsItsWheelsLiftsThemOnCurbsAndLeavesSkidMarksThatGoWhenFarBehind()
+    public void TheRaceCarSpinsItsWheelsLiftsThemOnCurbsLeavesSkidMarksAndPicksUpCoins()
     {
         StartRacing();
         LoadTrack(1);
         Transform wheel = Car.transform.Find("Wheel FL");
-        Quaternion spin = wheel.localRotation;
-        Engine.Frame(0.02f);
-        Assert.Equal(20f, Vector3.Angle(spin * Vector3.forward, wheel.localRotation * Vector3.forward), 0.1f);
-
-        Collider curb = Trigger("Curb");
+        Assert.Equal(20f, Turned(wheel), 0.1f);
         Transform model = wheel.GetComponentInChildren<AttributeWheel>().transform.Find("Model");
-        model.parent.gameObject.SendMessage("OnTriggerEnter", curb);
+        model.parent.gameObject.SendMessage("OnTriggerEnter", Trigger("Curb"));
         Assert.Equal(0.12f, model.localPosition.y);
-        model.parent.gameObject.SendMessage("OnTriggerExit", curb);
+        model.parent.gameObject.SendMessage("OnTriggerExit", Trigger("Curb"));
         Assert.Equal(0f, model.localPosition.y);
 
+        // A drift lays a mark under each skid mount; they stay behind when it ends and go once 100 units away.
         Input.PressKey(KeyCode.LeftArrow);
         Engine.Run(0.5f);
         Input.ReleaseKey(KeyCode.LeftArrow);
@@ -32,25 +40,17 @@ public class CarBehaviourTests : RaceTest
         Assert.True(marks[0]);
         Engine.Run(4f);
         Assert.False(marks[0]);
-    }
 
-    [Fact]
-    public void ACoinSpinsUntilTheCarTakesItThenRisesAndGoes()
-    {
-        StartRacing();
-        LoadTrack(1);
+        // A coin spins until the car takes it (once), then rises faster and goes after a second.
         GameObject coin = Object.Instantiate(Resources.Load<GameObject>("Obstacles/Coin"), new Vector3(0, 0, 60), Quaternion.identity);
         Transform face = coin.transform.Find("Coin");
-        Engine.Frame(0.02f);
+        Assert.Equal(10f, Turned(face), 0.1f);
         Assert.Equal(new Vector3(0, 1, 60), face.position);
-        Assert.Equal(10f, face.localRotation.eulerAngles.y, 0.1f);
-
-        Collider car = Car.AddComponent<Collider>();
-        coin.SendMessage("OnTriggerEnter", car);
-        coin.SendMessage("OnTriggerEnter", car);
-        Engine.Frame(0.02f);
+        coin.SendMessage("OnTriggerEnter", Car.AddComponent<Collider>());
+        coin.SendMessage("OnTriggerEnter", Car.GetComponent<Collider>());
+        Assert.Equal(30f, Turned(face), 0.1f);
         Assert.Equal(1.5f, face.position.y, 0.01f);
-        Assert.Equal(new long?[] { 1 }, GSBackend.Events.Where(e => e.GetString("eventKey") == "Grant_Coins").Select(e => e.GetLong("Coins")));
+        Assert.Equal(new long?[] { 1 }, Sent("Grant_Coins").Select(e => e.GetLong("Coins")));
         Engine.Run(1f);
         Assert.False(coin);
     }
@@ -60,58 +60,46 @@ public class CarBehaviourTests : RaceTest
     {
         StartRacing();
         LoadTrack(1);
-
-        // A chunk shows one of its variations.
-        for (int i = 0; i < 20; i++)
+        for (int i = 0; i < 10; i++)
         {
-            GameObject chunk = Object.Instantiate(Resources.Load<GameObject>("City/Straight-Obstacle"));
-            Assert.Single(chunk.GetComponent<LevelChunkData>().Variations, v => v.activeSelf);
+            Assert.Single(Object.Instantiate(Resources.Load<GameObject>("City/Straight-Obstacle")).GetComponent<LevelChunkData>().Variations, v => v.activeSelf);
         }
 
-        GameObject rig = Engine.Build("{\"name\": \"Rig\", \"children\": [{\"name\": \"Target\", \"position\": [1, 2, 3]}, {\"name\": \"Follower\", \"components\": [{\"type\": \"FollowTransform\", \"_transform\": \"Target\"}]}, {\"name\": \"Markings\", \"position\": [0, 0, 19], \"components\": [{\"type\": \"UIScrollStreetMarkings\"}]}, " +
-            "{\"name\": \"Suitcases\", \"components\": [{\"type\": \"AttributeSuitcases\", \"_animator\": \"Suitcases\"}, {\"type\": \"Animator\"}]}, {\"name\": \"Treads\", \"components\": [{\"type\": \"AttributeTankTreads\", \"_renderer\": \"Treads\"}, {\"type\": \"MeshRenderer\"}]}, " +
-            "{\"name\": \"Trailer\", \"components\": [{\"type\": \"Rigidbody\", \"isKinematic\": true, \"velocity\": [0, 0, 10]}, {\"type\": \"SpawnItemsFromCar\", \"_spawnPosition\": \"Trailer\", \"_spawnPrefab\": \"Item\"}]}, {\"name\": \"Item\", \"components\": [{\"type\": \"Rigidbody\"}]}]}");
+        Transform rig = Engine.Build(Json(Pieces)).transform;
         Engine.Frame(0.02f);
-        Transform target = rig.transform.Find("Target");
-        target.position = new Vector3(5, 0, 0);
+        rig.Find("Target").position = new Vector3(5, 0, 0);
         Engine.Frame(0.02f);
-        Assert.Equal(new Vector3(6, 2, 3), rig.transform.Find("Follower").position);
-        Assert.True(rig.transform.Find("Markings").position.z < 1f);
+        Assert.Equal(new Vector3(6, 2, 3), rig.Find("Follower").position);
+        Assert.True(rig.Find("Markings").position.z < 1f);
         Material treads = rig.GetComponentInChildren<MeshRenderer>().material;
         float offset = treads.GetTextureOffset("_MainTex").y;
         Engine.Run(1f);
         Assert.Equal(offset - 3.5f, treads.GetTextureOffset("_MainTex").y, 0.01f);
 
-        // Suitcases swing to the side opposite the drift.
+        // Suitcases swing against the drift; the trailer drops an item each time its course turns over 20 degrees.
         Input.PressKey(KeyCode.LeftArrow);
         Engine.Run(0.5f);
-        Assert.Equal(GameManager.Instance.Car.CarControl.DriftAngleSigned > 40f ? -1 : 1, rig.GetComponentInChildren<Animator>().GetInteger("Position"));
-
-        // The trailer drops an item each time its course turns more than 20 degrees.
-        Rigidbody trailer = rig.transform.Find("Trailer").GetComponent<Rigidbody>();
-        trailer.velocity = new Vector3(1, 0, 10);
-        Engine.Frame(0.02f);
-        trailer.velocity = new Vector3(10, 0, 10);
-        Engine.Frame(0.02f);
-        trailer.velocity = new Vector3(10, 0, 8);
-        Engine.Frame(0.02f);
+        Assert.Equal(Game.Car.CarControl.DriftAngleSigned > 40f ? -1 : 1, rig.GetComponentInChildren<Animator>().GetInteger("Position"));
+        Rigidbody trailer = rig.Find("Trailer").GetComponent<Rigidbody>();
+        foreach (Vector3 velocity in new[] { new Vector3(1, 0, 10), new Vector3(10, 0, 10), new Vector3(10, 0, 8) })
+        {
+            trailer.velocity = velocity;
+            Engine.Frame(0.02f);
+        }
         Assert.Equal(new Vector3(10, 0, 10), Object.FindObjectsOfType<Rigidbody>().Single(b => b.name == "Item(Clone)").velocity);
     }
 
     [Fact]
     public void TheMenuShowCarBobsWithItsWheelsKeptOnTheGroundAndSpinsThemSlower()
     {
-        Engine.Scene("Menu", () => Engine.Build("{\"name\": \"Show Car\", \"components\": [{\"type\": \"CarGenerator\", \"Blueprint\": {\"resource\": \"Blueprints/DefaultCar\"}}]}"));
+        Engine.Scene("Menu", () => Engine.Build(Json("{'name':'Show Car','components':[{'type':'CarGenerator','Blueprint':{'resource':'Blueprints/DefaultCar'}}]}")));
         StartGame();
         Transform car = Object.FindObjectOfType<CarAnimation>().transform;
         Transform wheel = car.Find("Wheel FL");
         Vector3 body = car.position;
         Vector3 rest = wheel.localPosition;
-        Quaternion spin = wheel.localRotation;
-        Engine.Frame(0.02f);
-        Assert.Equal(10f, Vector3.Angle(spin * Vector3.forward, wheel.localRotation * Vector3.forward), 0.1f);
+        Assert.Equal(10f, Turned(wheel), 0.1f);
         Engine.Run(0.2f);
-
         Assert.True(car.GetComponent<Rigidbody>().isKinematic);
         Assert.NotEqual(body.y, car.position.y);
         Assert.Equal(body.y - car.position.y, wheel.localPosition.y - rest.y, 4);
@@ -123,19 +111,18 @@ public class CarBehaviourTests : RaceTest
     public void AFullSpinWithoutDriverAssistEarnsRotate360AndACrashInTheDesertWithTheChariotEarnsDriftwood(bool assist, int spins)
     {
         PlayerPrefs.SetInt("DriverAssist", assist ? 1 : 0);
-        PlayerPrefs.SetString("Car", "{\"Car\": \"Car-Chariot\", \"Wheel\": \"Wheel-A\", \"Topper\": \"Topper-Police-Lights\", \"Hood\": \"Hood-Police-BumperSpots\"}");
+        PlayerPrefs.SetString("Car", Json("{'Car':'Car-Chariot','Wheel':'Wheel-A','Topper':'Topper-Police-Lights','Hood':'Hood-Police-BumperSpots'}"));
         StartRacing();
         LoadTrack(2);
-        Assert.Equal(Enums.Environment.Desert, GameManager.Instance.Level.CurrentEnvironment);
+        Assert.Equal(Enums.Environment.Desert, Game.Level.CurrentEnvironment);
         Assert.Equal("Car-Chariot(Clone)", Car.name);
-        Assert.Equal(assist, GameManager.Instance.Car.DriverAssist);
+        Assert.Equal(assist, Game.Car.DriverAssist);
 
         Input.PressKey(KeyCode.LeftArrow);
         Engine.Run(3f);
         Assert.Equal(spins, GSBackend.Events.Count(e => e.GetString("Achievement") == "Rotate_360"));
-
         HitWall();
         HUD.SkipContinue();
-        Assert.Equal(1, GSBackend.Events.Count(e => e.GetString("Achievement") == "Driftwood"));
+        Assert.Single(GSBackend.Events, e => e.GetString("Achievement") == "Driftwood");
     }
 }

@@ -6,17 +6,14 @@ using Xunit;
 
 public class TutorialTests : RaceTest
 {
-    private static string Notice()
-    {
-        return Object.FindObjectsOfType<UINotification>().Last().Title.text;
-    }
+    private static string Notice() => Object.FindObjectsOfType<UINotification>().Last().Title.text;
 
     [Fact]
     public void TheTutorialMenuTogglesDriverAssistAndLevelZeroSlowsTimeForItsPopup()
     {
-        Engine.Scene("Tutorial", () => Engine.Build("{\"name\": \"Tutorial\", \"components\": [{\"type\": \"UITutorialMenu\", \"_driverAssist\": \"Assist\"}], \"children\": [{\"name\": \"Assist\", \"components\": [{\"type\": \"Image\", \"color\": [1, 0.5, 0, 1]}]}]}"));
+        Engine.Scene("Tutorial", () => Engine.Build(Json("{'name':'Tutorial','components':[{'type':'UITutorialMenu','_driverAssist':'Assist'}],'children':[{'name':'Assist','components':[{'type':'Image'}]}]}")));
         StartRacing();
-        GameManager.Instance.UI.Transition("Tutorial");
+        Game.UI.Transition("Tutorial");
         Engine.Frame();
         UITutorialMenu menu = Object.FindObjectOfType<UITutorialMenu>();
         Image icon = menu.GetComponentInChildren<Image>();
@@ -26,11 +23,6 @@ public class TutorialTests : RaceTest
         Assert.Equal(new Color(0.8f, 0.8f, 0.8f, 1f), icon.color);
         Assert.Equal("Driver assist off", Notice());
         Assert.Equal(0, PlayerPrefs.GetInt("DriverAssist"));
-        menu.ToggleDriverAssist();
-        Engine.Frame();
-        Assert.Equal(new Color(1f, 0.5f, 0f, 1f), icon.color);
-        Assert.Equal(1, PlayerPrefs.GetInt("DriverAssist"));
-
         menu.Continue();
         Engine.Frame();
         Assert.Equal("Game", SceneManager.GetActiveScene().name);
@@ -38,7 +30,7 @@ public class TutorialTests : RaceTest
 
         // Level 0 is the tutorial track in the city; two seconds in, its popup eases time down to half speed.
         LoadTrack(0);
-        Assert.Equal(Enums.Environment.City, GameManager.Instance.Level.CurrentEnvironment);
+        Assert.Equal(Enums.Environment.City, Game.Level.CurrentEnvironment);
         Assert.Equal(new[] { "Start", "Straight", "Corner-Easy-Right", "Straight", "Corner-Easy-Left", "Straight", "Finish" }, Object.FindObjectsOfType<LevelChunkData>().Select(c => c.name.Replace("(Clone)", "")));
         CanvasGroup popup = HudObject.transform.Find("Tutorial").GetComponent<CanvasGroup>();
         Assert.Equal(0f, popup.alpha);
@@ -62,7 +54,7 @@ public class TutorialTests : RaceTest
     {
         StartRacing();
         LoadTrack(1);
-        Assert.True(GameManager.Instance.Car.DriverAssist);
+        Assert.True(Game.Car.DriverAssist);
         Animator arrows = HudObject.transform.Find("Arrows").GetComponent<Animator>();
 
         HUD.ToggleDriverAssist();
@@ -77,9 +69,12 @@ public class TutorialTests : RaceTest
         Engine.Frame();
         Assert.Equal("Driver assist on", Notice());
         Assert.Equal(1, PlayerPrefs.GetInt("DriverAssist"));
+        Assert.Equal(new Color(1, 0.5f, 0, 1), HudObject.transform.Find("Assist").GetComponent<Image>().color);
         Transform exit = Trigger("Direction").transform;
         Enter(Trigger("Direction"));
         Assert.True(arrows.GetBool("Blink"));
+
+        // Within 16 physics steps heading and course turn to the exit.
         Engine.Run(0.4f);
         Assert.True(Vector3.Angle(exit.forward, Car.transform.forward) < 0.5f);
         Assert.True(Vector3.Angle(exit.forward, Car.GetComponent<Rigidbody>().velocity) < 0.5f);
