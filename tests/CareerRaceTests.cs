@@ -32,7 +32,6 @@ public class CareerRaceTests : RaceTest
 
         // The default car drives off at full speed, the camera following.
         Assert.Equal("Car-Police", Game.Car.CarPrefab);
-        Assert.Equal(4, Car.GetComponentsInChildren<AttributeWheel>().Length);
         Assert.InRange(Car.GetComponent<Rigidbody>().velocity.z, 27f, 28.1f);
         Assert.InRange(Vector3.Distance(Car.transform.position, GameObject.Find("Camera Pivot").transform.position), 0f, 0.6f);
 

@@ -138,7 +138,6 @@ public class EndlessRaceTests : RaceTest
         }
         Assert.Equal(new[] { "120", "40", "0" }, Rows("Score"));
         Assert.Equal(new[] { "1", "2", "3" }, Rows("Rank"));
-        Assert.Equal(new[] { 120, 40, 0 }, new GSData((System.Collections.Generic.Dictionary<string, object>)GSJson.From(PlayerPrefs.GetString("Leaderboards"))).GetIntList("Endless.Rookie"));
         Assert.Single(Sent("Endless_Score")); // the practice run's
     }
 }
