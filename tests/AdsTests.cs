@@ -6,11 +6,6 @@ using Xunit;
 
 public class AdsTests : GameTest
 {
-    private const string Race = "{\"name\": \"HUD\", \"components\": [{\"type\": \"UIHUD\", \"ScoreCounter\": \"Text\", \"StreetHUD\": \"Street\", \"_totalScore\": \"Text\", \"_finishScreen\": \"Finish\", \"_titleCard\": \"Text\", "
-        + "\"_titleCardTitle\": \"Text\", \"_titleCardGameMode\": \"Text\", \"_coinsAmount\": \"Text\", \"_gemAmount\": \"Text\", \"_driverAssist\": \"Text\"}], \"children\": [{\"name\": \"Text\", \"components\": [{\"type\": \"Text\"}, {\"type\": \"Image\"}, {\"type\": \"Animator\"}]}, "
-        + "{\"name\": \"Street\", \"components\": [{\"type\": \"CanvasGroup\"}]}, {\"name\": \"Finish\", \"active\": false, \"components\": [{\"type\": \"UIFinishScreen\"}]}, {\"name\": \"LightPivot\"}, {\"name\": \"Audio\", \"children\": [{\"name\": \"Engine\", \"components\": [{\"type\": \"AudioSource\"}]}, {\"name\": \"Skid\", \"components\": [{\"type\": \"AudioSource\"}]}]}, "
-        + "{\"name\": \"Pivot\", \"children\": [{\"name\": \"Gimbal\", \"children\": [{\"name\": \"Main Camera\", \"tag\": \"MainCamera\", \"components\": [{\"type\": \"Camera\"}]}]}]}]}";
-
     [Theory]
     [InlineData(ShowResult.Finished)]
     [InlineData(ShowResult.Failed)]
@@ -36,7 +31,7 @@ public class AdsTests : GameTest
     [Fact]
     public void TransitionVideoRunsAfterTheFirstRaceAtMostEveryNinetySecondsUnlessAdsAreDisabled()
     {
-        Engine.Scene("Game", () => Engine.Build(Race));
+        Engine.Scene("Game", () => Engine.Build(DailyTests.GameScene));
         StartGame();
         LogIn();
         AdsManager ads = GameManager.Instance.Ads;
