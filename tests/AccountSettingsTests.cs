@@ -26,15 +26,6 @@ public class AccountSettingsTests : GameTest
 
     private string Label(string name) => _panel.transform.Find(name).GetComponent<Text>().text;
 
-    private static string Confirm()
-    {
-        UIDialog dialog = Object.FindObjectOfType<UIDialog>();
-        string message = dialog.Message.text;
-        dialog.Ok();
-        Engine.Frame();
-        return message;
-    }
-
     [Fact]
     public void LinksAndUnlinksWhileAnotherLogInIsLeft()
     {

@@ -65,6 +65,18 @@ public abstract class GameTest : IDisposable
         Engine.Run(0.5f);
     }
 
+    /// <summary>
+    /// Presses OK on the open dialog, as the player would, and gives its message.
+    /// </summary>
+    protected static string Confirm()
+    {
+        UIDialog dialog = UnityEngine.Object.FindObjectOfType<UIDialog>();
+        string message = dialog.Message.text;
+        dialog.Ok();
+        Engine.Frame();
+        return message;
+    }
+
     public void Dispose()
     {
         Engine.Reset();

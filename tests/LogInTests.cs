@@ -21,15 +21,6 @@ public class LogInTests : GameTest
 
     private string Panel(string name) => _overlay.transform.Find(name).gameObject.activeSelf ? name : null;
 
-    private static string Confirm()
-    {
-        UIDialog dialog = Object.FindObjectOfType<UIDialog>();
-        string message = dialog.Message.text;
-        dialog.Ok();
-        Engine.Frame();
-        return message;
-    }
-
     [Fact]
     public void DeviceLogInAfterConsentFillsTheAccountAndAsksForAName()
     {
