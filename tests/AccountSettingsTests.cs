@@ -69,6 +69,7 @@ public class AccountSettingsTests : GameTest
         Assert.False(PlayerPrefs.HasKey("LastLoginPlatform"));
 
         LogIn();
+        Assert.Equal("Racer", GameManager.Instance.User.DisplayName);
         settings.SetActive(true);
         settings.DeleteAccount();
         Assert.Equal("Delete your account and all progress?", Confirm());
@@ -77,5 +78,7 @@ public class AccountSettingsTests : GameTest
         Assert.Single(GSBackend.Events, e => e.GetString("eventKey") == "Delete_Account");
         Assert.Equal(UserManager.AuthenticationState.LoggedOut, GameManager.Instance.User.AuthState);
         Assert.False(Shown);
+        LogIn();
+        Assert.Null(GameManager.Instance.User.DisplayName);
     }
 }

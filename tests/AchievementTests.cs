@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using GameSparks.Core;
 using GooglePlayGames;
@@ -35,18 +34,16 @@ public class AchievementTests : GameTest
     }
 
     [Fact]
-    public void EarnedMessageUnlocksTheGooglePlayAchievementAndRefreshesTheAccount()
+    public void AnAwardComesBackAsAnEarnedMessageThatUnlocksTheGooglePlayAchievementOnce()
     {
+        GSBackend.Currency[1] = 100;
         StartGame();
         GameManager.Instance.User.LogIn(Enums.LoginPlatform.GooglePlay);
         Engine.Frame();
-        GSBackend.Currency[1] = 30;
-        GSBackend.Achievements.Add("Cones_All");
 
-        GSBackend.Deliver("AchievementEarnedMessage", new Dictionary<string, object> { ["achievementShortCode"] = "Cones_All" });
-
-        Assert.Equal(new[] { GoogleConstants.achievement_the_cone_collector }, PlayGamesPlatform.UnlockedAchievements);
-        Assert.Equal(30, GameManager.Instance.User.Coins);
-        Assert.Contains("Cones_All", GameManager.Instance.User.Achievements);
+        Assert.Equal(new[] { GoogleConstants.achievement_rich_doctor_nephew }, PlayGamesPlatform.UnlockedAchievements);
+        Assert.Contains("Coins_100", GameManager.Instance.User.Achievements);
+        GameManager.Instance.User.AddCoins(1);
+        Assert.Single(GSBackend.Events, e => e.GetString("Achievement") == "Coins_100");
     }
 }

@@ -134,7 +134,7 @@ public class CareerRaceTests : RaceTest
         Assert.True(Shown("Continue"));
         Assert.False(Game.Car.CarControl.Driving);
         HUD.Continue();
-        Assert.Equal(-5, Sent("Grant_Gems").Single().GetLong("Gems"));
+        Assert.Equal(5, Game.User.Gems);
         Assert.False(Shown("Continue"));
         for (int i = 0; i < 600 && !Game.Car.CarControl.Driving; i++)
         {

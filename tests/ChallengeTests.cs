@@ -172,13 +172,13 @@ public class ChallengeTests : GameTest
 
         Object.FindObjectOfType<UIFinishScreenChallenge>().Continue();
         Engine.Run(0.1f);
-        Rows()[1].PlayChallenge();
+        Assert.Single(Rows()).PlayChallenge();
         Engine.Run(0.1f);
         GameManager.Instance.Stats.Score = 501;
         GameManager.Instance.EndLevel(false);
         Assert.Equal("SCORE BEATEN", Label(Object.FindObjectOfType<UIFinishScreenChallenge>(), "Message"));
 
-        Assert.All(GSBackend.Challenges, challenge => Assert.Equal("RUNNING", challenge["state"]));
+        Assert.All(GSBackend.Challenges, challenge => Assert.Equal("COMPLETE", challenge["state"]));
         Assert.Equal(new[] { "c1 500", "c2 501" }, Events("Challenge_Turn_Score").Select(e => e.GetString("challengeInstanceId") + " " + e.GetInt("Score")));
         Assert.Equal(new[] { "RemoveChallenge c1", "ActiveChallenge c2" }, 
             Events("Properties").Select(e => e.BaseData.Keys.Last() + " " + e.BaseData.Values.Last()));
@@ -204,7 +204,7 @@ public class ChallengeTests : GameTest
         Assert.Equal("WITHDRAWN", GSBackend.Challenges[0]["state"]);
         Assert.Equal("c2", Assert.Single(Events("Forfeit_Challenge")).GetString("ChallengeId"));
         Assert.Equal(new[] { "c1", "c2" }, Events("Properties").Select(e => e.GetString("RemoveChallenge")));
-        Assert.Equal("Vs Bob", Label(Assert.Single(Rows()), "Versus"));
+        Assert.Empty(Rows());
     }
 
     [Fact]

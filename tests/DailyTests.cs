@@ -47,7 +47,7 @@ public class DailyTests : GameTest
 
         Object.FindObjectOfType<UIDaily>().CollectReward();
         Engine.Run(0.1f);
-        Assert.Contains("\"DailyCollected\":\"true\"", Events());
+        Assert.False(GameManager.Instance.User.DailyAvailable);
         Assert.Contains(reward, Events() + SceneManager.GetActiveScene().name);
     }
 
@@ -84,6 +84,7 @@ public class DailyTests : GameTest
     public void CoinsUfosAndPerfectCornersAddProgressOnlyAsTheDaysChallengeAndTheBoxGrantsGemsAt100()
     {
         GSBackend.ScriptData["DailyChallenge"] = "PickupCoins";
+        GSBackend.ScriptData["DailyChallengeProgress"] = 70;
         StartRace();
         LogIn();
         Engine.Run(0.5f);
@@ -110,15 +111,12 @@ public class DailyTests : GameTest
             racer.SendMessage("OnTriggerExit", corner);
         }
         Assert.Equal(3, GSBackend.Events.Count(e => e.GetLong("DailyChallengeProgress") == 10));
-        Assert.Equal(3, GSBackend.Events.Count(e => e.GetLong("Coins") == 1));
+        Assert.Equal(3, GameManager.Instance.User.Coins);
 
-        Assert.Equal(150f, box.GetComponent<RectTransform>().anchoredPosition.y);
-        GSBackend.ScriptData["DailyChallengeProgress"] = 100;
-        GameManager.Instance.User.AddCoins(1);
         Engine.Run(1.5f);
         Assert.Equal(-40f, box.GetComponent<RectTransform>().anchoredPosition.y, 0);
         Assert.Equal("100", box.GetComponent<Text>().text);
-        Assert.Single(GSBackend.Events, e => e.GetLong("Gems") == 10);
+        Assert.Equal(10, GameManager.Instance.User.Gems);
         Engine.Run(1.5f);
         Assert.Equal(150f, box.GetComponent<RectTransform>().anchoredPosition.y, 0);
     }

@@ -81,8 +81,12 @@ public class EndlessRaceTests : RaceTest
         Assert.Equal("ANN", Text("Endless/First/Name"));
         Assert.Single(Sent("Endless_Score"));
 
-        // Without the player's entry the local board shows its top; the social board holds the friends, or just the
-        // player when there are none (the game asks not to be told NOTSOCIAL); a missing board brings a dialog.
+        // The run is on the local board too; without the player's entry that board shows its top. The social board
+        // holds the friends, or just the player when there are none (the game asks not to be told NOTSOCIAL); a
+        // missing board brings a dialog.
+        Board("Local");
+        Assert.Equal(new[] { "EVE", "" }, Rows());
+        GSBackend.Leaderboards["EndlessLocal.Country.NL.Difficulty.Rookie"].RemoveAll(e => (string)e["userId"] == GSBackend.UserId);
         Board("Local");
         Assert.Equal(new[] { "EVE" }, Rows());
         Assert.Equal("DAN", Text("Endless/First/Name"));

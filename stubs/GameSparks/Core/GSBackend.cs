@@ -1,5 +1,5 @@
 // Stand-in for the GameSparks back end (host side): one player account, goods, leaderboards, friends and
-// challenges in memory; answers the requests, records the game's own events, delivers messages.
+// challenges in memory; answers the requests, records and applies the game's own events, delivers messages.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,7 +29,7 @@ namespace GameSparks.Core
         public static Dictionary<string, List<Map>> Leaderboards;
         public static List<Map> Friends;
         public static List<Map> Challenges;
-        /// <summary>Every LogEventRequest and LogChallengeEventRequest sent, as sent.</summary>
+        /// <summary>Every LogEventRequest and LogChallengeEventRequest sent, as sent (and applied).</summary>
         public static List<GSData> Events;
         /// <summary>Every request sent, as sent.</summary>
         public static List<GSData> Requests;
@@ -239,12 +239,117 @@ namespace GameSparks.Core
                 case ".LogEventRequest":
                 case ".LogChallengeEventRequest":
                     Events.Add(request);
+                    Apply(request);
                     answer["scriptData"] = new Map();
                     return answer;
                 default:
                     return answer;
             }
         }
+
+        /// <summary>Applies one of the game's events to the account by its plain meaning.</summary>
+        private static void Apply(GSData request)
+        {
+            switch (request.GetString("eventKey"))
+            {
+                case "Properties":
+                    foreach (string flag in new[] { "DisplayNameSet", "AdsDisabled" }.Where(request.ContainsKey))
+                    {
+                        ScriptData[flag] = request.GetString(flag) == "true";
+                    }
+                    if (request.ContainsKey("DailyCollected"))
+                    {
+                        ScriptData["DailyAvailable"] = false;
+                    }
+                    foreach (string level in new[] { "LevelCompleted", "RewardCollected" }.Where(request.ContainsKey))
+                    {
+                        ScriptData[level] = Math.Max(Number(ScriptData, level), request.GetLong(level).Value);
+                    }
+                    if (request.ContainsKey("DailyChallengeProgress"))
+                    {
+                        ScriptData["DailyChallengeProgress"] = Number(ScriptData, "DailyChallengeProgress") +
+                            request.GetLong("DailyChallengeProgress").Value;
+                    }
+                    object listed;
+                    List<Map> active = ScriptData.TryGetValue("ActiveChallenges", out listed)
+                        ? (List<Map>)listed
+                        : new List<Map>();
+                    active.RemoveAll(challenge => (string)challenge["challengeId"] == request.GetString("RemoveChallenge")
+                        || (string)challenge["challengeId"] == request.GetString("ActiveChallenge"));
+                    active.AddRange(Challenges.Where(challenge =>
+                        (string)challenge["challengeId"] == request.GetString("ActiveChallenge")));
+                    ScriptData["ActiveChallenges"] = active;
+                    break;
+                case "Grant_Coins":
+                    Currency[1] += request.GetLong("Coins").Value;
+                    break;
+                case "Grant_Gems":
+                    Currency[2] += request.GetLong("Gems").Value;
+                    break;
+                case "Career_Score":
+                    Best("Career.Level." + request.GetLong("Level"), request.GetLong("Score").Value);
+                    break;
+                case "Endless_Score":
+                    string difficulty = "Difficulty." + request.GetString("Difficulty");
+                    Best("Endless." + difficulty, request.GetLong("Score").Value);
+                    Best("EndlessLocal.Country." + request.GetString("Country") + "." + difficulty,
+                        request.GetLong("Score").Value);
+                    break;
+                case "Award_Achievement":
+                    string achievement = request.GetString("Achievement");
+                    if (!Achievements.Contains(achievement))
+                    {
+                        Achievements.Add(achievement);
+                        Deliver("AchievementEarnedMessage", new Map { ["achievementShortCode"] = achievement });
+                    }
+                    break;
+                case "Delete_Account":
+                    foreach (List<Map> board in Leaderboards.Values)
+                    {
+                        board.RemoveAll(entry => (string)entry["userId"] == UserId);
+                    }
+                    ClearAccount();
+                    break;
+                case "Challenge_Set_Data":
+                    Map data = (Map)Challenge(request.GetString("ChallengeId"))["scriptData"];
+                    data["ChallengeData"] = request.BaseData["ChallengeData"];
+                    data["Score"] = request.GetLong("Score");
+                    break;
+                case "Forfeit_Challenge":
+                    Settle(Challenge(request.GetString("ChallengeId")), false);
+                    break;
+                case "Challenge_Turn_Score":
+                    Map turn = Challenge(request.GetString("challengeInstanceId"));
+                    Settle(turn, request.GetLong("Score") > Number((Map)turn["scriptData"], "Score"));
+                    break;
+            }
+        }
+
+        /// <summary>Keeps the player's best score on the board.</summary>
+        private static void Best(string leaderboard, long score)
+        {
+            Map mine = Leaderboards.ContainsKey(leaderboard)
+                ? Leaderboards[leaderboard].FirstOrDefault(entry => (string)entry["userId"] == UserId)
+                : null;
+            if (mine == null || Convert.ToInt64(mine["Score"]) < score)
+            {
+                AddEntry(leaderboard, UserId, DisplayName, score, ExternalIds);
+            }
+        }
+
+        /// <summary>Ends the challenge, won by the player or else by the other side.</summary>
+        private static void Settle(Map challenge, bool won)
+        {
+            string challenger = (string)((Map)challenge["challenger"])["id"];
+            string challenged = (string)((Map)((List<object>)challenge["challenged"])[0])["id"];
+            challenge["state"] = "COMPLETE";
+            ((Map)challenge["scriptData"])["WinningPlayer"] =
+                won ? UserId : challenger == UserId ? challenged : challenger;
+        }
+
+        private static Map Challenge(string id) => Challenges.First(challenge => (string)challenge["challengeId"] == id);
+
+        private static long Number(Map data, string key) => data.ContainsKey(key) ? Convert.ToInt64(data[key]) : 0;
 
         private static Map Buy(string shortCode, long currency, long quantity)
         {
@@ -323,21 +428,27 @@ namespace GameSparks.Core
         private static void Clear()
         {
             UserId = "player-1";
-            DisplayName = null;
-            Currency = new long[7];
-            OwnedGoods = new Dictionary<string, long>();
-            ExternalIds = new Dictionary<string, string>();
+            ClearAccount();
             Country = null;
-            Achievements = new List<string>();
-            ScriptData = new Map();
-            Registered = false;
-            Authenticated = false;
             Catalogue = new List<Map>();
             Leaderboards = new Dictionary<string, List<Map>>();
             Friends = new List<Map>();
             Challenges = new List<Map>();
             Events = new List<GSData>();
             Requests = new List<GSData>();
+        }
+
+        /// <summary>The player's own account, as before the first log-in.</summary>
+        private static void ClearAccount()
+        {
+            DisplayName = null;
+            Currency = new long[7];
+            OwnedGoods = new Dictionary<string, long>();
+            ExternalIds = new Dictionary<string, string>();
+            Achievements = new List<string>();
+            ScriptData = new Map();
+            Registered = false;
+            Authenticated = false;
         }
     }
 }
