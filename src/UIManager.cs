@@ -13,6 +13,11 @@ public class UIManager : Manager, ISceneLoaded
     public Enums.UnlockPath UnlockPath;
 
     /// <summary>
+    /// The scene the last transition left, where the Unlock scene's PreviousScene path goes back to.
+    /// </summary>
+    public string PreviousScene;
+
+    /// <summary>
     /// A panel to open on arrival in the next scene, e.g. "Profile" or "Settings"; the panel clears it.
     /// </summary>
     public string Action = string.Empty;
@@ -35,6 +40,7 @@ public class UIManager : Manager, ISceneLoaded
     /// </summary>
     public void Transition(string scene)
     {
+        PreviousScene = SceneManager.GetActiveScene().name;
         if (GameManager.Instance.Ads.IsTransitionVideoAvailable())
         {
             GameManager.Instance.Ads.ShowTransitionVideo(() => SceneManager.LoadScene(scene));

@@ -42,7 +42,7 @@ public abstract class GameTest : IDisposable
         GSBackend.AddGood("Wheel_A", "Wheel A", "wheel", currency2Cost: 0, currency3Cost: 0, currency6Cost: 1);
         GSBackend.AddGood("Topper_Police_Lights", "Lights", "topper", currency2Cost: 0, currency3Cost: 0, currency6Cost: 1);
         GSBackend.AddGood("Hood_Police_BumperSpots", "Bumper Spots", "hood", currency2Cost: 0, currency3Cost: 0, currency6Cost: 1);
-        GSBackend.AddGood("Car_Chariot", "Chariot", "car", currency2Cost: 100, currency6Cost: 2);
+        GSBackend.AddGood("Car_Chariot", "Chariot", "car", currency1Cost: 100, currency2Cost: 100, currency3Cost: 0, currency6Cost: 2);
     }
 
     /// <summary>
