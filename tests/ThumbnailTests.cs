@@ -1,18 +1,12 @@
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
 public class ThumbnailTests : GameTest
 {
-    private const string Scene = "{\"name\": \"Main Camera\", \"components\": [{\"type\": \"Camera\"}, {\"type\": \"CreateThumbnails\", \"_rendercamera\": \"\", \"_makeSilhouet\": true}]}";
-
-    private static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-    }
+    private const string Scene = "{\"name\": \"Main Camera\", \"components\": [{\"type\": \"Camera\"}, {\"type\": \"CreateThumbnails\", \"_rendercamera\": \"\", \"_makeSilhouet\": true, \"_metaFile\": {\"resource\": \"Thumbnails/Meta\"}, \"_silhouetMaterial\": {\"resource\": \"Materials/Silhouette\"}}]}";
 
     [Fact]
     public void F11WritesTheThumbnailAndItsMetaThenTheSilhouetteOnTheNextFrame()
@@ -21,9 +15,7 @@ public class ThumbnailTests : GameTest
         string[] files = { "Thumbnail-Test.png", "Thumbnail-Test.png.meta", "Thumbnail-Test-Locked.png", "Thumbnail-Test-Locked.png.meta" };
         Engine.Scene("Thumbnails", () =>
         {
-            CreateThumbnails tool = Engine.Build(Scene).GetComponent<CreateThumbnails>();
-            Set(tool, "_metaFile", new TextAsset("fileFormatVersion: 2"));
-            Set(tool, "_silhouetMaterial", new Material { name = "Silhouette" });
+            Engine.Build(Scene);
             Engine.Build("{\"name\": \"Thumbnail-Test\", \"components\": [{\"type\": \"MeshRenderer\"}]}");
         });
         SceneManager.LoadScene("Thumbnails");
@@ -33,7 +25,7 @@ public class ThumbnailTests : GameTest
             Input.PressKey(KeyCode.F11);
             Engine.Frame();
             Assert.Equal(new[] { true, true, false }, new[] { 0, 1, 2 }.Select(i => File.Exists(items + files[i])));
-            Assert.Equal("fileFormatVersion: 2", File.ReadAllText(items + files[1]));
+            Assert.StartsWith("fileFormatVersion: 2", File.ReadAllText(items + files[1]));
             Engine.Frame();
             Assert.All(files, file => Assert.True(File.Exists(items + file)));
             Assert.Equal("Silhouette", Object.FindObjectOfType<MeshRenderer>().sharedMaterial.name);

@@ -103,7 +103,7 @@ namespace UnityEngine
                 case ".asset":
                     return typeof(ScriptableObject).IsAssignableFrom(type) && !type.IsAbstract ? type : null;
             }
-            Type kind = extension == ".mixer" ? typeof(AudioMixer) : _textExtensions.Contains(extension) ? typeof(TextAsset) : null;
+            Type kind = extension == ".mixer" ? typeof(AudioMixer) : extension == ".mat" ? typeof(Material) : _textExtensions.Contains(extension) ? typeof(TextAsset) : null;
             if (kind is null)
             {
                 return type == typeof(Sprite) || type == typeof(Texture2D) || type == typeof(AudioClip) ? type : null;
