@@ -67,10 +67,11 @@ public class DailyTests : GameTest
     /// <summary>
     /// Starts the game and the career level's race; the car drives from the first frame.
     /// </summary>
-    internal static void StartRace()
+    internal static void StartRace(int level = 1)
     {
         Engine.Scene("Game", () => Engine.Build(GameScene));
         StartGame();
+        GameManager.Instance.Level.CurrentLevel = level;
         SceneManager.LoadScene("Game");
         Engine.Run(0.1f);
     }
@@ -85,7 +86,7 @@ public class DailyTests : GameTest
     public void CoinsUfosAndPerfectCornersAddProgressOnlyAsTheDaysChallengeAndTheBoxGrantsGemsAt100()
     {
         GSBackend.ScriptData["DailyChallenge"] = "PickupCoins";
-        StartRace();
+        StartRace(27);
         LogIn();
         Engine.Run(0.5f);
         GameObject box = Engine.Build("""
@@ -99,8 +100,7 @@ public class DailyTests : GameTest
         {
             GSBackend.ScriptData["DailyChallenge"] = GameManager.Instance.User.DailyChallenge = challenge;
             GameObject coin = Object.Instantiate(Resources.Load<GameObject>("Obstacles/Coin"));
-            GameObject ufo = new GameObject("UFO");
-            ufo.AddComponent<ObstacleUFO>();
+            GameObject ufo = GameObject.FindGameObjectsWithTag("UFO")[0];
             foreach (GameObject obstacle in new[] { coin, coin, ufo, ufo })
             {
                 obstacle.SendMessage("OnTriggerEnter", car);
