@@ -18,7 +18,9 @@ public class SpawnItemsFromCar : MonoBehaviour
     private void Start()
     {
         _carRigidbody = GetComponent<Rigidbody>();
-        _previousVelocity = _carRigidbody.velocity;
+        // The car starts at rest, and no angle is measured from a zero velocity: its heading is
+        // the first reference.
+        _previousVelocity = transform.forward;
     }
 
     private void FixedUpdate()

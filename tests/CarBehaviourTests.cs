@@ -5,9 +5,29 @@ using Xunit;
 
 public class CarBehaviourTests : RaceTest
 {
-    private const string Pieces = "{'name':'Rig','children':[{'name':'Target','position':[1,2,3]},{'name':'Follower','components':[{'type':'FollowTransform','_transform':'Target'}]},{'name':'Markings','position':[0,0,19],'components':[{'type':'UIScrollStreetMarkings'}]}," +
-        "{'name':'Cases','components':[{'type':'AttributeSuitcases','_animator':'Cases'},{'type':'Animator'}]},{'name':'Treads','components':[{'type':'AttributeTankTreads','_renderer':'Treads'},{'type':'MeshRenderer'}]}," +
-        "{'name':'Trailer','components':[{'type':'Rigidbody','isKinematic':true,'velocity':[0,0,10]},{'type':'SpawnItemsFromCar','_spawnPosition':'Trailer','_spawnPrefab':'Item'}]},<Item:Rigidbody>]}";
+    private const string Pieces = "{'name':'Rig','children':[{'name':'Target','position':[1,2,3]},{'name':'Follower','components':[{'type':'FollowTransform','_transform':'Target'}]},{'name':'Markings','position':[0,0,19],'components':[{'type':'UIScrollStreetMarkings'}]}]}";
+
+    private static readonly string[] Parts = { "Car-TankTreads", "Car-Crates", "Topper-Suitcases" };
+
+    private static readonly string Garage = "{'name':'Garage','components':[{'type':'UIGarageManager','_defaultCar':{'resource':'Blueprints/DefaultCar'},'_coinsAmount':'Coins','_gemsAmount':'Gems','_watchAdButton':'Ad','_purchaseInProgress':'Busy'}],'children':[<Coins>,<Gems>,{Ad},{Busy}," +
+        string.Join(",", Parts.Select(part => "{'name':'" + part + "','components':[{'type':'Image'},{'type':'UIGarageItem','_garageManager':'','_image':'" + part + "'}]}")) + "]}";
+
+    /// <summary>
+    /// Taps the owned parts' buttons in the garage (SetCar or SetTopper), saves on the way out and races level 1.
+    /// </summary>
+    private static void RaceWith(params string[] parts)
+    {
+        Game.UI.Transition("Garage");
+        Engine.Run(0.2f);
+        UIGarageManager garage = Object.FindObjectOfType<UIGarageManager>();
+        foreach (string part in parts)
+        {
+            garage.transform.Find(part).gameObject.SendMessage("Set" + part.Split('-')[0]);
+        }
+        garage.SaveAndQuit();
+        Engine.Run(0.2f);
+        LoadTrack(1);
+    }
 
     private static float Turned(Transform wheel)
     {
@@ -58,8 +78,14 @@ public class CarBehaviourTests : RaceTest
     [Fact]
     public void TrackAndCarPiecesDoTheirPart()
     {
+        foreach (string part in Parts)
+        {
+            GSBackend.AddGood(part.Replace('-', '_'), part, part, currency6Cost: 1);
+            GSBackend.OwnedGoods[part.Replace('-', '_')] = 1;
+        }
         StartRacing();
-        LoadTrack(1);
+        Engine.Scene("Garage", () => Engine.Build(Json(Garage)));
+        RaceWith("Car-TankTreads", "Topper-Suitcases");
         for (int i = 0; i < 10; i++)
         {
             Assert.Single(Object.Instantiate(Resources.Load<GameObject>("City/Straight-Obstacle")).GetComponent<LevelChunkData>().Variations, v => v.activeSelf);
@@ -71,22 +97,21 @@ public class CarBehaviourTests : RaceTest
         Engine.Frame(0.02f);
         Assert.Equal(new Vector3(6, 2, 3), rig.Find("Follower").position);
         Assert.True(rig.Find("Markings").position.z < 1f);
-        Material treads = rig.GetComponentInChildren<MeshRenderer>().material;
+        Material treads = Car.GetComponentInChildren<MeshRenderer>().material;
         float offset = treads.GetTextureOffset("_MainTex").y;
         Engine.Run(1f);
         Assert.Equal(offset - 3.5f, treads.GetTextureOffset("_MainTex").y, 0.01f);
 
-        // Suitcases swing against the drift; the trailer drops an item each time its course turns over 20 degrees.
+        // Suitcases swing against the drift; the crate car drops a crate each time its course turns over 20 degrees.
         Input.PressKey(KeyCode.LeftArrow);
         Engine.Run(0.5f);
-        Assert.Equal(Game.Car.CarControl.DriftAngleSigned > 40f ? -1 : 1, rig.GetComponentInChildren<Animator>().GetInteger("Position"));
-        Rigidbody trailer = rig.Find("Trailer").GetComponent<Rigidbody>();
-        foreach (Vector3 velocity in new[] { new Vector3(1, 0, 10), new Vector3(10, 0, 10), new Vector3(10, 0, 8) })
-        {
-            trailer.velocity = velocity;
-            Engine.Frame(0.02f);
-        }
-        Assert.Equal(new Vector3(10, 0, 10), Object.FindObjectsOfType<Rigidbody>().Single(b => b.name == "Item(Clone)").velocity);
+        Assert.Equal(Game.Car.CarControl.DriftAngleSigned > 40f ? -1 : 1, Car.GetComponentInChildren<Animator>().GetInteger("Position"));
+        Input.ReleaseKey(KeyCode.LeftArrow);
+        RaceWith("Car-Crates");
+        Assert.DoesNotContain(Object.FindObjectsOfType<Rigidbody>(), b => b.name == "Crate(Clone)");
+        Input.PressKey(KeyCode.LeftArrow);
+        Engine.Run(1f);
+        Assert.InRange(Vector3.Angle(Vector3.forward, Object.FindObjectsOfType<Rigidbody>().First(b => b.name == "Crate(Clone)").velocity), 20f, 25f);
     }
 
     [Fact]
