@@ -8,8 +8,8 @@ using Xunit;
 public class DailyTests : GameTest
 {
     private const string DailyPanel = """
-        {"name": "Daily", "components": [{"type": "CanvasGroup", "alpha": 0, "interactable": false}, {"type": "UIDaily", "_canvasGroup": "", "_dailyChallengeText": "Challenge", "_monochromeMaterial": {"resource": "Materials/Monochrome"},
-        "_dailyTextHighlight": [1, 0, 0, 1], "_dailyTextNormal": [0, 0, 0, 1], "_dailyIcons": ["1", "2", "3"], "_dailyText": ["1/T", "2/T", "3/T"], "_dailyRewards": ["1/R", "2/R", "3/R"]}],
+        {"name": "Daily", "components": [{"type": "CanvasGroup", "alpha": 0, "interactable": false}, {"type": "UIDaily", "_canvasGroup": "", "_dailyChallengeText": "Challenge",
+        "_dailyTextHighlight": [1, 0, 0, 1], "_dailyTextNormal": [0, 0, 0, 1], "_dailyIcons": ["1", "2", "3"], "_dailyText": ["1/T", "2/T", "3/T"], "_dailyRewards": ["1/R", "2/R", "3/R"], "_monochromeMaterial": {"resource": "Materials/Monochrome"}}],
         "children": [{"name": "Challenge", "components": [{"type": "Text"}]}, {"name": "1", "components": [{"type": "Image"}], "children": [{"name": "T", "components": [{"type": "Text"}]}, {"name": "R"}]},
         {"name": "2", "components": [{"type": "Image"}], "children": [{"name": "T", "components": [{"type": "Text"}]}, {"name": "R"}]},
         {"name": "3", "components": [{"type": "Image"}], "children": [{"name": "T", "components": [{"type": "Text"}]}, {"name": "R"}]}]}
