@@ -9,7 +9,7 @@ public class DailyTests : GameTest
 {
     internal const string DailyPanel = """
         {"name": "Daily", "components": [{"type": "CanvasGroup", "alpha": 0, "interactable": false}, {"type": "UIDaily", "_canvasGroup": "", "_dailyChallengeText": "Challenge",
-        "_dailyTextHighlight": [1, 0, 0, 1], "_dailyTextNormal": [0, 0, 0, 1], "_dailyIcons": ["1", "2", "3"], "_dailyText": ["1/T", "2/T", "3/T"], "_dailyRewards": ["1/R", "2/R", "3/R"]}],
+        "_dailyTextHighlight": [1, 0, 0, 1], "_dailyTextNormal": [0, 0, 0, 1], "_dailyIcons": ["1", "2", "3"], "_dailyText": ["1/T", "2/T", "3/T"], "_dailyRewards": ["1/R", "2/R", "3/R"], "_monochromeMaterial": {"resource": "Materials/Monochrome"}}],
         "children": [{"name": "Challenge", "components": [{"type": "Text"}]}, {"name": "1", "components": [{"type": "Image"}], "children": [{"name": "T", "components": [{"type": "Text"}]}, {"name": "R"}]},
         {"name": "2", "components": [{"type": "Image"}], "children": [{"name": "T", "components": [{"type": "Text"}]}, {"name": "R"}]},
         {"name": "3", "components": [{"type": "Image"}], "children": [{"name": "T", "components": [{"type": "Text"}]}, {"name": "R"}]}]}
@@ -43,6 +43,7 @@ public class DailyTests : GameTest
             Assert.Equal(0f, daily.Find("1/T").GetComponent<Text>().color.r);
             Assert.True(daily.Find(day + "/R").gameObject.activeSelf);
             Assert.False(daily.Find("1/R").gameObject.activeSelf);
+            Assert.Equal(day == 2 ? "Monochrome" : null, daily.Find("3").GetComponent<Image>().material?.name);
         }
 
         Object.FindObjectOfType<UIDaily>().CollectReward();
@@ -66,10 +67,11 @@ public class DailyTests : GameTest
     /// <summary>
     /// Starts the game and the career level's race; the car drives from the first frame.
     /// </summary>
-    internal static void StartRace()
+    internal static void StartRace(int level = 1)
     {
         Engine.Scene("Game", () => Engine.Build(GameScene));
         StartGame();
+        GameManager.Instance.Level.CurrentLevel = level;
         SceneManager.LoadScene("Game");
         Engine.Run(0.1f);
     }
@@ -85,7 +87,7 @@ public class DailyTests : GameTest
     {
         GSBackend.ScriptData["DailyChallenge"] = "PickupCoins";
         GSBackend.ScriptData["DailyChallengeProgress"] = 70;
-        StartRace();
+        StartRace(27);
         LogIn();
         Engine.Run(0.5f);
         GameObject box = Engine.Build("""
@@ -99,8 +101,7 @@ public class DailyTests : GameTest
         {
             GSBackend.ScriptData["DailyChallenge"] = GameManager.Instance.User.DailyChallenge = challenge;
             GameObject coin = Object.Instantiate(Resources.Load<GameObject>("Obstacles/Coin"));
-            GameObject ufo = new GameObject("UFO");
-            ufo.AddComponent<ObstacleUFO>();
+            GameObject ufo = GameObject.FindGameObjectsWithTag("UFO")[0];
             foreach (GameObject obstacle in new[] { coin, coin, ufo, ufo })
             {
                 obstacle.SendMessage("OnTriggerEnter", car);
