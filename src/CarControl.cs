@@ -271,11 +271,11 @@ public class CarControl : MonoBehaviour
         {
             if (_player.GetButton("Left"))
             {
-                _wheelDirection = _rotationSpeed;
+                _wheelDirection = 0f - _rotationSpeed;
             }
             if (_player.GetButton("Right"))
             {
-                _wheelDirection = 0f - _rotationSpeed;
+                _wheelDirection = _rotationSpeed;
             }
             if (_player.GetButton("Left") && _player.GetButton("Right"))
             {

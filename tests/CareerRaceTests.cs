@@ -41,6 +41,7 @@ public class CareerRaceTests : RaceTest
         Enter(corner);
         Input.PressKey(KeyCode.LeftArrow);
         Engine.Run(0.8f);
+        Assert.True(Car.transform.forward.x < 0f);
         Input.ReleaseKey(KeyCode.LeftArrow);
         Engine.Run(0.8f);
         for (int i = 1; i < probe.Angles.Count; i++)
