@@ -619,8 +619,11 @@ public class UserManager : Manager, IUpdate
                 .Send(response =>
                 {
                     if (!response.HasErrors)
+                    {
+                        ExternalIDs.Remove(platform);
                         Singleton<GameManager>.Instance.UI.ShowDialog(
                             ScriptLocalization.Menu.Dialog_PlatformUnlinked);
+                    }
                     else
                         Singleton<GameManager>.Instance.UI.ShowDialog(ScriptLocalization.Menu.Error + ": " +
                                                                       response.Errors.JSON);

@@ -48,6 +48,7 @@ public class AccountSettingsTests : GameTest
         settings.LinkPlatform("FB");
         Assert.Equal("Unlink this account?", Confirm());
         Assert.Equal("Account unlinked", Confirm());
+        Assert.Equal("LINK FACEBOOK", Label("FB"));
         Assert.Equal(new[] { "GY" }, GSBackend.ExternalIds.Keys);
     }
 
