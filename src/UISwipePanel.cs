@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Tabbed pages side by side under a content transform, one child per tab; the content slides to
-/// the current tab.
+/// the current tab. A horizontal swipe goes to the next or previous tab.
 /// </summary>
 public class UISwipePanel : MonoBehaviour
 {
@@ -13,8 +13,25 @@ public class UISwipePanel : MonoBehaviour
 
     private int _tab;
 
+    private Vector2 _touchStart;
+
     private void Update()
     {
+        if (Singleton<TouchManager>.Instance.TouchPhase == TouchPhase.Began)
+        {
+            _touchStart = Singleton<TouchManager>.Instance.TouchPosition;
+        }
+        // A touch that ends a tenth of the screen's width or more to the left of where it began
+        // shows the next tab; to the right, the previous one.
+        if (Singleton<TouchManager>.Instance.TouchPhase == TouchPhase.Ended)
+        {
+            float swipe = Singleton<TouchManager>.Instance.TouchPosition.x - _touchStart.x;
+            if (Mathf.Abs(swipe) >= Screen.width * 0.1f)
+            {
+                SetTab(swipe < 0f ? _tab + 1 : _tab - 1);
+                Singleton<GameManager>.Instance.Audio.PlaySound(Enums.Sound.Swipe);
+            }
+        }
         Vector2 position = _content.anchoredPosition;
         _content.anchoredPosition = new Vector2(Mathf.Lerp(position.x, -_tab * _tabWidth, 10f * Time.deltaTime), position.y);
     }

@@ -106,5 +106,15 @@ public class LevelSelectionTests : GameTest
         Assert.Equal(-2160f, content.anchoredPosition.x, 0);
         Assert.False(Part("Tutorial").activeSelf);
         Assert.False(PlayerPrefs.HasKey("CompletedDifficulty"));
+
+        // A swipe to the left brings the next tab, with the swipe sound.
+        Input.SetTouch(new Vector2(1500, 500), TouchPhase.Began);
+        Engine.Frame();
+        Input.SetTouch(new Vector2(500, 500), TouchPhase.Ended);
+        Engine.Frame();
+        Input.ClearTouches();
+        Engine.Run(1.5f);
+        Assert.Equal(-3240f, content.anchoredPosition.x, 0);
+        Assert.Contains(Object.FindObjectsOfType<AudioSource>(), source => source.OneShots.Any(clip => clip.name == "Swipe"));
     }
 }
