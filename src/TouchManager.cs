@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 /// <summary>
 /// The first touch, read from Input whenever asked. Without a touch the phase is Canceled, and a
@@ -26,10 +27,10 @@ public class TouchManager : Singleton<TouchManager>
     }
 
     /// <summary>
-    /// UI is not hit-tested here, so a touch never counts as over UI.
+    /// Whether the first touch is over a UI object, as the event system finds.
     /// </summary>
     public bool IsPointerOverUI
     {
-        get { return false; }
+        get { return Input.touchCount > 0 && EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId); }
     }
 }
