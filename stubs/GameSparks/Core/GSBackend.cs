@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using GameSparks.Api.Messages;
 using Map = System.Collections.Generic.Dictionary<string, object>;
 
@@ -50,12 +49,11 @@ namespace GameSparks.Core
         }
 
         public static void AddGood(string shortCode, string name, string tags = null, long? currency1Cost = null,
-            long? currency2Cost = null, long? currency3Cost = null, long? currency4Cost = null,
-            long? currency5Cost = null, long? currency6Cost = null)
+            long? currency2Cost = null, long? currency3Cost = null, long? currency6Cost = null)
         {
             long?[] costs =
             {
-                currency1Cost, currency2Cost, currency3Cost, currency4Cost, currency5Cost, currency6Cost
+                currency1Cost, currency2Cost, currency3Cost, null, null, currency6Cost
             };
             Map good = new Map { ["shortCode"] = shortCode, ["name"] = name, ["tags"] = tags };
             for (int i = 0; i < costs.Length; i++)
@@ -108,31 +106,13 @@ namespace GameSparks.Core
             return challenge;
         }
 
-        /// <summary>
-        /// Delivers a message to the game: a built-in type by its class name ("ChallengeWonMessage") through its
-        /// Listener, or a script message ("ScriptMessage_Daily_Reminder") through GSMessage.handlers.
-        /// </summary>
+        /// <summary>Delivers a built-in message to the game by its class name ("ChallengeWonMessage") through its Listener.</summary>
         public static void Deliver(string messageType, Map data = null)
         {
             GSData message = Copy(data ?? new Map());
-            bool script = messageType.StartsWith("ScriptMessage_");
-            message.BaseData["@class"] = script ? ".ScriptMessage" : "." + messageType;
-            if (script)
-            {
-                message.BaseData["extCode"] = messageType.Substring("ScriptMessage_".Length);
-            }
-            Type type = AppDomain.CurrentDomain.GetAssemblies()
-                .Select(assembly => assembly.GetType("GameSparks.Api.Messages." + messageType))
-                .FirstOrDefault(found => found != null);
-            if (type != null)
-            {
-                RuntimeHelpers.RunClassConstructor(type.TypeHandle);
-            }
-            Func<GSData, GSMessage> handler;
-            GSMessage delivered = GSMessage.handlers.TryGetValue("." + messageType, out handler)
-                ? handler(message)
-                : script ? new ScriptMessage(message) : (GSMessage)Activator.CreateInstance(type, message);
-            delivered.NotifyListeners();
+            message.BaseData["@class"] = "." + messageType;
+            Type type = typeof(GSMessage).Assembly.GetType("GameSparks.Api.Messages." + messageType);
+            ((GSMessage)Activator.CreateInstance(type, message)).NotifyListeners();
         }
 
         internal static GSData Answer(GSData sent)
@@ -268,7 +248,7 @@ namespace GameSparks.Core
             return new Map { ["currencyConsumed"] = total };
         }
 
-        /// <summary>Social boards hold the player and friends; with no friends a social read is NOTSOCIAL.</summary>
+        /// <summary>Social boards hold the player and friends.</summary>
         private static Map Leaderboard(GSData request, bool aroundMe)
         {
             string board = request.GetString("leaderboardShortCode");
@@ -276,10 +256,6 @@ namespace GameSparks.Core
             if (!Leaderboards.ContainsKey(board))
             {
                 return Error("leaderboardShortCode", "INVALID");
-            }
-            if (social && Friends.Count == 0 && request.GetBoolean("dontErrorOnNotSocial") != true)
-            {
-                return Error("currentUser", "NOTSOCIAL");
             }
             List<Map> ranked = Ranked(board, social);
             int count = (int)(request.GetLong("entryCount") ?? 50);
