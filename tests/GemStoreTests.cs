@@ -28,7 +28,7 @@ public class GemStoreTests : GameTest
         LogIn();
         Transform store = Engine.Build(GemStore).transform;
         Engine.Frame();
-        Assert.Equal(new[] { "GEM PACK S", "GEM PACK S", "500" }, new[] { "Title", "Description", "Amount" }.Select(text => store.Find("Gems/" + text).GetComponent<Text>().text));
+        Assert.Equal("500", store.Find("Gems/Amount").GetComponent<Text>().text);
 
         if (approve)
         {

@@ -5,10 +5,6 @@ namespace UnityEngine.Purchasing
     {
         ProductCollection products { get; }
 
-        void InitiatePurchase(Product product);
-
         void InitiatePurchase(string productId);
-
-        void ConfirmPendingPurchase(Product product);
     }
 }

@@ -3,13 +3,11 @@ namespace UnityEngine.Purchasing
 {
     public enum PurchaseProcessingResult
     {
-        Complete,
-        Pending
+        Complete
     }
 
     public enum PurchaseFailureReason
     {
-        ExistingPurchasePending,
         ProductUnavailable,
         UserCancelled,
         PaymentDeclined

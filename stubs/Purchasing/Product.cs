@@ -15,7 +15,5 @@ namespace UnityEngine.Purchasing
         public ProductMetadata metadata { get; private set; }
 
         public bool availableToPurchase { get; private set; }
-
-        public string transactionID { get; internal set; }
     }
 }

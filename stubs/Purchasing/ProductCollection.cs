@@ -5,16 +5,16 @@ namespace UnityEngine.Purchasing
 {
     public class ProductCollection
     {
+        private readonly Product[] _products;
+
         internal ProductCollection(Product[] products)
         {
-            all = products;
+            _products = products;
         }
-
-        public Product[] all { get; private set; }
 
         public Product WithID(string id)
         {
-            return all.FirstOrDefault(p => p.definition.id == id);
+            return _products.FirstOrDefault(p => p.definition.id == id);
         }
     }
 }

@@ -3,8 +3,7 @@ namespace UnityEngine.Purchasing
 {
     public enum ProductType
     {
-        Consumable,
-        NonConsumable
+        Consumable
     }
 
     public class ProductDefinition

@@ -8,7 +8,7 @@ namespace UnityEngine.Purchasing
     {
         public ProductMetadata(string productId)
         {
-            string name = productId.Substring(productId.LastIndexOf('.') + 1).Replace('_', ' ').Replace('-', ' ');
+            string name = productId.Replace('_', ' ').Replace('-', ' ');
             localizedTitle = CultureInfo.InvariantCulture.TextInfo.ToTitleCase(name);
             localizedDescription = localizedTitle;
             localizedPriceString = string.Empty;
