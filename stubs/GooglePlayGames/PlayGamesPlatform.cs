@@ -13,14 +13,8 @@ namespace GooglePlayGames
         public static readonly List<string> UnlockedAchievements = new List<string>();
 
         private static PlayGamesPlatform _instance;
-        private readonly PlayGamesClientConfiguration _config;
         private readonly PlayGamesLocalUser _localUser = new PlayGamesLocalUser();
         private string _serverAuthCode;
-
-        private PlayGamesPlatform(PlayGamesClientConfiguration config)
-        {
-            _config = config;
-        }
 
         public static bool DebugLogEnabled { get; set; }
 
@@ -30,7 +24,7 @@ namespace GooglePlayGames
             {
                 if (_instance == null)
                 {
-                    _instance = new PlayGamesPlatform(new PlayGamesClientConfiguration.Builder().Build());
+                    _instance = new PlayGamesPlatform();
                 }
                 return _instance;
             }
@@ -43,7 +37,7 @@ namespace GooglePlayGames
 
         public static void InitializeInstance(PlayGamesClientConfiguration configuration)
         {
-            _instance = new PlayGamesPlatform(configuration);
+            _instance = new PlayGamesPlatform();
         }
 
         public static PlayGamesPlatform Activate()
@@ -55,7 +49,7 @@ namespace GooglePlayGames
         public void Authenticate(Action<bool, string> callback, bool silent)
         {
             _localUser.SignIn(Environment.UserName);
-            _serverAuthCode = _config.IsRequestingAuthCode ? Guid.NewGuid().ToString("N") : null;
+            _serverAuthCode = Guid.NewGuid().ToString("N");
             if (callback != null)
             {
                 callback(true, string.Empty);

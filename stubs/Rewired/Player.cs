@@ -5,13 +5,6 @@ namespace Rewired
 {
     public class Player
     {
-        internal Player(int id)
-        {
-            this.id = id;
-        }
-
-        public int id { get; private set; }
-
         public bool GetAnyButton()
         {
             return GetButton("Left") || GetButton("Right");

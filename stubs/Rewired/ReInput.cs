@@ -9,7 +9,7 @@ namespace Rewired
         {
             public Player GetPlayer(int playerId)
             {
-                return new Player(playerId);
+                return new Player();
             }
         }
     }

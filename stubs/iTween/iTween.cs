@@ -6,7 +6,6 @@ using UnityEngine;
 public class iTween : MonoBehaviour
 {
     private bool _shake;
-    private bool _isLocal;
     private Vector3 _start;
     private Vector3 _amount;
     private float _time;
@@ -14,23 +13,23 @@ public class iTween : MonoBehaviour
 
     public static void PunchScale(GameObject target, Vector3 amount, float time)
     {
-        Begin(target, false, amount, time, true);
+        Begin(target, false, amount, time);
     }
 
+    // Shakes in local space, as the game always asks ("islocal").
     public static void ShakePosition(GameObject target, Hashtable args)
     {
         float time = args.ContainsKey("time") ? System.Convert.ToSingle(args["time"]) : 1f;
-        bool isLocal = args.ContainsKey("islocal") && (bool)args["islocal"];
-        Begin(target, true, (Vector3)args["amount"], time, isLocal);
+        Begin(target, true, (Vector3)args["amount"], time);
     }
 
     // A second tween of the same kind on a target restarts the running one, so it still returns to the start.
-    private static void Begin(GameObject target, bool shake, Vector3 amount, float time, bool isLocal)
+    private static void Begin(GameObject target, bool shake, Vector3 amount, float time)
     {
         iTween tween = null;
         foreach (iTween running in target.GetComponents<iTween>())
         {
-            if (running._shake == shake && running._isLocal == isLocal)
+            if (running._shake == shake)
             {
                 tween = running;
             }
@@ -39,7 +38,6 @@ public class iTween : MonoBehaviour
         {
             tween = target.AddComponent<iTween>();
             tween._shake = shake;
-            tween._isLocal = isLocal;
             tween._start = tween.Value;
         }
         tween._amount = amount;
@@ -49,20 +47,16 @@ public class iTween : MonoBehaviour
 
     private Vector3 Value
     {
-        get { return !_shake ? transform.localScale : _isLocal ? transform.localPosition : transform.position; }
+        get { return !_shake ? transform.localScale : transform.localPosition; }
         set
         {
             if (!_shake)
             {
                 transform.localScale = value;
             }
-            else if (_isLocal)
-            {
-                transform.localPosition = value;
-            }
             else
             {
-                transform.position = value;
+                transform.localPosition = value;
             }
         }
     }
