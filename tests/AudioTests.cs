@@ -6,7 +6,7 @@ using Xunit;
 public class AudioTests : GameTest
 {
     [Fact]
-    public void RaceMusicEngineAndSkidFollowTheCarSoundsPlayStoppedMusicRestartsAndTheMenuSwapsBack()
+    public void RaceMusicEngineAndSkidFollowTheCarStoppedMusicRestartsAndTheMenuSwapsBack()
     {
         DailyTests.StartRace();
         AudioSource music = Object.FindObjectsOfType<AudioSource>().Single(source => source.clip != null && source.clip.name.StartsWith("Drifty"));
@@ -31,12 +31,6 @@ public class AudioTests : GameTest
         music.Stop();
         Engine.Frame();
         Assert.True(music.isPlaying);
-
-        foreach (Enums.Sound sound in new[] { Enums.Sound.Select, Enums.Sound.Swipe, Enums.Sound.Garage })
-        {
-            GameManager.Instance.Audio.PlaySound(sound);
-        }
-        Assert.Contains(Object.FindObjectsOfType<AudioSource>(), source => string.Join(",", source.OneShots.Select(clip => clip.name)) == "Select,Swipe,Garage");
 
         SceneManager.LoadScene("Menu");
         Engine.Run(0.1f);

@@ -47,6 +47,7 @@ public class GarageTests : GameTest
     {
         UIGarageManager garage = OpenGarage(150);
         Assert.StartsWith("Car-Police", PreviewCar());
+        Assert.Contains(Object.FindObjectsOfType<AudioSource>(), source => source.OneShots.Any(clip => clip.name == "Garage"));
         Assert.Equal(4, Object.FindObjectOfType<CarPrefab>().Wheels.Count(wheel => wheel.childCount == 1));
         Assert.Equal(126f, Object.FindObjectOfType<GridLayoutGroup>().cellSize.x);
         Assert.Equal(53, Object.FindObjectOfType<GridLayoutGroup>().padding.left);

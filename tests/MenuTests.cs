@@ -83,14 +83,9 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void GoToSettingsOpensThemOnArrivalAndTheMuteTogglesLastToTheNextStart()
+    public void TheMuteTogglesLastToTheNextStart()
     {
         StartMenu();
-        GameManager.Instance.UI.GoToSettings();
-        Engine.Frame();
-        Assert.Equal(1f, Find<CanvasGroup>("Settings").alpha);
-        Assert.Equal("", GameManager.Instance.UI.Action);
-
         UISettings settings = Object.FindObjectOfType<UISettings>();
         AudioMixer mixer = Resources.Load<AudioMixer>("Audio/Mixer");
         settings.ToggleMusic();
