@@ -74,9 +74,9 @@ public class AccountSettingsTests : GameTest
         settings.SetActive(true);
         settings.DeleteAccount();
         Assert.Equal("Delete your account and all progress?", Confirm());
-        Assert.DoesNotContain(GSBackend.Events, e => e.GetString("eventKey") == "Delete_Account");
+        Assert.Empty(Sent("Delete_Account"));
         Assert.Equal("This cannot be undone. Delete now?", Confirm());
-        Assert.Single(GSBackend.Events, e => e.GetString("eventKey") == "Delete_Account");
+        Assert.Single(Sent("Delete_Account"));
         Assert.Equal(UserManager.AuthenticationState.LoggedOut, GameManager.Instance.User.AuthState);
         Assert.False(Shown);
         LogIn();

@@ -29,8 +29,7 @@ public class AchievementTests : GameTest
         }
         LogIn();
 
-        Assert.Equal(awarded, GSBackend.Events.Where(e => e.GetString("eventKey") == "Award_Achievement")
-            .Select(e => e.GetString("Achievement")).Distinct().OrderBy(a => a));
+        Assert.Equal(awarded, Sent("Award_Achievement").Select(e => e.GetString("Achievement")).Distinct().OrderBy(a => a));
     }
 
     [Fact]

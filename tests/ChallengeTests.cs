@@ -75,8 +75,6 @@ public class ChallengeTests : GameTest
 
     private static string Label(Component owner, string name) => owner.transform.Find(name).GetComponent<Text>().text;
 
-    private static List<GSData> Events(string key) => GSBackend.Events.Where(e => e.GetString("eventKey") == key).ToList();
-
     [Fact]
     public void ScreenListsOpenAndCompletedChallengesAndTheFriends()
     {
@@ -138,11 +136,11 @@ public class ChallengeTests : GameTest
         Assert.Equal("Challenge", SceneManager.GetActiveScene().name);
         Map created = Assert.Single(GSBackend.Challenges);
         Assert.Equal("ISSUED player-1 f1", created["state"] + " " + ((Map)created["challenger"])["id"] + " " + created["nextPlayer"]);
-        GSData data = Assert.Single(Events("Challenge_Set_Data"));
+        GSData data = Assert.Single(Sent("Challenge_Set_Data"));
         GSData level = data.GetGSData("ChallengeData");
         Assert.Equal("challenge-1 350 Amateur Asia 6", data.GetString("ChallengeId") + " " + data.GetInt("Score") + " " + level.GetString("Difficulty") +
             " " + level.GetString("Environment") + " " + level.GetStringList("Level").Count);
-        Assert.Equal("challenge-1", Assert.Single(Events("Properties")).GetString("ActiveChallenge"));
+        Assert.Equal("challenge-1", Assert.Single(Sent("Properties")).GetString("ActiveChallenge"));
     }
 
     [Fact]
@@ -179,9 +177,9 @@ public class ChallengeTests : GameTest
         Assert.Equal("SCORE BEATEN", Label(Object.FindObjectOfType<UIFinishScreenChallenge>(), "Message"));
 
         Assert.All(GSBackend.Challenges, challenge => Assert.Equal("COMPLETE", challenge["state"]));
-        Assert.Equal(new[] { "c1 500", "c2 501" }, Events("Challenge_Turn_Score").Select(e => e.GetString("challengeInstanceId") + " " + e.GetInt("Score")));
+        Assert.Equal(new[] { "c1 500", "c2 501" }, Sent("Challenge_Turn_Score").Select(e => e.GetString("challengeInstanceId") + " " + e.GetInt("Score")));
         Assert.Equal(new[] { "RemoveChallenge c1", "ActiveChallenge c2" }, 
-            Events("Properties").Select(e => e.BaseData.Keys.Last() + " " + e.BaseData.Values.Last()));
+            Sent("Properties").Select(e => e.BaseData.Keys.Last() + " " + e.BaseData.Values.Last()));
     }
 
     [Fact]
@@ -202,8 +200,8 @@ public class ChallengeTests : GameTest
         }
 
         Assert.Equal("WITHDRAWN", GSBackend.Challenges[0]["state"]);
-        Assert.Equal("c2", Assert.Single(Events("Forfeit_Challenge")).GetString("ChallengeId"));
-        Assert.Equal(new[] { "c1", "c2" }, Events("Properties").Select(e => e.GetString("RemoveChallenge")));
+        Assert.Equal("c2", Assert.Single(Sent("Forfeit_Challenge")).GetString("ChallengeId"));
+        Assert.Equal(new[] { "c1", "c2" }, Sent("Properties").Select(e => e.GetString("RemoveChallenge")));
         Assert.Empty(Rows());
     }
 
@@ -221,8 +219,8 @@ public class ChallengeTests : GameTest
         row.PlayChallenge();
         Engine.Run(0.6f);
 
-        Assert.Equal(5, Assert.Single(Events("Grant_Coins")).GetInt("Coins"));
-        Assert.Equal("c4", Assert.Single(Events("Properties")).GetString("RemoveChallenge"));
+        Assert.Equal(5, Assert.Single(Sent("Grant_Coins")).GetInt("Coins"));
+        Assert.Equal("c4", Assert.Single(Sent("Properties")).GetString("RemoveChallenge"));
         Assert.True(row == null);
         Assert.Equal(lists + 1, Lists());
     }
@@ -234,7 +232,7 @@ public class ChallengeTests : GameTest
         LogIn();
         Scenes();
         GSBackend.Deliver("ChallengeWonMessage", new Map { ["title"] = "Won", ["summary"] = "You beat Ann" });
-        Assert.Equal("Win_Challenge", Assert.Single(Events("Award_Achievement")).GetString("Achievement"));
+        Assert.Equal("Win_Challenge", Assert.Single(Sent("Award_Achievement")).GetString("Achievement"));
         Object.FindObjectOfType<UINotification>().Click();
         Engine.Run(2f);
         Assert.Equal("Challenge", SceneManager.GetActiveScene().name);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Crosstales.OnlineCheck;
 using Facebook.Unity;
 using GameAnalyticsSDK;
@@ -64,6 +65,11 @@ public abstract class GameTest : IDisposable
         GameManager.Instance.User.LogIn(Enums.LoginPlatform.Device);
         Engine.Run(0.5f);
     }
+
+    /// <summary>
+    /// The events of one key the game has sent to the back end, in order.
+    /// </summary>
+    protected static GSData[] Sent(string key) => GSBackend.Events.Where(e => e.GetString("eventKey") == key).ToArray();
 
     /// <summary>
     /// Presses OK on the open dialog, as the player would, and gives its message.

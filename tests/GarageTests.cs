@@ -94,7 +94,7 @@ public class GarageTests : GameTest
 
         garage.ShowRewardedAd();
         garage.GetDailyCoins();
-        Assert.Equal(new long?[] { 20, 20 }, GSBackend.Events.Where(e => e.GetString("eventKey") == "Grant_Coins").Select(e => e.GetLong("Coins")));
+        Assert.Equal(new long?[] { 20, 20 }, Sent("Grant_Coins").Select(e => e.GetLong("Coins")));
     }
 
     [Theory]

@@ -45,7 +45,7 @@ public class GemStoreTests : GameTest
         }
         Engine.Frame();
 
-        Assert.Equal(gems, GSBackend.Events.Where(e => e.GetString("eventKey") == "Grant_Gems").Sum(e => e.GetLong("Gems")));
+        Assert.Equal(gems, Sent("Grant_Gems").Sum(e => e.GetLong("Gems")));
         Assert.Equal(approve, GSBackend.Events.Any(e => e.GetString("AdsDisabled") == "true"));
         Assert.Equal(!linked && !freeGems, store.Find("Link").gameObject.activeSelf);
         Assert.Equal(gems == 0, store.gameObject.activeSelf);

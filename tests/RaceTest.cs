@@ -89,8 +89,6 @@ public abstract class RaceTest : GameTest
         Engine.Frame();
     }
 
-    protected static GameSparks.Core.GSData[] Sent(string key) => GameSparks.Core.GSBackend.Events.Where(e => e.GetString("eventKey") == key).ToArray();
-
     /// <summary>
     /// Records, after each physics step of the car's own scripts, the drift angle they saw and the score.
     /// </summary>
