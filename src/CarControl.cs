@@ -180,9 +180,8 @@ public class CarControl : MonoBehaviour
                 {
                     // For example, a wall 8 units away gives (8-4)*(7/8)+7 = 10.5.
                     float num7 = (num6 - num2) * ((num5 - num4) / (num3 - num2)) + num4;
-                    // This compares the positive target with the usually negative z, so it seldom
-                    // picks the fast 0.75 rate.
-                    if (Camera.main.transform.localPosition.z > num7)
+                    // A camera farther back than the target distance pulls in at the fast 0.75 rate.
+                    if (Camera.main.transform.localPosition.z < 0f - num7)
                     {
                         t = 0.75f;
                     }

@@ -88,6 +88,7 @@ public class CreateThumbnails : MonoBehaviour
 			_screenShot.Apply();
 
 			_png = _screenShot.EncodeToPNG();
+			Destroy(_screenShot);
 
 			// Files are overwritten without prompting; the meta copy keeps import settings
 			// identical for every thumbnail.
@@ -106,6 +107,7 @@ public class CreateThumbnails : MonoBehaviour
 			_screenShot.Apply();
 
 			_png = _screenShot.EncodeToPNG();
+			Destroy(_screenShot);
 
 			File.WriteAllBytes(Application.dataPath + "/_Game/Resources/UI/Items/" + _objectName + ".png", _png);
 			File.WriteAllBytes(Application.dataPath + "/_Game/Resources/UI/Items/" + _objectName + ".png.meta", _metaFile.bytes);

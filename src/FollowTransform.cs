@@ -11,7 +11,7 @@ public class FollowTransform : MonoBehaviour
 
     private void Start()
     {
-        _offset = _transform.localPosition;
+        _offset = transform.localPosition;
     }
 
     private void Update()

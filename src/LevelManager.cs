@@ -103,13 +103,14 @@ public class LevelManager : Manager
             _level = Singleton<GameManager>.Instance.Resources.Levels["Level " + CurrentLevel.ToString("D3")];
         }
 
-        // Placement is reset to the origin before the start chunk so a reload does not continue
-        // from the end of the previous track.
+        // Placement is reset to the origin and the previous track's chunks are forgotten before the
+        // start chunk, so a reload does not continue from the end of the previous track.
         if (_level != null)
         {
             // Reset start position
             _placementPosition = Vector3.zero;
             _placementRotation = Quaternion.identity;
+            _track.Clear();
 
             // Spawn start
             GameObject start = Instantiate(Singleton<GameManager>.Instance.Resources.LevelChunks["Start"], _placementPosition, _placementRotation);

@@ -60,8 +60,8 @@ public class UICaptureCamera : MonoBehaviour
             QualitySettings.shadowDistance = 30f;
 
             // Renders 1200 wide and keeps the screen aspect, e.g. a 1920x1080 screen gives
-            // 1200x675.
-            int height = Mathf.RoundToInt((1200f / Screen.width) * Screen.height);
+            // 1200x675, and at least 504 high so the crop fits.
+            int height = Mathf.Max(504, Mathf.RoundToInt((1200f / Screen.width) * Screen.height));
 
             Debug.LogFormat("{0} / {1} / {2}", Screen.width, Screen.height, height);
 
@@ -80,6 +80,7 @@ public class UICaptureCamera : MonoBehaviour
             tex.ReadPixels(new Rect(x, y, 960, 504), 0, 0);
             tex.Apply();
             byte[] bytes = tex.EncodeToPNG();
+            Destroy(tex);
             File.WriteAllBytes(Application.persistentDataPath + "/test.png", bytes);
 
             Debug.Log("saved to " + Application.persistentDataPath + "/test.png");
@@ -92,6 +93,7 @@ public class UICaptureCamera : MonoBehaviour
 
             // Restored without the expensive-changes flag, unlike the switch to level 5 above.
             QualitySettings.SetQualityLevel(_qualityLevel);
+            QualitySettings.shadowDistance = 30f;
 
             List<string> permissions = new List<string> { "publish_actions"};
 

@@ -67,6 +67,12 @@ public class UIChallenge : MonoBehaviour
     {
         if (_challenge.State == "COMPLETE")
         {
+            // A second tap while the claim is pending would claim the reward twice.
+            if (IsInvoking("ClaimReward"))
+            {
+                return;
+            }
+
             _animator.SetTrigger("ChallengeReward");
             // The delay lets the reward animation play before the row is removed.
             Invoke("ClaimReward", 0.5f);

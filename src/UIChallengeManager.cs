@@ -164,8 +164,6 @@ public class UIChallengeManager : MonoBehaviour
 
     void UpdateFriends(List<Player> players)
     {
-        // Whichever button is chosen here, the invite button is hidden again at the end of this
-        // method; only the connect button can stay visible.
         if (players.Count() > 0)
         {
             _friendInviteFB.gameObject.SetActive(true);
@@ -188,7 +186,6 @@ public class UIChallengeManager : MonoBehaviour
             instance.GetComponent<UIFriend>().SetFriend(player);
         }
 
-        _friendInviteFB.gameObject.SetActive(false);
         // Keeps the invite button after every friend row.
         _friendInviteFB.SetAsLastSibling();
     }

@@ -144,9 +144,10 @@ public class UIFinishScreen : MonoBehaviour
 				previousScore = Singleton<GameManager>.Instance.User.LeaderboardScores[leaderboardKey];
 			}
 
-			// Coins are paid only for targets above the previous best and strictly below the new
-			// score, so each target pays once. With no stored best, the previous score is 0.
-			for (var i = 0; i < levels.Length; i++)
+			// Coins are paid only for reached targets (none after a crash) above the previous best and
+			// strictly below the new score, so each target pays once. With no stored best, the
+			// previous score is 0.
+			for (var i = 0; i < numberOfReachedCones; i++)
 			{
 				if (levels[i] > previousScore && currentScore > levels[i])
 				{

@@ -45,11 +45,12 @@ public class UIFriend : MonoBehaviour
 
     private void Update()
     {
-        // Waits for the download and sets the sprite only once; the 200x200 rect matches the
-        // requested picture size.
+        // Waits for the download and sets the sprite only once; the rect covers the whole picture
+        // whatever size arrived.
         if (_www != null && _www.isDone && _displayPicture.sprite == null)
         {
-            _displayPicture.sprite = Sprite.Create(_www.texture, new Rect(0f, 0f, 200f, 200f), new Vector2(0f, 0f));
+            Texture2D texture = _www.texture;
+            _displayPicture.sprite = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0f, 0f));
             _www = null;
         }
     }

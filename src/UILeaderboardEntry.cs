@@ -36,6 +36,9 @@ public class UILeaderboardEntry : MonoBehaviour
 
     public void SetData(LeaderboardEntry entry)
     {
+        // A reused row drops the previous entry's pending picture.
+        _www = null;
+
         // Name is left unchanged when null, so a reused row keeps the previous text.
         if (entry.Name != null)
         {

@@ -26,8 +26,7 @@ public class UITutorialMenu : MonoBehaviour
 
     private void Update()
     {
-        // Car is read here with no null check, while ToggleDriverAssist checks it first.
-        if(Singleton<GameManager>.Instance.Car.DriverAssist)
+        if(Singleton<GameManager>.Instance.Car != null && Singleton<GameManager>.Instance.Car.DriverAssist)
         {
             _driverAssist.color = _driverColor;
         }

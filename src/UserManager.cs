@@ -191,7 +191,9 @@ public class UserManager : Manager, IUpdate
 
         GameAnalytics.NewProgressionEvent(GAProgressionStatus.Start, "User", "Log In");
         AuthState = AuthenticationState.LoggingIn;
-        PlayerPrefs.DeleteKey("LastLoginPlatform");
+        // A failed link leaves the account as it was, so its platform stays for the next auto-login.
+        if (!linkPlatform)
+            PlayerPrefs.DeleteKey("LastLoginPlatform");
 
         if (platform == Enums.LoginPlatform.Facebook)
         {
@@ -736,7 +738,10 @@ public class UserManager : Manager, IUpdate
                 .Send(response =>
                 {
                     if (response.HasErrors)
+                    {
                         GameAnalytics.NewProgressionEvent(GAProgressionStatus.Fail, "User", "Display Name Set");
+                        return;
+                    }
                     else
                         GameAnalytics.NewProgressionEvent(GAProgressionStatus.Complete, "User", "Display Name Set");
 
@@ -889,10 +894,11 @@ public class UserManager : Manager, IUpdate
             .Set_Coins(amount)
             .Send(response =>
             {
-                UpdateUserDetails();
-
-                if (callBack != null)
-                    callBack();
+                UpdateUserDetails(parameter =>
+                {
+                    if (callBack != null)
+                        callBack();
+                });
             });
     }
 
@@ -1103,6 +1109,13 @@ public class UserManager : Manager, IUpdate
                                 }
 
                                 LeaderboardData globalResponse = topResponse.First.FirstOrDefault();
+                                if (globalResponse == null)
+                                {
+                                    if (callBack != null)
+                                        callBack(friendEntries, null);
+                                    return;
+                                }
+
                                 var entry = new LeaderboardEntry(globalResponse.UserName,
                                     (int) globalResponse.Rank,
                                     int.Parse(globalResponse.JSONData["Score"].ToString()));

@@ -57,6 +57,12 @@ public class AccountSettingsTests : GameTest
     {
         UIAccountSettings settings = Open();
         InputField name = _panel.GetComponentInChildren<InputField>();
+        // A name the server refuses (here, for a lapsed session) is not kept.
+        name.text = "Refused";
+        GSBackend.Authenticated = false;
+        settings.SetDisplayName(name);
+        GSBackend.Authenticated = true;
+        Assert.NotEqual("Refused", GameManager.Instance.User.DisplayName);
         name.text = "Racer";
         settings.SetDisplayName(name);
         Assert.Equal("Racer", GSBackend.DisplayName);

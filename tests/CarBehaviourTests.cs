@@ -5,7 +5,7 @@ using Xunit;
 
 public class CarBehaviourTests : RaceTest
 {
-    private const string Pieces = "{'name':'Rig','children':[{'name':'Target','position':[1,2,3]},{'name':'Follower','components':[{'type':'FollowTransform','_transform':'Target'}]},{'name':'Markings','position':[0,0,19],'components':[{'type':'UIScrollStreetMarkings'}]}]}";
+    private const string Pieces = "{'name':'Rig','children':[{'name':'Target','position':[1,2,3]},{'name':'Follower','position':[0,1,0],'components':[{'type':'FollowTransform','_transform':'Target'}]},{'name':'Markings','position':[0,0,19],'components':[{'type':'UIScrollStreetMarkings'}]}]}";
 
     private static readonly string[] Parts = { "Car-TankTreads", "Car-Crates", "Topper-Suitcases" };
 
@@ -95,7 +95,7 @@ public class CarBehaviourTests : RaceTest
         Engine.Frame(0.02f);
         rig.Find("Target").position = new Vector3(5, 0, 0);
         Engine.Frame(0.02f);
-        Assert.Equal(new Vector3(6, 2, 3), rig.Find("Follower").position);
+        Assert.Equal(new Vector3(5, 1, 0), rig.Find("Follower").position);
         Assert.True(rig.Find("Markings").position.z < 1f);
         Material treads = Car.GetComponentInChildren<MeshRenderer>().material;
         float offset = treads.GetTextureOffset("_MainTex").y;

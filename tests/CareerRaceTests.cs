@@ -156,11 +156,17 @@ public class CareerRaceTests : RaceTest
         GSBackend.Currency[2] = 4;
         StartRacing();
         LoadTrack(1);
+        Game.Stats.Score = 200;
         HitWall();
         HUD.Continue();
         Assert.True(Shown("Gem Store"));
         Assert.Empty(Sent("Grant_Gems"));
         HUD.SkipContinue();
         Assert.Equal(new[] { true, false }, new[] { Shown("Finish"), Shown("Finish/Next") });
+
+        // A crash pays no coins for the targets its score passed.
+        Engine.Run(3f);
+        Assert.False(Shown("Finish/Cones/1/Coin"));
+        Assert.Empty(Sent("Grant_Coins"));
     }
 }

@@ -100,6 +100,7 @@ public class ChallengeTests : GameTest
         Object.FindObjectOfType<UIChallengeManager>().GetFriends();
         Engine.Frame();
         Assert.False(Connect().activeSelf);
+        Assert.True(Connect().transform.parent.Find("InviteFB").gameObject.activeSelf);
         Assert.Equal("ANN", Object.FindObjectOfType<UIFriend>().transform.Find("Name").GetComponent<Text>().text);
     }
 
@@ -216,6 +217,7 @@ public class ChallengeTests : GameTest
         Assert.Equal("CLAIM REWARD", Label(row, "Message"));
         int lists = Lists();
 
+        row.PlayChallenge();
         row.PlayChallenge();
         Engine.Run(0.6f);
 

@@ -78,6 +78,7 @@ public class EndlessRaceTests : RaceTest
         Engine.Frame();
         Assert.Equal(new[] { "BOB", "ME", "CID" }, Rows());
         Assert.Equal(new[] { "2", "3", "4" }, Rows("Rank"));
+        Assert.Equal(1f, HudObject.transform.Find("Endless/Board").GetComponent<ScrollRect>().verticalNormalizedPosition);
         Assert.Equal("ANN", Text("Endless/First/Name"));
         Assert.Single(Sent("Endless_Score"));
 
@@ -90,6 +91,10 @@ public class EndlessRaceTests : RaceTest
         Board("Local");
         Assert.Equal(new[] { "EVE" }, Rows());
         Assert.Equal("DAN", Text("Endless/First/Name"));
+        GSBackend.Leaderboards["EndlessLocal.Country.NL.Difficulty.Rookie"].Clear();
+        Board("Local");
+        Assert.Empty(Rows());
+        Assert.False(Shown("Endless/First"));
         Board("Social");
         Assert.Equal(new[] { "BOB", "ME" }, Rows());
         GSBackend.Friends.Clear();
@@ -111,6 +116,16 @@ public class EndlessRaceTests : RaceTest
         HUD.TryAgain();
         Engine.Run(1f);
         Assert.Equal(Enums.Environment.Asia, Game.Level.CurrentEnvironment);
+
+        // A later run grows its own track: its five oldest chunks go.
+        Engine.Run(0.5f);
+        before = Chunks();
+        for (int i = 0; i <= 10; i++)
+        {
+            Enter(Trigger("Level Chunk", i));
+        }
+        Engine.Frame();
+        Assert.Equal(before.Skip(5), Chunks().Take(16));
     }
 
     [Fact]
