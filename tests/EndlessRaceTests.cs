@@ -11,6 +11,18 @@ public class EndlessRaceTests : RaceTest
 
     private static string[] Rows(string column = "Name") => HudObject.transform.Find("Endless/Board").GetComponentsInChildren<UILeaderboardEntry>().Select(row => row.transform.Find(column).GetComponent<Text>().text).ToArray();
 
+    /// <summary>
+    /// Passes the first count chunk triggers of the track and runs a frame.
+    /// </summary>
+    private static void PassChunks(int count)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            Enter(Trigger("Level Chunk", i));
+        }
+        Engine.Frame();
+    }
+
     private static void Board(string type)
     {
         HUD.GetComponentInChildren<UIFinishScreenEndless>().SwitchLeaderboard(type);
@@ -53,11 +65,7 @@ public class EndlessRaceTests : RaceTest
         // The first growth waits for the 11th chunk trigger, the next ones come every 5th: the five oldest chunks go
         // and five more follow the last.
         LevelChunkData[] before = Chunks();
-        for (int i = 0; i < 10; i++)
-        {
-            Enter(Trigger("Level Chunk", i));
-        }
-        Engine.Frame();
+        PassChunks(10);
         Assert.Equal(before, Chunks());
         Enter(Trigger("Level Chunk", 10));
         Engine.Frame();
@@ -65,11 +73,7 @@ public class EndlessRaceTests : RaceTest
         Assert.Equal(before.Skip(5), after.Take(16));
         Assert.True(Vector3.Distance(before[20].Endpoint.position, after[16].transform.position) < 0.01f);
         Assert.Equal(21, after.Length);
-        for (int i = 0; i < 5; i++)
-        {
-            Enter(Trigger("Level Chunk", i));
-        }
-        Engine.Frame();
+        PassChunks(5);
         Assert.Equal(after.Skip(5), Chunks().Take(16));
 
         // A crash ends the run on the endless finish screen with the global board around the player.
@@ -120,11 +124,7 @@ public class EndlessRaceTests : RaceTest
         // A later run grows its own track: its five oldest chunks go.
         Engine.Run(0.5f);
         before = Chunks();
-        for (int i = 0; i <= 10; i++)
-        {
-            Enter(Trigger("Level Chunk", i));
-        }
-        Engine.Frame();
+        PassChunks(11);
         Assert.Equal(before.Skip(5), Chunks().Take(16));
     }
 
