@@ -8,7 +8,7 @@ public class GameSparksManager : Singleton<GameSparksManager>
     private void Awake()
     {
         GameSparksSettings settings = Resources.Load<GameSparksSettings>("GameSparksSettings");
-        GameSparksUnity component = gameObject.AddComponent<GameSparksUnity>();
-        component.settings = settings;
+        GameSparksUnity gameSparksUnity = gameObject.AddComponent<GameSparksUnity>();
+        gameSparksUnity.settings = settings;
     }
 }
