@@ -812,10 +812,10 @@ public class UserManager : Manager, IUpdate
 
         if (!Achievements.Contains("Cones_All"))
         {
-            const int minTarget = 50;
+            const int levelCount = 50;
             var achieved = true;
 
-            for (int i = 1; i <= minTarget; i++)
+            for (int i = 1; i <= levelCount; i++)
             {
                 if (LeaderboardScores.ContainsKey("Career.Level." + i))
                 {
@@ -990,16 +990,16 @@ public class UserManager : Manager, IUpdate
                             {
                                 LeaderboardScores = new Dictionary<string, int>();
 
-                                foreach (var boards in response.BaseData.BaseData)
-                                    if (boards.Value.GetType() == typeof(List<object>))
+                                foreach (var board in response.BaseData.BaseData)
+                                    if (board.Value.GetType() == typeof(List<object>))
                                     {
-                                        foreach (Dictionary<string, object> curBoards in
-                                            (List<object>) boards.Value)
+                                        foreach (Dictionary<string, object> boardEntry in
+                                            (List<object>) board.Value)
                                         {
-                                            if (curBoards.ContainsKey("Score"))
+                                            if (boardEntry.ContainsKey("Score"))
                                             {
-                                                LeaderboardScores.Add(boards.Key,
-                                                    int.Parse(curBoards["Score"].ToString()));
+                                                LeaderboardScores.Add(board.Key,
+                                                    int.Parse(boardEntry["Score"].ToString()));
                                             }
                                         }
                                     }
@@ -1095,36 +1095,36 @@ public class UserManager : Manager, IUpdate
                             .SetDontErrorOnNotSocial(true)
                             .Send(topResponse =>
                             {
-                                var friendEntries = new List<LeaderboardEntry>();
+                                var topEntries = new List<LeaderboardEntry>();
 
-                                foreach (var friend in topResponse.Data)
+                                foreach (var topData in topResponse.Data)
                                 {
-                                    var friendEntry = new LeaderboardEntry(friend.UserName,
-                                        (int) friend.Rank, int.Parse(friend.JSONData["Score"].ToString()));
+                                    var topEntry = new LeaderboardEntry(topData.UserName,
+                                        (int) topData.Rank, int.Parse(topData.JSONData["Score"].ToString()));
 
-                                    if (friend.ExternalIds.ContainsKey("FB"))
-                                        friendEntry.FacebookID = friend.ExternalIds.GetString("FB");
+                                    if (topData.ExternalIds.ContainsKey("FB"))
+                                        topEntry.FacebookID = topData.ExternalIds.GetString("FB");
 
-                                    friendEntries.Add(friendEntry);
+                                    topEntries.Add(topEntry);
                                 }
 
-                                LeaderboardData globalResponse = topResponse.First.FirstOrDefault();
-                                if (globalResponse == null)
+                                LeaderboardData firstData = topResponse.First.FirstOrDefault();
+                                if (firstData == null)
                                 {
                                     if (callBack != null)
-                                        callBack(friendEntries, null);
+                                        callBack(topEntries, null);
                                     return;
                                 }
 
-                                var entry = new LeaderboardEntry(globalResponse.UserName,
-                                    (int) globalResponse.Rank,
-                                    int.Parse(globalResponse.JSONData["Score"].ToString()));
+                                var entry = new LeaderboardEntry(firstData.UserName,
+                                    (int) firstData.Rank,
+                                    int.Parse(firstData.JSONData["Score"].ToString()));
 
-                                if (globalResponse.ExternalIds.ContainsKey("FB"))
-                                    entry.FacebookID = globalResponse.ExternalIds.GetString("FB");
+                                if (firstData.ExternalIds.ContainsKey("FB"))
+                                    entry.FacebookID = firstData.ExternalIds.GetString("FB");
 
                                 if (callBack != null)
-                                    callBack(friendEntries, entry);
+                                    callBack(topEntries, entry);
                             });
                     }
                     else
