@@ -213,12 +213,10 @@ public class UserManager : Manager, IUpdate
                         .SetSwitchIfPossible(!linkPlatform)
                         .SetErrorOnSwitch(linkPlatform).Send(successResponse =>
                         {
-                            const bool newPlayerStatus = true;
-
                             Debug.Log("GS: Logged in with Facebook");
                             PlayerPrefs.SetString("LastLoginPlatform", "Facebook");
 
-                            if (successResponse.NewPlayer == newPlayerStatus)
+                            if (successResponse.NewPlayer == true)
                                 GameAnalytics.NewProgressionEvent(GAProgressionStatus.Complete, "User", "Register");
 
                             GameAnalytics.NewProgressionEvent(GAProgressionStatus.Complete, "User", "Log In");
@@ -227,7 +225,7 @@ public class UserManager : Manager, IUpdate
                             new LogEventRequest_Set_Daily_Reminder().Send(dailyReminder => { });
                             UpdateVirtualGoodsList();
 
-                            if (successResponse.NewPlayer == newPlayerStatus)
+                            if (successResponse.NewPlayer == true)
                                 GrantDefaultVirtualGoods();
 
                             SetUpPushNotifications();
@@ -282,12 +280,10 @@ public class UserManager : Manager, IUpdate
             new DeviceAuthenticationRequest()
                 .Send(successResponse =>
                     {
-                        const bool newPlayerStatus = true;
-
                         Debug.Log("GS: Logged In With Device");
                         PlayerPrefs.SetString("LastLoginPlatform", "Device");
 
-                        if (successResponse.NewPlayer == newPlayerStatus)
+                        if (successResponse.NewPlayer == true)
                             GameAnalytics.NewProgressionEvent(GAProgressionStatus.Complete, "User", "Register");
 
                         GameAnalytics.NewProgressionEvent(GAProgressionStatus.Complete, "User", "Log In");
@@ -296,7 +292,7 @@ public class UserManager : Manager, IUpdate
                         new LogEventRequest_Set_Daily_Reminder().Send(dailyReminder => { });
                         UpdateVirtualGoodsList();
 
-                        if (successResponse.NewPlayer == newPlayerStatus)
+                        if (successResponse.NewPlayer == true)
                             GrantDefaultVirtualGoods();
 
                         SetUpPushNotifications();
@@ -340,12 +336,10 @@ public class UserManager : Manager, IUpdate
                         .Send(
                             successResponse =>
                             {
-                                const bool newPlayerStatus = true;
-
                                 Debug.Log("GS: Logged In With Google Play");
                                 PlayerPrefs.SetString("LastLoginPlatform", "GooglePlay");
 
-                                if (successResponse.NewPlayer == newPlayerStatus)
+                                if (successResponse.NewPlayer == true)
                                     GameAnalytics.NewProgressionEvent(GAProgressionStatus.Complete, "User", "Register");
 
                                 GameAnalytics.NewProgressionEvent(GAProgressionStatus.Complete, "User", "Log In");
@@ -354,7 +348,7 @@ public class UserManager : Manager, IUpdate
                                 new LogEventRequest_Set_Daily_Reminder().Send(dailyReminder => { });
                                 UpdateVirtualGoodsList();
 
-                                if (successResponse.NewPlayer == newPlayerStatus)
+                                if (successResponse.NewPlayer == true)
                                     GrantDefaultVirtualGoods();
 
                                 SetUpPushNotifications();
@@ -456,8 +450,6 @@ public class UserManager : Manager, IUpdate
         new AccountDetailsRequest()
             .Send(accountDetails =>
             {
-                const bool trueValue = true;
-
                 if (accountDetails.HasErrors)
                 {
                     Debug.Log("Error getting account details: " + accountDetails.Errors.JSON);
@@ -467,13 +459,13 @@ public class UserManager : Manager, IUpdate
                 if (accountDetails.ScriptData != null)
                 {
                     if (accountDetails.ScriptData.ContainsKey("DisplayNameSet") &&
-                        accountDetails.ScriptData.GetBoolean("DisplayNameSet") == trueValue)
+                        accountDetails.ScriptData.GetBoolean("DisplayNameSet") == true)
                         DisplayName = accountDetails.DisplayName;
                     else
                         DisplayName = null;
 
                     if (accountDetails.ScriptData.ContainsKey("AdsDisabled"))
-                        AdsDisabled = accountDetails.ScriptData.GetBoolean("AdsDisabled") == trueValue;
+                        AdsDisabled = accountDetails.ScriptData.GetBoolean("AdsDisabled") == true;
 
                     if (accountDetails.ScriptData.ContainsKey("LevelCompleted"))
                         LevelCompleted = accountDetails.ScriptData.GetInt("LevelCompleted").Value;
@@ -485,7 +477,7 @@ public class UserManager : Manager, IUpdate
                         DailyDay = accountDetails.ScriptData.GetInt("DailyDay").Value;
 
                     if (accountDetails.ScriptData.ContainsKey("DailyAvailable"))
-                        DailyAvailable = accountDetails.ScriptData.GetBoolean("DailyAvailable") == trueValue;
+                        DailyAvailable = accountDetails.ScriptData.GetBoolean("DailyAvailable") == true;
 
                     if (accountDetails.ScriptData.ContainsKey("DailyChallenge"))
                         DailyChallenge = accountDetails.ScriptData.GetString("DailyChallenge");
