@@ -72,7 +72,7 @@ public class CarControl : MonoBehaviour
         {
             // A car counts as drifting when velocity is more than 20 degrees off its heading and
             // it is actually moving.
-            if ((double)DriftAngle > 20.0 && (double)_rigidbody.velocity.magnitude > 0.1)
+            if (DriftAngle > 20f && _rigidbody.velocity.magnitude > 0.1)
             {
                 return true;
             }
@@ -110,27 +110,27 @@ public class CarControl : MonoBehaviour
     {
         // With no steering input, counter-steer toward the velocity so the car straightens by
         // itself.
-        if (_wheelDirection == 0f && (double)_rigidbody.velocity.magnitude > 0.1)
+        if (_wheelDirection == 0f && _rigidbody.velocity.magnitude > 0.1)
         {
-            float num = VectorMath.AngleSigned(base.transform.forward, _rigidbody.velocity, base.transform.up);
-            if ((double)num > 60.0)
+            float slipAngle = VectorMath.AngleSigned(base.transform.forward, _rigidbody.velocity, base.transform.up);
+            if (slipAngle > 60f)
             {
-                num = 60f;
+                slipAngle = 60f;
             }
-            if ((double)num < -60.0)
+            if (slipAngle < -60f)
             {
-                num = -60f;
+                slipAngle = -60f;
             }
             // The angle is clamped to ±60 and the turn grows with its square; at 60 degrees and
             // 0.02 s that is 60*0.006*0.02*180, about 1.3 degrees.
-            _wheelDirection = num * 0.006f * Time.deltaTime * Mathf.Abs(num * 3f);
+            _wheelDirection = slipAngle * 0.006f * Time.deltaTime * Mathf.Abs(slipAngle * 3f);
         }
         // The 0.2 s delay after start keeps force from being applied the moment the car is
         // released.
         if (!_rigidbody.isKinematic && DrivingTime > 0.2f)
         {
             _rigidbody.AddForce(base.transform.forward * _speed * 2f * 100f);
-            if ((double)_rigidbody.velocity.magnitude > _speed)
+            if (_rigidbody.velocity.magnitude > _speed)
             {
                 // Speed is capped at 27 units per second after the force is applied.
                 _rigidbody.velocity = _rigidbody.velocity.normalized * _speed;
@@ -167,25 +167,25 @@ public class CarControl : MonoBehaviour
             _cameraPivot.rotation = Quaternion.Euler(0f, _cameraRotationValue, 0f);
             RaycastHit hitInfo;
             float t = 0.1f;
-            float num2 = 4f;
-            float num3 = 12f;
-            float num4 = 7f;
-            float num5 = 14f;
+            float minWallDistance = 4f;
+            float maxWallDistance = 12f;
+            float minCameraDistance = 7f;
+            float maxCameraDistance = 14f;
             // A wall behind the car pulls the camera closer, mapping a wall distance of 4 to 12
             // onto a camera distance of 7 to 14.
-            if (Physics.Raycast(base.transform.position, -base.transform.forward, out hitInfo, num3, LayerMask.GetMask("Wall")))
+            if (Physics.Raycast(base.transform.position, -base.transform.forward, out hitInfo, maxWallDistance, LayerMask.GetMask("Wall")))
             {
-                float num6 = Vector3.Distance(base.transform.position, hitInfo.point);
-                if (num6 <= num3)
+                float wallDistance = Vector3.Distance(base.transform.position, hitInfo.point);
+                if (wallDistance <= maxWallDistance)
                 {
                     // For example, a wall 8 units away gives (8-4)*(7/8)+7 = 10.5.
-                    float num7 = (num6 - num2) * ((num5 - num4) / (num3 - num2)) + num4;
+                    float cameraDistance = (wallDistance - minWallDistance) * ((maxCameraDistance - minCameraDistance) / (maxWallDistance - minWallDistance)) + minCameraDistance;
                     // A camera farther back than the target distance pulls in at the fast 0.75 rate.
-                    if (Camera.main.transform.localPosition.z < 0f - num7)
+                    if (Camera.main.transform.localPosition.z < -cameraDistance)
                     {
                         t = 0.75f;
                     }
-                    Camera.main.transform.localPosition = Vector3.Lerp(Camera.main.transform.localPosition, new Vector3(Camera.main.transform.localPosition.x, Camera.main.transform.localPosition.y, 0f - num7), t);
+                    Camera.main.transform.localPosition = Vector3.Lerp(Camera.main.transform.localPosition, new Vector3(Camera.main.transform.localPosition.x, Camera.main.transform.localPosition.y, -cameraDistance), t);
                 }
             }
             else
@@ -226,7 +226,7 @@ public class CarControl : MonoBehaviour
                 _rigidbody.position = Vector3.Lerp(_rigidbody.position, _checkPoint.position, 0.05f);
                 _rigidbody.rotation = Quaternion.Lerp(_rigidbody.rotation, _checkPoint.rotation, 0.05f);
                 _rigidbody.velocity = Vector3.zero;
-                if ((double)Vector3.Distance(_rigidbody.position, _checkPoint.position) < 0.12)
+                if (Vector3.Distance(_rigidbody.position, _checkPoint.position) < 0.12)
                 {
                     _rewinding = false;
                     StartCar();
@@ -251,13 +251,13 @@ public class CarControl : MonoBehaviour
             // the finger is lifted.
             if (!Singleton<TouchManager>.Instance.IsPointerOverUI && !_blockInput)
             {
-                if ((float)Singleton<TouchManager>.Instance.TouchPosition.x > (float)Screen.width * 0.5f)
+                if (Singleton<TouchManager>.Instance.TouchPosition.x > Screen.width * 0.5f)
                 {
                     _wheelDirection = _rotationSpeed;
                 }
                 else
                 {
-                    _wheelDirection = 0f - _rotationSpeed;
+                    _wheelDirection = -_rotationSpeed;
                 }
             }
         }
@@ -270,7 +270,7 @@ public class CarControl : MonoBehaviour
         {
             if (_player.GetButton("Left"))
             {
-                _wheelDirection = 0f - _rotationSpeed;
+                _wheelDirection = -_rotationSpeed;
             }
             if (_player.GetButton("Right"))
             {
@@ -300,7 +300,7 @@ public class CarControl : MonoBehaviour
         if (Driving)
         {
             _frameCount++;
-            if ((double)(1f / Time.deltaTime) < 10.0)
+            if (1f / Time.deltaTime < 10f)
             {
                 _criticalFrameCount++;
             }
@@ -330,54 +330,54 @@ public class CarControl : MonoBehaviour
         _rigidbody.velocity = Vector3.zero;
         _rigidbody.isKinematic = true;
         _rotationValue = 0f;
-        Dictionary<Vector3, float> dictionary = new Dictionary<Vector3, float>();
-        Vector3[] array = new Vector3[4]
+        Dictionary<Vector3, float> wallDistances = new Dictionary<Vector3, float>();
+        Vector3[] diagonals = new Vector3[4]
         {
             Quaternion.Euler(0f, 45f, 0f) * base.transform.forward,
             Quaternion.Euler(0f, 135f, 0f) * base.transform.forward,
             Quaternion.Euler(0f, 225f, 0f) * base.transform.forward,
             Quaternion.Euler(0f, 315f, 0f) * base.transform.forward
         };
-        foreach (Vector3 vector in array)
+        foreach (Vector3 diagonal in diagonals)
         {
-            if (Physics.Raycast(base.transform.position, vector, out RaycastHit hitInfo, 100f, LayerMask.GetMask("Wall")))
+            if (Physics.Raycast(base.transform.position, diagonal, out RaycastHit hitInfo, 100f, LayerMask.GetMask("Wall")))
             {
-                dictionary.Add(vector, Vector3.Distance(base.transform.position, hitInfo.point));
+                wallDistances.Add(diagonal, Vector3.Distance(base.transform.position, hitInfo.point));
             }
         }
         // When no diagonal hits a wall, FirstOrDefault gives a zero vector and the crash angle
         // stays unchanged.
-        Vector3 vector2 = dictionary.OrderBy((KeyValuePair<Vector3, float> x) => x.Value).Select((KeyValuePair<Vector3, float> x) => x.Key).FirstOrDefault();
-        if (vector2 == Quaternion.Euler(0f, 45f, 0f) * base.transform.forward)
+        Vector3 nearestDiagonal = wallDistances.OrderBy((KeyValuePair<Vector3, float> x) => x.Value).Select((KeyValuePair<Vector3, float> x) => x.Key).FirstOrDefault();
+        if (nearestDiagonal == Quaternion.Euler(0f, 45f, 0f) * base.transform.forward)
         {
             _crashCamRotation = 45f;
         }
-        if (vector2 == Quaternion.Euler(0f, 135f, 0f) * base.transform.forward)
+        if (nearestDiagonal == Quaternion.Euler(0f, 135f, 0f) * base.transform.forward)
         {
             _crashCamRotation = 135f;
         }
-        if (vector2 == Quaternion.Euler(0f, 225f, 0f) * base.transform.forward)
+        if (nearestDiagonal == Quaternion.Euler(0f, 225f, 0f) * base.transform.forward)
         {
             _crashCamRotation = 225f;
         }
-        if (vector2 == Quaternion.Euler(0f, 315f, 0f) * base.transform.forward)
+        if (nearestDiagonal == Quaternion.Euler(0f, 315f, 0f) * base.transform.forward)
         {
             _crashCamRotation = 315f;
         }
-        float num = Time.time - _startTime;
+        float elapsed = Time.time - _startTime;
         // Average FPS is the frame count over the time since StartCar; the thresholds stack, so
         // below 15 sends all three low events.
-        float num2 = (float)_frameCount / num;
+        float averageFps = _frameCount / elapsed;
         GameAnalytics.NewDesignEvent("Performance:FPS:Drift Session");
-        if (num2 < 25f)
+        if (averageFps < 25f)
         {
             GameAnalytics.NewDesignEvent("Performance:FPS:Low FPS 25");
         }
-        if (num2 < 20f)
+        if (averageFps < 20f)
         {
             GameAnalytics.NewDesignEvent("Performance:FPS:Low FPS 20");
         }
-        if (num2 < 15f)
+        if (averageFps < 15f)
         {
             GameAnalytics.NewDesignEvent("Performance:FPS:Low FPS 15");
         }
