@@ -8,60 +8,58 @@ public static class CarBuilder
     public static GameObject Build(CarBlueprint blueprint, bool control = false)
     {
         // Each blueprint key must exist in the Prefabs table, or the lookup throws.
-        GameObject gameObject = Object.Instantiate(Singleton<GameManager>.Instance.Resources.Prefabs[blueprint.Car]);
-        CarPrefab component = gameObject.GetComponent<CarPrefab>();
-        Transform[] wheels = component.Wheels;
+        GameObject car = Object.Instantiate(Singleton<GameManager>.Instance.Resources.Prefabs[blueprint.Car]);
+        CarPrefab carPrefab = car.GetComponent<CarPrefab>();
         // One wheel prefab is parented under each wheel slot and reset to that slot's local pose.
-        foreach (Transform transform in wheels)
+        foreach (Transform wheelSlot in carPrefab.Wheels)
         {
-            GameObject gameObject2 = Object.Instantiate(Singleton<GameManager>.Instance.Resources.Prefabs[blueprint.Wheel]);
-            gameObject2.transform.SetParent(transform);
-            gameObject2.transform.localPosition = Vector3.zero;
-            gameObject2.transform.localRotation = Quaternion.identity;
-            gameObject2.transform.localScale = new Vector3(1f, 1f, 1f);
+            GameObject wheel = Object.Instantiate(Singleton<GameManager>.Instance.Resources.Prefabs[blueprint.Wheel]);
+            wheel.transform.SetParent(wheelSlot);
+            wheel.transform.localPosition = Vector3.zero;
+            wheel.transform.localRotation = Quaternion.identity;
+            wheel.transform.localScale = new Vector3(1f, 1f, 1f);
         }
-        GameObject gameObject3 = Object.Instantiate(Singleton<GameManager>.Instance.Resources.Prefabs[blueprint.Topper]);
+        GameObject topper = Object.Instantiate(Singleton<GameManager>.Instance.Resources.Prefabs[blueprint.Topper]);
         // The part's AttributeData decides which slot it goes to; without that component this
         // throws, and an unhandled position gives a null parent.
-        gameObject3.transform.SetParent(GetAttributeTransform(component, gameObject3));
-        gameObject3.transform.localPosition = Vector3.zero;
-        gameObject3.transform.localRotation = Quaternion.identity;
-        gameObject3.transform.localScale = new Vector3(1f, 1f, 1f);
+        topper.transform.SetParent(GetAttributeTransform(carPrefab, topper));
+        topper.transform.localPosition = Vector3.zero;
+        topper.transform.localRotation = Quaternion.identity;
+        topper.transform.localScale = new Vector3(1f, 1f, 1f);
         // A joint on the attached part is linked to the car body so the part swings with the car.
-        CharacterJoint componentInChildren = GetAttributeTransform(component, gameObject3).GetComponentInChildren<CharacterJoint>();
-        if (componentInChildren != null)
+        CharacterJoint topperJoint = GetAttributeTransform(carPrefab, topper).GetComponentInChildren<CharacterJoint>();
+        if (topperJoint != null)
         {
-            componentInChildren.connectedBody = gameObject.GetComponent<Rigidbody>();
+            topperJoint.connectedBody = car.GetComponent<Rigidbody>();
         }
-        GameObject gameObject4 = Object.Instantiate(Singleton<GameManager>.Instance.Resources.Prefabs[blueprint.Hood]);
-        gameObject4.transform.SetParent(GetAttributeTransform(component, gameObject4));
-        gameObject4.transform.localPosition = Vector3.zero;
-        gameObject4.transform.localRotation = Quaternion.identity;
-        gameObject4.transform.localScale = new Vector3(1f, 1f, 1f);
-        CharacterJoint componentInChildren2 = GetAttributeTransform(component, gameObject4).GetComponentInChildren<CharacterJoint>();
-        if (componentInChildren2 != null)
+        GameObject hood = Object.Instantiate(Singleton<GameManager>.Instance.Resources.Prefabs[blueprint.Hood]);
+        hood.transform.SetParent(GetAttributeTransform(carPrefab, hood));
+        hood.transform.localPosition = Vector3.zero;
+        hood.transform.localRotation = Quaternion.identity;
+        hood.transform.localScale = new Vector3(1f, 1f, 1f);
+        CharacterJoint hoodJoint = GetAttributeTransform(carPrefab, hood).GetComponentInChildren<CharacterJoint>();
+        if (hoodJoint != null)
         {
-            componentInChildren2.connectedBody = gameObject.GetComponent<Rigidbody>();
+            hoodJoint.connectedBody = car.GetComponent<Rigidbody>();
         }
-        Rigidbody component2 = gameObject.GetComponent<Rigidbody>();
+        Rigidbody carBody = car.GetComponent<Rigidbody>();
         // Child rigidbodies' masses are subtracted, so the total of all bodies stays 100; for
         // example, two 10-mass parts leave the body at 80.
-        component2.mass = 100f;
-        Rigidbody[] componentsInChildren = gameObject.GetComponentsInChildren<Rigidbody>();
-        Rigidbody[] array2 = componentsInChildren;
-        foreach (Rigidbody rigidbody in array2)
+        carBody.mass = 100f;
+        Rigidbody[] rigidbodies = car.GetComponentsInChildren<Rigidbody>();
+        foreach (Rigidbody rigidbody in rigidbodies)
         {
-            if (rigidbody != component2)
+            if (rigidbody != carBody)
             {
-                component2.mass -= rigidbody.mass;
+                carBody.mass -= rigidbody.mass;
             }
         }
         if (control)
         {
-            gameObject.AddComponent<CarControl>();
-            gameObject.AddComponent<CarScore>();
+            car.AddComponent<CarControl>();
+            car.AddComponent<CarScore>();
         }
-        return gameObject;
+        return car;
     }
 
     /// <summary>
