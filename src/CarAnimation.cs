@@ -70,19 +70,19 @@ public class CarAnimation : MonoBehaviour
         {
             // PingPong spans 0 to 0.01, so the offset ranges from -0.005 to 0.005 around the rest
             // height.
-            float num = Mathf.PingPong(Time.time * _wobbleSpeed, _wobbleDistance) - _wobbleDistance * 0.5f;
+            float bobHeight = Mathf.PingPong(Time.time * _wobbleSpeed, _wobbleDistance) - _wobbleDistance * 0.5f;
             _carRigidbody.constraints = RigidbodyConstraints.None;
             _carRigidbody.freezeRotation = true;
             _carRigidbody.useGravity = false;
             _carRigidbody.isKinematic = true;
-            _carRigidbody.MovePosition(new Vector3(_carRigidbody.position.x, _carRigidbody.position.y + num, _carRigidbody.position.z));
-            Vector3 vector = new Vector3(0f, num, 0f);
+            _carRigidbody.MovePosition(new Vector3(_carRigidbody.position.x, _carRigidbody.position.y + bobHeight, _carRigidbody.position.z));
+            Vector3 bobOffset = new Vector3(0f, bobHeight, 0f);
             int j = 0;
             while (j < _carElements.Length)
             {
                 // Wheels move opposite to the body, so they appear to stay on the ground while the
                 // body bobs.
-                _carElements[j].localPosition -= vector;
+                _carElements[j].localPosition -= bobOffset;
                 j++;
             }
         }

@@ -6,20 +6,20 @@ public class CarGenerator : MonoBehaviour
 
     private void Start()
     {
-        GameObject gameObject;
+        GameObject car;
         if (PlayerPrefs.HasKey("Car"))
         {
             // A saved blueprint in JSON under the key "Car" overrides the serialized default.
             CarBlueprint carBlueprint = ScriptableObject.CreateInstance<CarBlueprint>();
             JsonUtility.FromJsonOverwrite(PlayerPrefs.GetString("Car"), carBlueprint);
-            gameObject = CarBuilder.Build(carBlueprint);
+            car = CarBuilder.Build(carBlueprint);
         }
         else
         {
-            gameObject = CarBuilder.Build(Blueprint);
+            car = CarBuilder.Build(Blueprint);
         }
         // Builds without control, so this is a display car turned to face the camera.
-        gameObject.transform.localRotation = Quaternion.Euler(0f, 180f, 0f);
-        gameObject.transform.localPosition = new Vector3(0f, 0f, -1f);
+        car.transform.localRotation = Quaternion.Euler(0f, 180f, 0f);
+        car.transform.localPosition = new Vector3(0f, 0f, -1f);
     }
 }
