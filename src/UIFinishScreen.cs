@@ -89,14 +89,14 @@ public class UIFinishScreen : MonoBehaviour
 		var targetScoreForNextCone = 0;
 
 		// Sorted ascending so that index i is cone i and lines up with _cones and _coins.
-		var levels = Singleton<GameManager>.Instance.Level.GetTargetScores().OrderBy(x => x).ToArray();
+		var targetScores = Singleton<GameManager>.Instance.Level.GetTargetScores().OrderBy(x => x).ToArray();
 		// The first target above the score is the next cone, and its index is the number of cones
 		// reached. A score equal to a target counts as reached.
-		for (var i = 0; i < levels.Length; i++)
+		for (var i = 0; i < targetScores.Length; i++)
 		{
-			if (levels[i] > Singleton<GameManager>.Instance.Stats.Score)
+			if (targetScores[i] > Singleton<GameManager>.Instance.Stats.Score)
 			{
-				targetScoreForNextCone = levels[i];
+				targetScoreForNextCone = targetScores[i];
 				numberOfReachedCones = i;
 				break;
 			}
@@ -149,7 +149,7 @@ public class UIFinishScreen : MonoBehaviour
 			// previous score is 0.
 			for (var i = 0; i < numberOfReachedCones; i++)
 			{
-				if (levels[i] > previousScore && currentScore > levels[i])
+				if (targetScores[i] > previousScore && currentScore > targetScores[i])
 				{
 					_coins[i].SetActive(true);
 
