@@ -202,8 +202,8 @@ public class UIFinishScreenEndless : MonoBehaviour
 		// Each index moves the view down by 1/(count-3), where 1 is the top, and by 1 with four
 		// entries or fewer. For example, 13 entries give 0.1 per step, and index 5 gives
 		// 1 - 4 × 0.1 = 0.6.
-		var normalmentLength = 1f / Mathf.Max(1, entries.Count() - 3);
-        var scrollPosition = 1f - (highlightedEntryPosition - 1) * normalmentLength;
+		var stepLength = 1f / Mathf.Max(1, entries.Count() - 3);
+        var scrollPosition = 1f - (highlightedEntryPosition - 1) * stepLength;
 
         StartCoroutine(SetScrollPosition(scrollPosition));
 	}
