@@ -81,7 +81,7 @@ public class UIHUD : MonoBehaviour
 
             // Street HUD fades in with score: alpha is score times 0.06, so a score of 10 gives
             // 0.6 and about 17 or more is fully opaque.
-            _streetHUDCanvasGroup.alpha = (float)value * 0.06f;
+            _streetHUDCanvasGroup.alpha = value * 0.06f;
         }
     }
 
@@ -275,7 +275,7 @@ public class UIHUD : MonoBehaviour
         }
     }
 
-    private void DoContinue(string somestring)
+    private void DoContinue(string lastViewedItem)
     {
         // The callback can arrive after the scene or car is gone, so it exits quietly then.
         if (_continueScreen == null || GameManager.Instance.Car == null)
