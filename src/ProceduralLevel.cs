@@ -87,25 +87,25 @@ public class ProceduralLevel : LevelBlueprint
     {
         Dictionary<string, float> ratings = new Dictionary<string, float>();
 
-        int totalTypes = 0;
+        int totalWeight = 0;
         foreach (KeyValuePair<string, int> possible in _possibleChunks)
         {
-            totalTypes += possible.Value;
+            totalWeight += possible.Value;
         }
 
         foreach (KeyValuePair<string, int> possible in _possibleChunks)
         {
             // Each type's target share minus its share so far, both in percent. Example: Rookie
             // Straight at 50% that has filled 3 of 4 chunks gets 50-75 = -25.
-            float type = (float)possible.Value / (float)totalTypes * 100f;
+            float targetShare = (float)possible.Value / totalWeight * 100f;
 
             float occurance = 0f;
             if (_chunkOccurance.ContainsKey(possible.Key))
             {
-                occurance = (float)_chunkOccurance[possible.Key] / (float)_chunksTotal * 100f;
+                occurance = (float)_chunkOccurance[possible.Key] / _chunksTotal * 100f;
             }
 
-            float rating = type - occurance;
+            float rating = targetShare - occurance;
 
             ratings.Add(possible.Key, rating);
         }
