@@ -173,8 +173,8 @@ public class StatsManager : Manager, IUpdate
         // Shows a window of up to 7 scores starting 3 above the player's; for index 10 that is
         // positions 8 to 14. If the score is absent, IndexOf is -1 and the window starts at the
         // top.
-        List<int> fullLeadeboard = scores.Skip(Mathf.Max(0, scores.IndexOf(Score) - 3)).Take(7).ToList();
-        foreach (int score in fullLeadeboard)
+        List<int> shownScores = scores.Skip(Mathf.Max(0, scores.IndexOf(Score) - 3)).Take(7).ToList();
+        foreach (int score in shownScores)
         {
             // Rank comes from the first occurrence, so equal scores share a rank and each one
             // matching the player's score is marked as the player's.
