@@ -61,9 +61,7 @@ public class CreateThumbnails : MonoBehaviour
 
 	private void GetObjectName()
 	{
-		GameObject[] obj = SceneManager.GetActiveScene().GetRootGameObjects();
-
-		foreach (GameObject o in obj)
+		foreach (GameObject o in SceneManager.GetActiveScene().GetRootGameObjects())
 		{
 			// The last root object not matching these names wins, so the scene should hold a
 			// single item root.
