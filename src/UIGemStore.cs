@@ -50,7 +50,7 @@ public class UIGemStore : MonoBehaviour
     /// The string argument is ignored; it exists only to match the callback signature of AddGems
     /// and BuyGemPack.
     /// </summary>
-    private void HideStore(string somestring)
+    private void HideStore(string lastViewedItem)
     {
         // Panels are reset to the gem view before hiding, so the next opening starts on the gem
         // list.
