@@ -106,9 +106,9 @@ public class UIMainMenuNavigation : MonoBehaviour
             index = 0;
         }
 
-        foreach(Image im in _dotContainer.GetComponentsInChildren<Image>())
+        foreach(Image dot in _dotContainer.GetComponentsInChildren<Image>())
         {
-            im.color = new Color(0, 0, 0, 0.15f);
+            dot.color = new Color(0, 0, 0, 0.15f);
         }
 
         if(index < _dotContainer.childCount)
