@@ -73,7 +73,7 @@ public class CarScore : MonoBehaviour
 
             // When the turn direction flips, spinning restarts from this step's change, so only a
             // continuous turn one way adds up.
-            bool positive = _currentSpin >= 0f ? true : false;
+            bool positive = _currentSpin >= 0f;
             if (positive != _positiveSpin)
             {
                 _currentSpin = difference;
@@ -102,8 +102,8 @@ public class CarScore : MonoBehaviour
 
 
         // These flags are rebuilt from the trigger state every step, not carried over.
-        _onCurb = _curbColliders.Count > 0 ? true : false;
-        _inCorner = _cornerCollider == null ? false : true;
+        _onCurb = _curbColliders.Count > 0;
+        _inCorner = _cornerCollider != null;
 
         //Corner Calculation
         if (_inCorner)

@@ -46,7 +46,7 @@ public class StatsManager : Manager, IUpdate
     public bool GetPlayerPrefBool(string key)
     {
         // A missing key reads as 0 and so returns false.
-        return (PlayerPrefs.GetInt(key) == 1) ? true : false;
+        return PlayerPrefs.GetInt(key) == 1;
     }
 
     public string GetPlayerPrefString(string key)

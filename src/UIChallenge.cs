@@ -107,15 +107,15 @@ public class UIChallenge : MonoBehaviour
 
     private bool IsMyTurn()
     {
-        bool CurrentTurn = _challenge.NextPlayer == GameManager.Instance.User.ID ? true : false;
+        bool myTurn = _challenge.NextPlayer == GameManager.Instance.User.ID;
 
         // A freshly issued challenge is always the challengee's turn, even before NextPlayer
         // points at them.
         if (_challenge.State == "ISSUED" && _challenge.Challengee.ID == GameManager.Instance.User.ID)
         {
-            CurrentTurn = true;
+            myTurn = true;
         }
 
-        return CurrentTurn;
+        return myTurn;
     }
 }

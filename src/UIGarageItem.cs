@@ -28,7 +28,7 @@ public class UIGarageItem : MonoBehaviour
 		_image.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
 
 		// Owned when the user has a virtual good whose ShortCode matches this object's name.
-		_available = GameManager.Instance.User.VirtualGoods.Where(x => x.ShortCode == gameObject.name).Count() > 0 ? true : false;
+		_available = GameManager.Instance.User.VirtualGoods.Where(x => x.ShortCode == gameObject.name).Count() > 0;
 
 		if (GameSettings.UnlockEverything || _defaultItem)
 		{
